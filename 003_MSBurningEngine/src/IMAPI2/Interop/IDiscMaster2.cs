@@ -1,0 +1,31 @@
+using System.Runtime.InteropServices;
+using System;
+using System.Collections;
+
+namespace IMAPI2.Interop
+{
+
+    [ComImport, Guid("27354130-7F64-5B0F-8F00-5D77AFBE261E"), TypeLibType((short) 0x10C0)]
+    public interface IDiscMaster2
+    {
+        /// <summary>
+        /// DispId -4 is DISPID_NEWENUM, which lets foreach enumerate the items.
+        /// </summary>
+        [TypeLibFunc((short) 0x41), DispId(-4)]
+        IEnumerator GetEnumerator();
+
+        /// <summary>
+        /// The valid index range is 0 to Count - 1.
+        /// </summary>
+        [DispId(0)]
+        string this[int index] { [return: MarshalAs(UnmanagedType.BStr)] get; }
+
+        [DispId(1)]
+        int Count { get; }
+
+        [DispId(2)]
+        bool IsSupportedEnvironment { [return: MarshalAs(UnmanagedType.VariantBool)] get; }
+        
+    }
+
+}

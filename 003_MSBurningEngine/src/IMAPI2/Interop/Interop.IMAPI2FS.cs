@@ -1,0 +1,59 @@
+#pragma warning disable 1591
+
+namespace IMAPI2.Interop
+{
+    using System;
+    using System.Runtime.CompilerServices;
+    using System.Runtime.InteropServices;
+
+    /// <summary>
+    /// COM source interface for progress callbacks. DispId 0x200 must match the id that is fired.
+    /// </summary>
+    [ComImport, TypeLibType((short) 0x1180), Guid("2735413C-7F64-5B0F-8F00-5D77AFBE261E")]
+    public interface DDiscFormat2DataEvents
+    {
+        [DispId(0x200), MethodImpl(MethodImplOptions.InternalCall)]
+        void Update([In, MarshalAs(UnmanagedType.IDispatch)] object sender, [In, MarshalAs(UnmanagedType.IDispatch)] object progress);
+    }
+
+    /// <summary>
+    /// Subscribing to Update connects to DDiscFormat2DataEvents through
+    /// DiscFormat2Data_EventsProvider.
+    /// </summary>
+    [TypeLibType((short) 16), ComVisible(false), ComEventInterface(typeof(DDiscFormat2DataEvents), typeof(DiscFormat2Data_EventsProvider))]
+    public interface DiscFormat2Data_Events
+    {
+        event DiscFormat2Data_EventsHandler Update;
+    }
+
+    [UnmanagedFunctionPointer(CallingConvention.StdCall)]
+    public delegate void DiscFormat2Data_EventsHandler([MarshalAs(UnmanagedType.IDispatch), In] object sender, [MarshalAs(UnmanagedType.IDispatch), In] object args);
+
+    public enum EmulationType
+    {
+        EmulationNone = 0,
+        Emulation12MFloppy = 1,
+        Emulation144MFloppy = 2,
+        Emulation288MFloppy = 3,
+        EmulationHardDisk = 4
+    }
+
+    /// <summary>
+    /// Values are distinct bits, so they combine with OR. For example, ISO9660 | Joliet = 3.
+    /// </summary>
+    public enum FsiFileSystems
+    {
+        FsiFileSystemNone = 0,
+        FsiFileSystemISO9660 = 1,
+        FsiFileSystemJoliet = 2,
+        FsiFileSystemUDF = 4,
+        FsiFileSystemUnknown = 0x40000000
+    }
+
+    public enum FsiItemType
+    {
+        FsiItemNotFound = 0,
+        FsiItemDirectory = 1,
+        FsiItemFile = 2
+    }
+}
