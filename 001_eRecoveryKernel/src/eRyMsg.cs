@@ -1,0 +1,133 @@
+namespace eRecoveryKernel
+{
+    /// <summary>
+    /// Window messages, wParam and lParam codes of the protocol between the UI, the kernel
+    /// and the burning engine, with the Win32 values the kernel reads.
+    /// </summary>
+    public enum eRyMsg
+    {
+        //Win32 messages
+        WM_COPYDATA = 0x004A,
+        WM_DEVICECHANGE = 0x0219,
+        DBT_DEVICEARRIVAL = 0x8000,
+        DBT_DEVICEREMOVECOMPLETE = 0x8004,
+        DBT_DEVTYP_VOLUME = 0x00000002,
+        DBV_DBCVFLAGS_MEDIA = 0x0001,
+        DBV_UNITMASK_FLAGS = 0x1,
+
+        //messages (WM_USER + 500 ...)
+        SYSTEMINFO_MSG = 1524,
+        SYSTEMINFO_MODULE_MSG = 1525,
+        BACKUP_MSG = 1526,
+        RESTORE_MSG = 1527,
+        BURN_MSG = 1528,
+        BURN_MODULE_MSG = 1530,
+        OTHER_MSG = 1531,
+        KERNEL_SELF_MSG = 1532,
+
+        //SYSTEMINFO_MSG wParam
+        WP_GET_ODDCOUNT = 60001,
+        WP_GET_ODDINFO = 60002,
+        WP_REGISTERHANDLE = 60003,
+        WP_GET_PARTITIONINFO = 60004,
+        WP_SYSTEM_POWERSTATUS = 60005,
+        WP_GET_RESTORE_PARTITIONINFO = 60006,
+        WP_SET_VERIFY_REG = 60007,
+        WP_SET_BURN_WARNING_REG = 60008,
+        WP_REFRESH_ODDINFO = 60009,
+        WP_REFRESH_DISK_PARTITION = 60010,
+        WP_GET_BITLOCKER_PARTITION_STATUS = 60011,
+        WP_GET_D2D_STATUS = 60012,
+        WP_GET_PARTIAL_RESTORE_ALLOW_INFO = 60014,
+        WP_DUALLOAD_QUERY = 60015,
+        WP_DUALLOAD_OSNAME = 60016,
+        WP_ODD_INFORMATION_CHANGED = 60017,
+        WP_PARTITION_INFORMATION_CHANGED = 60018,
+        WP_RESTORE_SWCD = 60019,
+        WP_GET_SOFTWARE_DISC_STATUS = 60021,
+        WP_GET_SOFTWARE_DISC_INFORMATION = 60022,
+        WP_RECEIVE_HIDPART_INFO = 60023,
+        //WM_COPYDATA wParam, kernel to UI
+        WP_PARTITIONINFO_DATA = 60024,
+        WP_RESTORE_PARTITIONINFO_DATA = 60025,
+
+        //BURN_MSG wParam
+        WP_BURN_FACTORY = 60201,
+        WP_BURN_APPLICATION = 60202,
+        WP_BURN_APPLICATION_START = 60203,
+        WP_BURN_FACTORY_START = 60204,
+        WP_BURN_DRIVEID = 60205,
+        WP_SET_VERIFY = 60206,
+        WP_ODD_CONTROL = 60207,
+        WP_GET_BURNED_DISC_NUM = 60208,
+        WP_BURN_DISCINFO = 60209,
+        WP_GET_BURN_FLOW_STATUS = 60210,
+        WP_EJECT_ODD = 60211,
+        WP_BURN_CLEAR = 60212,
+        WP_DVD_NEED = 60213,
+        WP_ESTIMATE_BURN_SIZE = 60214,
+        WP_MOUNT_CONTROL = 60215,
+        WP_BURN_PREVIOUS_DISC = 60216,
+        WP_DUALLOAD_SELECT_OS = 60217,
+
+        //RESTORE_MSG wParam
+        WP_RESTORE_USERBACKUP = 60301,
+        WP_RESTORE_DUAL_LOAD = 60302,
+        WP_RESTORE_FACTORY = 60303,
+        WP_RESTORE_DUAL_SELECT_OS = 60304,
+        WP_PARTIAL_RESTORE = 60306,
+
+        //BURN_MODULE_MSG wParam (posted by the burning engine, also WM_COPYDATA wParam for the error text)
+        WP_DISC_BURN_PROGRESS = 60401,
+        WP_DISC_VERIFY_PROGRESS = 60402,
+        WP_DISC_BURN_REMAINING_TIME = 60403,
+        WP_DISC_BURN_ERROR = 60404,
+        WP_DISC_VERIFY_ERROR = 60405,
+        WP_DISC_BURN_MACHINE_FINISH = 60406,
+
+        //WM_COPYDATA wParam, UI to kernel
+        WP_SELECT_PARTITION = 60501,
+        WP_BACKUP_POINTNAME = 60502,
+        WP_RENAME_POINTNAME = 60503,
+        WP_SET_PASSWORD_HINT = 60504,
+
+        //KERNEL_SELF_MSG wParam
+        WP_ODD_HAVE_CHANGED = 61101,
+        WP_PARTITION_HAVE_CHANGED = 61102,
+
+        //OTHER_MSG wParam
+        WP_KERNELSTATUS = 61200,
+        WP_MOUNT_HIDPART = 61201,
+        WP_UNMOUNT_HIDPART = 61202,
+        WP_DELETE_PASSWORD = 61203,
+
+        //lParam and result values
+        LP_BURN_FACTORY_FULL = 1,
+        LP_BURN_FACTORY_HALF = 2,
+        LP_BURN_PREPARE_DATA = 1,
+        LP_BURN_START = 2,
+        LP_BURN_FAKE_START = 3,
+        LP_BURN_FLOW_PROCEEDING = 0,
+        LP_BURN_FLOW_FINISH = 1,
+        LP_DISC_ERROR_NOT_BLANK = 1,
+        LP_DISC_ERROR_UNBURNABLE = 2,
+        LP_DISC_ERROR_UNSUPPORT = 3,
+        LP_DISC_MEDIA_DVD_ROM = 4,
+        LP_DISC_ERROR_GET_DISC_MEDIA = 6,
+        LP_EnumWin7OrVistaOddError = 7,
+        LP_DISC_BURN_MACHINE_FINISH_MSG = 1,
+        LP_ODD_CONTROL_ON = 1,
+        LP_MOUNT = 1,
+        LP_DUALLOAD_NOT = 0,
+        LP_DUALLOAD_OSNAME_FIRST = 1,
+        LP_DUALLOAD_OSNAME_SECOND = 2,
+        LP_NONBITLOCKER_PARTITION = 0,
+        LP_BITLOCKER_PARTITION = 1,
+        VERIFY_YES = 1,
+        BURNWARNING_DISABLE = 0,
+        LOGSTATUS_ON = 1,
+        DISCCALCULATEFINISH_YES = 1,
+        ODDExist_No = 0,
+        ODDExist_Yes = 1
+    }
+}
