@@ -197,6 +197,22 @@ namespace eRecoveryKernel
 
 
         /// <summary>
+        /// this function is get optical drive nIndex from the burning engine's drive list.
+        /// </summary>
+        /// <param name="nIndex"></param>
+        /// <param name="DiscRecorder"></param>
+        /// <returns>0 when there is no such drive, otherwise the number of drives</returns>
+        public int GetDiscRecorder(int nIndex, ref IMAPI2.Interop.IDiscRecorder2 DiscRecorder)
+        {
+            MSBurningEngine.BurningEngineCore BECore = new MSBurningEngine.BurningEngineCore();
+            if (BECore.BM_Init() != 0)
+            {
+                return 0;
+            }
+            return BECore.GetDiscRecorder(nIndex, ref DiscRecorder);
+        }
+
+        /// <summary>
         /// this function is get folder size.
         /// </summary>
         /// <param name="szFolderPath"></param>
@@ -352,7 +368,7 @@ namespace eRecoveryKernel
             try
             {
                 // The key is read from HKEY_LOCAL_MACHINE and is never closed here.
-                RegistryKey Key = Registry.LocalMachine.OpenSubKey(szSubKeyPath);              
+                RegistryKey Key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(szSubKeyPath);              
                 if(Key != null)
                 {
                     RegKeyObj = Key.GetValue(szKeyName);
@@ -388,7 +404,7 @@ namespace eRecoveryKernel
             try
             {
                 // Same rules as GetRegistryKeyObj, but reads from HKEY_CURRENT_USER.
-                RegistryKey Key = Registry.CurrentUser.OpenSubKey(szSubKeyPath);
+                RegistryKey Key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(szSubKeyPath);
                 if (Key != null)
                 {
                     RegKeyObj = Key.GetValue(szKeyName);
@@ -433,7 +449,7 @@ namespace eRecoveryKernel
         {
             //1. if install path registry didt't exist set install path equal to default.
             //2. if registry exist set install path equal to install path registry.
-            RegistryKey Key = Registry.LocalMachine.OpenSubKey(@eRyConstants.REG_PATH_ERECOVERY, false);
+            RegistryKey Key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@eRyConstants.REG_PATH_ERECOVERY, false);
             // Returns false, leaving szeRyInstallPath unchanged, only when the eRecovery key
             // itself is missing.
             if (Key != null)

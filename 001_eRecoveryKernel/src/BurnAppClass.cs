@@ -1,4 +1,3 @@
-using Svc;
 using System;
 using System.Collections.Generic;
 using System.IO;

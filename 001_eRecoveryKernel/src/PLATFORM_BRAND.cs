@@ -9,6 +9,7 @@ namespace eRecoveryKernel
         ALRIRIO,
         GATEWAY,
         PELRAVO,
-        TELMETIX
+        TELMETIX,
+        CALMELIXBELL
     }
 }

@@ -329,7 +329,7 @@ namespace eRecoveryKernel
         /// </summary>
         public bool Launch3rdPartyTool()
         {
-            RegistryKey D2DActionRegKey = Registry.LocalMachine.OpenSubKey("SOFTWARE\\OEM\\D2DAction");
+            RegistryKey D2DActionRegKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\OEM\\D2DAction");
 
             if (null != D2DActionRegKey)
             {

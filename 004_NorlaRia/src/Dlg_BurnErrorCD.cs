@@ -99,7 +99,7 @@ namespace NorlaRia
             int taskbarHeight = 0;
             //to get the taskbar height.
             int taskBarHwnd = AlririoLib.eRyImport.FindWindow("Shell_TrayWnd", "");
-            AlririoLib.eRyImport.GetWindowRect(taskBarHwnd, ref  rectAppBounds);
+            AlririoLib.eRyImport.GetWindowRect(taskBarHwnd, out  rectAppBounds);
             taskbarHeight = rectAppBounds.bottom - rectAppBounds.top;
 
 

@@ -52,7 +52,7 @@ namespace NorlaRia
         {
             RECT rectTaskBar = new RECT();
             int hTaskBar = eRyImport.FindWindow("Shell_TrayWnd", "");
-            eRyImport.GetWindowRect((IntPtr)hTaskBar, out rectTaskBar);
+            eRyImport.GetWindowRect(hTaskBar, out rectTaskBar);
             int nTaskBarHeight = rectTaskBar.bottom - rectTaskBar.top;
 
             int nsMonitorWidth, nsMonitorHeight, ndlgMiniWidth, ndlgMiniHeight;

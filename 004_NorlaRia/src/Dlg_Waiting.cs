@@ -118,7 +118,7 @@ namespace NorlaRia
             //Check taskbar height
             AlririoLib.Struct.RECT rectTaskBar = new AlririoLib.Struct.RECT();
             int hwndTaskBar = eRyImport.FindWindow(@"Shell_TrayWnd", "");
-            eRyImport.GetWindowRect(hwndTaskBar, ref rectTaskBar);
+            eRyImport.GetWindowRect(hwndTaskBar, out rectTaskBar);
             int taskbarHeight = rectTaskBar.bottom - rectTaskBar.top;
             int maxDialogHorizontal;
             int maxDialogVertical;

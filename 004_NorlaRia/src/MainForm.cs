@@ -12,6 +12,7 @@ using AlririoLib;
 using AlririoLib.TextResource;
 using AlririoLib.Struct;
 using AlririoLib.ENUM;
+using ENUM = AlririoLib.ENUM;
 using AlririoLib.Brand_Class;
 using PasswordCenter;
 
@@ -844,7 +845,7 @@ namespace NorlaRia
                 // The notification center is enabled again when the window is destroyed or the
                 // loop quits.
                 case (int)SYSCOMMAND.WM_DESTROY:
-                    CommonFuncs.EnableNotificationCenter(true);
+                    Program.EnableNotificationCenter(true);
                     break;
 
                 case (int)SYSCOMMAND.WM_USER_TEST: //For Test UI

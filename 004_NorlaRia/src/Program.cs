@@ -148,9 +148,9 @@ namespace NorlaRia
                                 CloseRemindBurnFD(); //## Close RemindBurnFD.exe If ExpressBurn.exe is executing.
                                 // Marks the tool as running in the registry while the window is
                                 // open; line 134 clears the mark once Application.Run returns.
-                                CommonFuncs.EnableNotificationCenter(false);
+                                EnableNotificationCenter(false);
                                 Application.Run(new MainForm(BurnFuncEnum, MyBrand));
-                                CommonFuncs.EnableNotificationCenter(true);
+                                EnableNotificationCenter(true);
                             }
                             else
                             {

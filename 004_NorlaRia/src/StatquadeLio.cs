@@ -6,7 +6,7 @@ namespace NorlaRia
     /// Wraps the current STATE and groups it into flows, so callers test a flow rather than listing
     /// every state.
     /// </summary>
-    class StatquadeLio
+    class StateMachine
     {
         private STATE m_curState;
 
@@ -15,7 +15,7 @@ namespace NorlaRia
             get { return m_curState; }
             set { m_curState = value; }
         }
-        public StatquadeLio(STATE state)
+        public StateMachine(STATE state)
         {
             m_curState = state;
         }

@@ -235,7 +235,7 @@ namespace NorlaRia
         {
             AlririoLib.Struct.RECT taskbarPos = new AlririoLib.Struct.RECT();
             int taskbarHandle = AlririoLib.eRyImport.FindWindow("Shell_TrayWnd", "");
-            AlririoLib.eRyImport.GetWindowRect(taskbarHandle, ref taskbarPos);
+            AlririoLib.eRyImport.GetWindowRect(taskbarHandle, out taskbarPos);
             int taskbarHeight = taskbarPos.bottom - taskbarPos.top;
 
             int currentWidth, currentHeight;

@@ -82,7 +82,7 @@ namespace NorlaRia
         {
             RECT rect = new RECT();
             int plHandle = eRyImport.FindWindow("Shell_TrayWnd", "");
-            eRyImport.GetWindowRect(plHandle, ref rect);
+            eRyImport.GetWindowRect(plHandle, out rect);
             // Taskbar height, subtracted from the usable screen height below.
             int level = rect.bottom - rect.top;
 

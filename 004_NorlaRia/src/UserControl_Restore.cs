@@ -5,6 +5,8 @@ using System.Diagnostics;
 
 using System.Resources;
 using AlririoLib;
+using Struct = AlririoLib.Struct;
+using ENUM = AlririoLib.ENUM;
 using PasswordCenter;
 using System.Drawing;
 
@@ -132,7 +134,7 @@ namespace NorlaRia
         {
             Struct.RECT traybarRECT = new Struct.RECT();
             int hwndTaskbar = eRyImport.FindWindow("Shell_TrayWnd", "");
-            eRyImport.GetWindowRect(hwndTaskbar, ref traybarRECT);
+            eRyImport.GetWindowRect(hwndTaskbar, out traybarRECT);
             int nTraybarHeight = traybarRECT.bottom - traybarRECT.top;
 
             int minScreenW, minScreenH, standardW, standardH;

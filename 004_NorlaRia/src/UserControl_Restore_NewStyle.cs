@@ -8,6 +8,7 @@ using System.IO;
 using AlririoLib;
 using AlririoLib.ENUM;
 using AlririoLib.Struct;
+using Brand_Class = AlririoLib.Brand_Class;
 using AlririoLib.TextResource;
 using PasswordCenter;
 using Alririo.eRecovery.Svc;
@@ -202,7 +203,7 @@ namespace NorlaRia
             const int winHeight96 = 492;
             RECT trayWinRect = new RECT();
             int taskbarHandle = eRyImport.FindWindow("Shell_TrayWnd", "");
-            eRyImport.GetWindowRect(taskbarHandle, ref trayWinRect);
+            eRyImport.GetWindowRect(taskbarHandle, out trayWinRect);
             // The taskbar height is taken off the usable height, so the check fails earlier when
             // the taskbar is tall.
             int hTaskbarHeight = (trayWinRect.bottom - trayWinRect.top);

@@ -590,6 +590,10 @@ namespace MSBurningEngine
                         m_dwProgressCur += (long)ulTmpSize;
                         nProgressVal = (int)(m_dwProgressCur * 100 / m_dwProgressTotal);
 
+                        if (nProgressVal != m_iBurnProgress)
+                        {
+                            PostMessage((int)m_hwndeRy, (int)BM_MSG_ENUM.BURN_MODULE_MSG, new IntPtr((int)BM_MSG_ENUM.WP_DISC_VERIFY_PROGRESS), new IntPtr(nProgressVal));
+                        }
                         m_iBurnProgress = nProgressVal;
                     }
                     else

@@ -1,0 +1,24 @@
+namespace AlririoLib.ENUM
+{
+    /// <summary>
+    /// Window messages the UI sends, posts to itself or handles. The engine messages carry the
+    /// numbers of the engine's eRyMsg (001_eRecoveryKernel/src/eRyMsg.cs).
+    /// </summary>
+    public enum SYSCOMMAND
+    {
+        //Win32 messages
+        WM_DESTROY = 0x0002,
+        WM_QUIT = 0x0012,
+        // Posted to the engine window as the message id when the UI closes: WM_CLOSE, which the
+        // engine form's default window procedure turns into closing the engine.
+        SC_CLOSE = 0x0010,
+
+        //engine messages (eRyMsg)
+        WM_USER_ERYPIE = 1524,      //SYSTEMINFO_MSG
+        WM_USER_TEST2 = 1528,       //BURN_MSG
+
+        //UI messages
+        WM_USER_UISELF = 1529,      //the UI's own message (70000 step codes ...)
+        WM_USER_TEST = 1533         //test tool message (61300 / 61301)
+    }
+}

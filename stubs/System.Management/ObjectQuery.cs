@@ -1,0 +1,13 @@
+// Stand-in for System.Management.ObjectQuery (a WQL query text) on Linux/Mono.
+namespace System.Management
+{
+    public class ObjectQuery
+    {
+        public ObjectQuery(string query)
+        {
+            QueryString = query;
+        }
+
+        public string QueryString { get; set; }
+    }
+}

@@ -1,0 +1,230 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Threading;
+using System.Windows.Forms;
+using AlririoLib.Brand_Class;
+using AlririoLib.ENUM;
+using NorlaRia;
+using PasswordCenter;
+using Xunit;
+
+namespace NorlaRia.Tests
+{
+    /// <summary>
+    /// MainForm and its panels as Program joins them. Messages the UI posts to itself go through the
+    /// Win32 stand-in; the engine's replies (another process) are handed to the window that waits for
+    /// them, in the engine's format.
+    /// </summary>
+    public class UiFlowTests
+    {
+        private const int WM_COPYDATA = 0x4A, SYSTEMINFO_MSG = 1524, SYSTEMINFO_MODULE_MSG = 1525, BURN_MSG = 1528,
+            UISELF = 1529, BURN_MODULE_MSG = 1530, OTHER_MSG = 1531;
+
+        [Fact]
+        public void DriversDiscJob_GoesFromBackupPanelThroughDrivePageAndBurnToNextDiscDialog()
+        {
+            MainForm form = NewMainForm();
+            bool nextDiscAsked = false;
+            System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 100 };
+            user.Tick += (s, e) =>
+            {
+                foreach (Form open in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    if (open is Dlg_Waiting)
+                        Deliver(open, SYSTEMINFO_MSG, 60022, IntPtr.Zero);     // kernel: software disc status
+                    else if (open is eRYMessageBox)
+                        Find<Button>(open, null).PerformClick();                // AC warning: OK
+                    else if (open is Dlg_DiscFinish)
+                    {
+                        nextDiscAsked = true;
+                        Find<Button>(open, "button_OK").PerformClick();
+                    }
+                }
+            };
+            user.Start();
+            try
+            {
+                Find<Button>(form, "Btn_BackupApp").PerformClick();
+                UserControl_SelectODD selectODD = null;
+                Pump(() => (selectODD = Panels<UserControl_SelectODD>(form).FirstOrDefault()) != null && selectODD.Visible);
+
+                Deliver(selectODD, WM_COPYDATA, SYSTEMINFO_MODULE_MSG, "0_&E!_ROM_&E!_d_&E!_D:_&E!_0_&E!_DVD_ROM_&S#_3_&E!_Stand-in_&E!_d_&E!_E:_&E!_1_&E!_CD_BURNER");
+                Assert.Equal(ODD_ABILITY.CD_BURNER, selectODD.GetSelectedODDType());
+                Find<Button>(selectODD, "Btn_Burn").PerformClick();
+                Deliver(selectODD, BURN_MSG, 60209, (IntPtr)4);                  // kernel: the disc is burnable
+
+                UserControl_BurningProgress progress = null;
+                Pump(() => (progress = Panels<UserControl_BurningProgress>(form).FirstOrDefault()) != null && progress.Visible);
+                Assert.False(Find<Label>(form, "label_Backup").Enabled);
+                Deliver(progress, BURN_MODULE_MSG, 60401, (IntPtr)55);
+                Assert.Equal(55, Find<ProgressBar>(progress, "progressBar_Burn").Value);
+                Deliver(progress, BURN_MODULE_MSG, 60406, (IntPtr)1);              // kernel: disc finished
+
+                Pump(() => nextDiscAsked && Find<Label>(selectODD, "label_Status").Visible);
+                Assert.Equal(0, progress.nErrorCode);
+            }
+            finally
+            {
+                user.Stop();
+                CloseMainForm(form);
+            }
+        }
+
+        [Fact]
+        public void UiSelfMessages_RouteToThePanelAndStateTheyName()
+        {
+            MainForm form = NewMainForm();
+            try
+            {
+                Label backup = Find<Label>(form, "label_Backup"), restore = Find<Label>(form, "label_Restore");
+
+                // 70000/2: the progress page of a burn; navigation and closing are locked.
+                Deliver(form, UISELF, 70000, (IntPtr)2);
+                Assert.True(Panels<UserControl_BurningProgress>(form).Single().Visible);
+                Assert.False(backup.Enabled || restore.Enabled);
+                form.Close();
+                Assert.True(form.Visible && !form.IsDisposed);
+
+                // 70001 from the progress page when the disc ends with an error: the page keeps the
+                // engine's code and text for MainForm's error dialog.
+                UserControl_BurningProgress progress = Panels<UserControl_BurningProgress>(form).Single();
+                Deliver(progress, WM_COPYDATA, 60405, "line 1\r\nline 2");
+                Deliver(progress, BURN_MODULE_MSG, 60405, (IntPtr)517);
+                Assert.Equal(517, progress.nErrorCode);
+                Assert.False(progress.GetBurnFailedBoolValue);
+                Assert.Equal(new[] { "line 1", "line 2" }, progress.GetBurnErrorMsg);
+
+                // 70000/5 (DIALOG_CANCEL): back to the Backup panel, navigation unlocked.
+                Deliver(form, UISELF, 70000, (IntPtr)(int)FINISH_STATUS.DIALOG_CANCEL);
+                Assert.True(Panels<UserControl_Backup_NewStyle>(form).Single().Visible);
+                Assert.True(backup.Enabled && restore.Enabled);
+
+                // 70000/4: the password panel of a restore; 70003: the password was right, the
+                // restore flow (Restore label bold) goes on.
+                Deliver(form, UISELF, 70000, (IntPtr)4);
+                Assert.True(Panels<UserControl_ConfirmRestore>(form).Single().Visible);
+                Assert.True(restore.Font.Bold);
+                Deliver(form, UISELF, 70003, IntPtr.Zero);
+                Assert.False(Panels<UserControl_ConfirmRestore>(form).Single().Visible);
+                Assert.True(restore.Font.Bold && !backup.Font.Bold);
+            }
+            finally
+            {
+                CloseMainForm(form);
+            }
+        }
+
+        [Fact]
+        public void StateMachine_GroupsMainFormStatesIntoFlows()
+        {
+            Type stateMachine = typeof(MainForm).Assembly.GetType("NorlaRia.StateMachine");
+            Func<STATE, string, bool> flow = (state, test) =>
+                (bool)stateMachine.GetMethod(test).Invoke(Activator.CreateInstance(stateMachine, state), null);
+
+            foreach (STATE s in new[] { STATE.STATE_BACKUP_DVD, STATE.BACKUP_SELECT_ODD, STATE.BURN_DISC_PROCESSING })
+                Assert.True(flow(s, "bIsBackupFlow") && !flow(s, "bIsRestoreFlow"));
+            foreach (STATE s in new[] { STATE.STATE_RESTORE_DVD, STATE.STATE_RESTORE_EXTRACT })
+                Assert.True(flow(s, "bIsRestoreFlow") && !flow(s, "bIsBackupFlow"));
+            Assert.True(flow(STATE.STATE_SETTINGS, "bIsSettingsFlow") && !flow(STATE.STATE_SETTINGS, "bIsRestoreFlow"));
+            Assert.False(flow(STATE.STATE_WINRE_FUNC, "bIsBackupFlow") || flow(STATE.STATE_WINRE_FUNC, "bIsRestoreFlow") || flow(STATE.STATE_WINRE_FUNC, "bIsSettingsFlow"));
+        }
+
+        [Fact]
+        public void ResolutionCheck_RejectsAWindowLargerThanTheScreenAtThatDpi()
+        {
+            MainForm form = NewMainForm();
+            try
+            {
+                int width = SystemInformation.PrimaryMonitorSize.Width;
+                Assert.True(form.CheckResolutionSupported(48));
+                Assert.False(form.CheckResolutionSupported(96 * width / 776 + 96));
+            }
+            finally
+            {
+                CloseMainForm(form);
+            }
+        }
+
+        private static MainForm NewMainForm()
+        {
+            MainForm form = new MainForm(BURN_FUNC_ENUM.BASE_FUNC, CBrandBase.GetBrandFnObj(0));
+            form.Show();
+            Application.DoEvents();
+            return form;
+        }
+
+        private static void CloseMainForm(MainForm form)
+        {
+            Deliver(form, UISELF, 70000, (IntPtr)(int)FINISH_STATUS.DIALOG_CANCEL);
+            form.Close();
+            form.Dispose();
+        }
+
+        private static IEnumerable<T> Panels<T>(MainForm form) where T : Control
+        {
+            return form.Controls[0].Controls.OfType<T>();
+        }
+
+        /// <summary>The named control, or with no name the first button.</summary>
+        private static T Find<T>(Control root, string name) where T : Control
+        {
+            if (name == null)
+                return All(root).OfType<T>().First();
+            return (T)root.Controls.Find(name, true)[0];
+        }
+
+        private static IEnumerable<Control> All(Control root)
+        {
+            foreach (Control c in root.Controls)
+            {
+                yield return c;
+                foreach (Control d in All(c))
+                    yield return d;
+            }
+        }
+
+        private static void Pump(Func<bool> done)
+        {
+            DateTime end = DateTime.Now.AddSeconds(20);
+            while (!done())
+            {
+                Assert.True(DateTime.Now < end, "timed out");
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+        }
+
+        private static void Deliver(Control target, int msg, int wParam, IntPtr lParam)
+        {
+            object[] args = { Message.Create(target.Handle, msg, (IntPtr)wParam, lParam) };
+            typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, args);
+        }
+
+        /// <summary>WM_COPYDATA as the engine sends it: a BinaryFormatter string in a COPYDATASTRUCT.</summary>
+        private static void Deliver(Control target, int msg, int wParam, string text)
+        {
+            MemoryStream ms = new MemoryStream();
+            new BinaryFormatter().Serialize(ms, text);
+            byte[] data = ms.ToArray();
+            IntPtr buffer = Marshal.AllocHGlobal(data.Length), cds = Marshal.AllocHGlobal(IntPtr.Size * 3);
+            try
+            {
+                Marshal.Copy(data, 0, buffer, data.Length);
+                Marshal.WriteIntPtr(cds, 0, IntPtr.Zero);
+                Marshal.WriteInt32(cds, IntPtr.Size, data.Length);
+                Marshal.WriteIntPtr(cds, IntPtr.Size * 2, buffer);
+                Deliver(target, msg, wParam, cds);
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(buffer);
+                Marshal.FreeHGlobal(cds);
+            }
+        }
+    }
+}
