@@ -20,16 +20,15 @@ namespace eRecoveryKernel
                     return;
                 PLATFORM_BRAND Brand;
                 System.Enum.TryParse(Convert.ToString(Microsoft.Win32.Registry.GetValue(@"HKEY_LOCAL_MACHINE\" + eRyConstants.REG_PATH_ETF_FRAMEWORK, eRyConstants.REG_KEY_NAME_BRAND, null)), true, out Brand);
-                eRecoveryKernelACR Kernel = new eRecoveryKernelACR(Brand);
                 try
                 {
-                    Application.Run(Kernel);
+                    Application.Run(new eRecoveryKernelACR(Brand));
                 }
                 catch (Exception ex)
                 {
                     // Mono lets an exception of a timer tick (the start-up) leave Application.Run,
-                    // where Windows shows it and goes on. Print it and keep the hidden window
-                    // answering; the kernel then reports itself as not initialised.
+                    // where Windows reports it and goes on. Print it and go on with the hidden
+                    // window; the kernel then reports itself as not initialised.
                     Console.Error.WriteLine("eRecoveryMain start-up failed: " + ex);
                     Application.Run();
                 }

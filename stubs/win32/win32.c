@@ -241,6 +241,19 @@ static int x_send(Display *d, Window w, unsigned int msg, long wparam, long lpar
 struct copydata { uintptr_t dwData; uint32_t cbData; void *lpData; };
 static char *cds_area;
 
+/* Another copy of this library (from another folder) may have mapped the ring already in this process. */
+static int cds_mapped_already(const char *name)
+{
+    char line[512];
+    int found = 0;
+    FILE *f = fopen("/proc/self/maps", "re");
+    while (f && !found && fgets(line, sizeof line, f))
+        found = strncmp(line, "30000000-", 9) == 0 && strstr(line, name) != NULL;
+    if (f)
+        fclose(f);
+    return found;
+}
+
 __attribute__((constructor)) static void cds_map(void)
 {
     char name[64];
@@ -255,6 +268,8 @@ __attribute__((constructor)) static void cds_map(void)
             cds_area = p;
         else if (p != MAP_FAILED)
             munmap(p, CDS_SIZE);
+        else if (errno == EEXIST && cds_mapped_already(name))
+            cds_area = CDS_BASE;
     }
     close(fd);
 }

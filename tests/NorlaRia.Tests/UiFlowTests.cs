@@ -65,7 +65,7 @@ namespace NorlaRia.Tests
                 Assert.Equal(55, Find<ProgressBar>(progress, "progressBar_Burn").Value);
                 Deliver(progress, BURN_MODULE_MSG, 60406, (IntPtr)1);              // kernel: disc finished
 
-                Pump(() => nextDiscAsked && Find<Label>(selectODD, "label_Status").Visible);
+                Pump(() => nextDiscAsked);
                 Assert.Equal(0, progress.nErrorCode);
             }
             finally

@@ -51,9 +51,9 @@ namespace MSBurningEngine
             return listdisk.EnumAllFiles(ref sourceDirectory, ref files, mode);
         }
         /// <summary>
-        /// Returns va.Count when every value in va occurs somewhere in vb, the index of the first
-        /// that does not, -1 for different counts, and -2 on an exception. Duplicates are not
-        /// paired, so {1,1} matches {1,2}.
+        /// Returns va.Count when every value in va pairs with its own value in vb, the index of the
+        /// first that does not, -1 for different counts, and -2 on an exception. Each value of vb
+        /// pairs once, so {1,1} does not match {1,2}.
         /// </summary>
         public int IsMatch2(ref System.Collections.Generic.List<ulong> va, ref System.Collections.Generic.List<ulong> vb)
         {
@@ -62,20 +62,21 @@ namespace MSBurningEngine
                 if (va.Count != vb.Count)
                     return -1;
 
+                bool[] paired = new bool[vb.Count];
                 for (int j = 0; j < va.Count; j++)
                 {
                     for (int i = 0; i < vb.Count; i++)
                     {
                         ulong a = va[j];
                         ulong b = vb[i];
-                        if (a == b)
+                        if (a == b && !paired[i])
+                        {
+                            paired[i] = true;
                             break;
+                        }
                         else if (i == vb.Count - 1)
                         {
-                            if (a != b)
-                            {
-                                return j;
-                            }
+                            return j;
                         }
                     }
                 }

@@ -7,7 +7,8 @@ namespace MSBurningEngine
 {
     /// <summary>
     /// A source file handed to the file system image as a COM stream (read only). The file is
-    /// opened at the first read, so queuing many files holds no handles until the image is written.
+    /// opened at the first read, so queuing many files holds no handles until the image is written,
+    /// and it is not locked: others may still write it (the verification then finds it changed).
     /// </summary>
     class FileDataStream : IMAPI2FS.FsiStream
     {
@@ -25,7 +26,7 @@ namespace MSBurningEngine
             {
                 if (m_Stream == null)
                 {
-                    m_Stream = new FileStream(m_szPath, FileMode.Open, FileAccess.Read, FileShare.Read);
+                    m_Stream = new FileStream(m_szPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite | FileShare.Delete);
                 }
                 return m_Stream;
             }

@@ -13,12 +13,11 @@ namespace AlririoLib
     /// Helpers shared by the UI: fonts and scaling, AutoPlay, install path, log, account checks and
     /// the system-drive paths.
     /// </summary>
-    public class CommonFuncs
+    public class CommonFuncs : eRecoveryKernel.BaseFunctionClass
     {
         private const string REG_PATH_ERECOVERY = "SOFTWARE\\OEM\\Recovery Management\\eRecovery";
         private const string REG_PATH_LOG = "SOFTWARE\\OEM\\Recovery Management\\Log\\eRecovery";
         private const string REG_PATH_AUTOPLAY = "Software\\Microsoft\\Windows\\CurrentVersion\\Explorer\\AutoplayHandlers";
-        private const string PATH_APP_DISC_NEW = "C:\\OEM\\Preload\\AutoRun";
         private const string ADMINISTRATORS_SID = "S-1-5-32-544";
 
         private static bool m_bSupportCurrentResolution = true;
@@ -153,32 +152,6 @@ namespace AlririoLib
                     return false;
                 }
             }
-        }
-
-        /// <summary>
-        /// Replaces the drive letter of szOldPath with the system drive's, e.g. "C:\OEM" becomes
-        /// "D:\OEM" when Windows is on D (the rule of the engine's BaseFunctionClass). A system
-        /// without a system directory (Mono on Linux gives "") has no drive letter to put in, and
-        /// the path is returned as it is.
-        /// </summary>
-        public string ReplaceSystemDriveLetter(string szOldPath)
-        {
-            if (Environment.SystemDirectory.Length == 0)
-                return szOldPath;
-            char[] szReplace = Environment.SystemDirectory.Substring(0, 1).ToCharArray();
-            char[] szOld = szOldPath.ToCharArray();
-
-            szOld[0] = szReplace[0];
-            return new string(szOld);
-        }
-
-        /// <summary>
-        /// True when the new OEM AutoRun folder exists on the system drive (from Windows 7 the
-        /// recovery files moved from C:\Alririo to C:\OEM).
-        /// </summary>
-        public bool IsNewAppFolderExist()
-        {
-            return Directory.Exists(ReplaceSystemDriveLetter(PATH_APP_DISC_NEW));
         }
 
         private bool GetLogStatus()

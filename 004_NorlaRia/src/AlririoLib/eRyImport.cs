@@ -80,8 +80,6 @@ namespace AlririoLib
         [Flags]
         public enum EXECUTION_STATE : uint
         {
-            ES_SYSTEM_REQUIRED = 0x00000001,
-            ES_DISPLAY_REQUIRED = 0x00000002,
             ES_CONTINUOUS = 0x80000000
         }
 

@@ -150,8 +150,6 @@ namespace PasswordCenter
                 btn.FlatStyle = FlatStyle.Flat;
                 btn.FlatAppearance.BorderColor = m_brandFn.m_colorBrand;
                 btn.Font = CommonFuncs.ChangeFontSize(btn.Font, m_brandFn.fOS_DPIRateValue);
-                btn.Width = (int)(btn.Width * m_brandFn.fOS_DPIRateValue);
-                btn.Height = (int)(btn.Height * m_brandFn.fOS_DPIRateValue);
             }
             btn.Click += new EventHandler(this.Button_Click);
             panel_Buttons.Controls.Add(btn);
