@@ -186,7 +186,10 @@ namespace IMAPI2Stub
             Directory.Move(temp, VolumeFolder);
         }
 
-        /// <summary>"\sub\a.txt;1" on the disc as "sub/a.txt" under a host folder.</summary>
+        /// <summary>
+        /// "\sub\a.txt;1" on the disc as "sub/a.txt" under a host folder; a name without
+        /// extension ("bootmgr." as DiscUtils reads it) loses its dot.
+        /// </summary>
         private static string HostPath(string discPath)
         {
             int version = discPath.IndexOf(';');
@@ -194,7 +197,7 @@ namespace IMAPI2Stub
             {
                 discPath = discPath.Substring(0, version);
             }
-            return discPath.TrimStart('\\').Replace('\\', '/');
+            return discPath.TrimStart('\\').TrimEnd('.').Replace('\\', '/');
         }
 
         private static string Relative(string root, string path)

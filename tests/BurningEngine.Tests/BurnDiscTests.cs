@@ -48,7 +48,7 @@ namespace BurningEngine.Tests
             Directory.Delete(m_Dir, true);
         }
 
-        /// <summary>Receives the engine's messages; optionally rewrites a file at the first progress post.</summary>
+        /// <summary>Receives the engine's messages; optionally appends to a file at the first progress post.</summary>
         private class KernelWindow : Form
         {
             public readonly List<int[]> Messages = new List<int[]>();
@@ -61,7 +61,7 @@ namespace BurningEngine.Tests
                     Messages.Add(new int[] { m.WParam.ToInt32(), m.LParam.ToInt32() });
                     if (m.WParam.ToInt32() == WP_DISC_BURN_PROGRESS && FileToChange != null)
                     {
-                        File.WriteAllText(FileToChange, "changed while burning");
+                        File.AppendAllText(FileToChange, ", changed while burning");
                         FileToChange = null;
                     }
                     return;
@@ -127,7 +127,7 @@ namespace BurningEngine.Tests
         /// may pair with one disc file only.
         /// </summary>
         [Theory]
-        [InlineData("readme.txt")]
+        [InlineData("sub/image.swm")]
         [InlineData("sub/copy.txt")]
         public void VerifyReportsASourceFileChangedDuringTheBurn(string changedFile)
         {

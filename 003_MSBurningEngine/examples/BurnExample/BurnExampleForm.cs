@@ -132,10 +132,10 @@ namespace BurnExample
             base.WndProc(ref m);
         }
 
-        /// <summary>Keeps the result on screen for two seconds, then closes.</summary>
-        private void Finish(int nExitCode)
+        /// <summary>Keeps the result on screen for two seconds, then closes; exit status 0 only when burned and verified.</summary>
+        private void Finish(int nResult)
         {
-            ExitCode = nExitCode;
+            ExitCode = (nResult == 0) ? 0 : 1;
             Timer timer = new Timer();
             timer.Interval = 2000;
             timer.Tick += delegate { timer.Stop(); Close(); };
