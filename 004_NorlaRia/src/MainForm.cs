@@ -251,12 +251,12 @@ namespace NorlaRia
             string InstallDir = commonFuncs.GetInstallPath();//Get install path
             ProcessStartInfo startInfo = new ProcessStartInfo();
             startInfo.WorkingDirectory = InstallDir;
-            startInfo.FileName = Path.Combine(InstallDir, "eRecoveryMain.exe");
+            startInfo.FileName = InstallDir + "\\eRecoveryMain.exe";
 
             if (!System.IO.File.Exists(startInfo.FileName))
             {
                 startInfo.WorkingDirectory = Environment.CurrentDirectory;
-                startInfo.FileName = Path.Combine(Environment.CurrentDirectory, "eRecoveryMain.exe");
+                startInfo.FileName = Environment.CurrentDirectory + "\\eRecoveryMain.exe";
             }
 
             Process.Start(startInfo);
