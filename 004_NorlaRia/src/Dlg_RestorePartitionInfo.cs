@@ -1,9 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
-using System.IO;
-using System.Runtime.InteropServices;
-using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
 using AlririoLib;
 using AlririoLib.Brand_Class;
@@ -71,7 +68,7 @@ namespace NorlaRia
         {
             if (m.Msg == (int)eRyImport.WM.WM_COPYDATA && m.WParam.ToInt32() == (int)eRyImport.CommandWParam.RESTORE_PARTITION_INFO_DATA)
             {
-                ShowPartitionInfo(ReceiveMessageString(m.LParam));
+                ShowPartitionInfo(new CommonFuncs().ReceiveMessageString(m.LParam));
             }
             base.WndProc(ref m);
         }
@@ -82,21 +79,6 @@ namespace NorlaRia
             label_Disk.Text = szFields[0];
             label_Partition.Text = szFields[1];
             label_Size.Text = szFields[2];
-        }
-
-        /// <summary>
-        /// The string the engine sent with WM_COPYDATA; the engine writes it with BinaryFormatter.
-        /// The data is copied out while the message is handled, since the sender owns it.
-        /// </summary>
-        private static string ReceiveMessageString(IntPtr lParam)
-        {
-            eRyImport.COPYDATASTRUCT cds = (eRyImport.COPYDATASTRUCT)Marshal.PtrToStructure(lParam, typeof(eRyImport.COPYDATASTRUCT));
-            byte[] buffer = new byte[cds.cbData];
-            Marshal.Copy(cds.lpData, buffer, 0, buffer.Length);
-            using (MemoryStream ms = new MemoryStream(buffer))
-            {
-                return new BinaryFormatter().Deserialize(ms).ToString();
-            }
         }
 
         private void button_OK_Click(object sender, EventArgs e)

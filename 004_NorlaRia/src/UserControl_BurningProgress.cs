@@ -3,9 +3,6 @@ namespace NorlaRia
     using System;
     using System.ComponentModel;
     using System.Drawing;
-    using System.IO;
-    using System.Runtime.InteropServices;
-    using System.Runtime.Serialization.Formatters.Binary;
     using System.Windows.Forms;
     using AlririoLib;
     using AlririoLib.ENUM;
@@ -53,14 +50,6 @@ namespace NorlaRia
         public int nErrorCode = 0;
         private string[] m_szBurnErrorMsg = new string[0];
         private bool m_bBurnFailed = false;
-
-        [StructLayout(LayoutKind.Sequential)]
-        private struct COPYDATASTRUCT
-        {
-            public IntPtr dwData;
-            public int cbData;
-            public IntPtr lpData;
-        }
 
         public UserControl_BurningProgress(int eRyMainHwnd, IntPtr mainUIHandle, bool bShowVerify, bool isBackup, int nDisc, bool bTestUI, CBrandBase brandFn)
         {
@@ -142,7 +131,7 @@ namespace NorlaRia
                     // The error text comes before the error message itself.
                     if (msg.WParam.ToInt32() == BURN_MODULE_BURN_ERROR || msg.WParam.ToInt32() == BURN_MODULE_VERIFY_ERROR)
                     {
-                        m_szBurnErrorMsg = ReceiveMessageString(msg.LParam).Split(new string[] { "\r\n", "\n" }, StringSplitOptions.None);
+                        m_szBurnErrorMsg = new CommonFuncs().ReceiveMessageString(msg.LParam).Split(new string[] { "\r\n", "\n" }, StringSplitOptions.None);
                     }
                     break;
                 case WM_ERY_BURN_MODULE:
@@ -195,18 +184,6 @@ namespace NorlaRia
         private void NotifyDiscFinish()
         {
             eRyImport.PostMessage(m_MainUIHandle.ToInt32(), (uint)SYSCOMMAND.WM_USER_UISELF, CHILD_WINDOW_TYPE_BURN_FINISH, m_bBackup ? 0 : 1);
-        }
-
-        private string ReceiveMessageString(IntPtr lParam)
-        {
-            COPYDATASTRUCT cds = (COPYDATASTRUCT)Marshal.PtrToStructure(lParam, typeof(COPYDATASTRUCT));
-            byte[] buffer = new byte[cds.cbData];
-            Marshal.Copy(cds.lpData, buffer, 0, buffer.Length);
-            // The engine serializes the string with BinaryFormatter.
-            using (MemoryStream ms = new MemoryStream(buffer))
-            {
-                return new BinaryFormatter().Deserialize(ms).ToString();
-            }
         }
 
         protected override void Dispose(bool disposing)

@@ -4,9 +4,6 @@ namespace NorlaRia
     using System.Collections.Generic;
     using System.ComponentModel;
     using System.Drawing;
-    using System.IO;
-    using System.Runtime.InteropServices;
-    using System.Runtime.Serialization.Formatters.Binary;
     using System.Windows.Forms;
     using AlririoLib;
     using AlririoLib.ENUM;
@@ -63,14 +60,6 @@ namespace NorlaRia
         // disc) comes from MainForm while the progress page is shown.
         private bool m_bBurnStarted = false;
         private bool m_bBurnBackup = true;
-
-        [StructLayout(LayoutKind.Sequential)]
-        private struct COPYDATASTRUCT
-        {
-            public IntPtr dwData;
-            public int cbData;
-            public IntPtr lpData;
-        }
 
         public UserControl_SelectODD(int eRyMainHwnd, IntPtr mainUIHandle, bool bBackup, int nPR, int nBackupDVD_Remind, int nRestoreDVD_Remind, CBrandBase brandFn)
             : this(eRyMainHwnd, mainUIHandle, bBackup, nPR, nBackupDVD_Remind, nRestoreDVD_Remind, 0, 0, 0, brandFn, false, 0, 0)
@@ -182,7 +171,7 @@ namespace NorlaRia
                 case WM_COPYDATA:
                     if (msg.WParam.ToInt32() == WM_ERY_KERNEL_REPLY_DATA)
                     {
-                        SetODDList(ReceiveMessageString(msg.LParam));
+                        SetODDList(new CommonFuncs().ReceiveMessageString(msg.LParam));
                     }
                     break;
                 case (int)SYSCOMMAND.WM_USER_TEST2:
@@ -232,18 +221,6 @@ namespace NorlaRia
                 comboBox_ODD.SelectedIndex = 0;
             }
             Btn_Burn.Enabled = comboBox_ODD.Items.Count > 0 && !m_bBurnStarted;
-        }
-
-        private string ReceiveMessageString(IntPtr lParam)
-        {
-            COPYDATASTRUCT cds = (COPYDATASTRUCT)Marshal.PtrToStructure(lParam, typeof(COPYDATASTRUCT));
-            byte[] buffer = new byte[cds.cbData];
-            Marshal.Copy(cds.lpData, buffer, 0, buffer.Length);
-            // The engine serializes the string with BinaryFormatter.
-            using (MemoryStream ms = new MemoryStream(buffer))
-            {
-                return new BinaryFormatter().Deserialize(ms).ToString();
-            }
         }
 
         /// <summary>

@@ -83,17 +83,6 @@ namespace AlririoLib
             ES_CONTINUOUS = 0x80000000
         }
 
-        /// <summary>
-        /// Win32 COPYDATASTRUCT, the lParam of WM_COPYDATA.
-        /// </summary>
-        [StructLayout(LayoutKind.Sequential)]
-        public struct COPYDATASTRUCT
-        {
-            public IntPtr dwData;
-            public int cbData;
-            public IntPtr lpData;
-        }
-
         public enum ShowCommands
         {
             SW_SHOWNORMAL = 1,

@@ -1,8 +1,5 @@
 using System;
 using System.Drawing;
-using System.IO;
-using System.Runtime.InteropServices;
-using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
 using AlririoLib;
 using AlririoLib.ENUM;
@@ -140,43 +137,13 @@ namespace PasswordCenter
         }
 
         /// <summary>
-        /// Sends "password_&amp;E!_hint" to the engine as WM_COPYDATA. The engine reads the data
-        /// back with BinaryFormatter, so the string is serialized the same way. SendMessage returns
-        /// after the engine has handled it; the buffers stay pinned until then.
+        /// Sends "password_&amp;E!_hint" to the engine as WM_COPYDATA, in the engine's own format
+        /// (BaseFunctionClass.SendMessageString).
         /// </summary>
         private void SendPasswordToEngine(string sPassword, string sHint)
         {
             int hKernel = eRyImport.FindWindow((string)null, ENGINE_WINDOW_TITLE);
-
-            byte[] data;
-            using (MemoryStream ms = new MemoryStream())
-            {
-                new BinaryFormatter().Serialize(ms, sPassword + PASSWORD_HINT_SEPARATOR + sHint);
-                data = ms.ToArray();
-            }
-
-            GCHandle gchData = GCHandle.Alloc(data, GCHandleType.Pinned);
-            try
-            {
-                eRyImport.COPYDATASTRUCT cds = new eRyImport.COPYDATASTRUCT();
-                cds.dwData = IntPtr.Zero;
-                cds.cbData = data.Length;
-                cds.lpData = gchData.AddrOfPinnedObject();
-
-                GCHandle gchCds = GCHandle.Alloc(cds, GCHandleType.Pinned);
-                try
-                {
-                    eRyImport.SendMessage(hKernel, (uint)eRyImport.WM.WM_COPYDATA, (int)eRyImport.CommandWParam.SET_PASSWORD_HINT, gchCds.AddrOfPinnedObject());
-                }
-                finally
-                {
-                    gchCds.Free();
-                }
-            }
-            finally
-            {
-                gchData.Free();
-            }
+            new CommonFuncs().SendMessageString(hKernel, (int)eRyImport.CommandWParam.SET_PASSWORD_HINT, sPassword + PASSWORD_HINT_SEPARATOR + sHint);
         }
 
         private void InitializeComponent()
