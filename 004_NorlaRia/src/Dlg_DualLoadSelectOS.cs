@@ -8,10 +8,11 @@ using AlririoLib.Brand_Class;
 namespace NorlaRia
 {
     /// <summary>
-    /// On a computer with more than one operating system, lets the user choose the one to restore.
-    /// There is one choice per operating system, numbered from 1; the boot default is chosen
-    /// first. OK tells the engine the chosen number (kRestoreSelectOS, 1 = first OS, 2 = second
-    /// OS), so that the restore posted afterwards restores that system.
+    /// On a dual-load computer, lets the user choose the operating system to restore. The two
+    /// choices are named by the types the engine reports for the first and the second system
+    /// (OS_ENUM: XP 1, Vista 2, Win7 3); the first is chosen at the start. OK tells the engine the
+    /// chosen system (kRestoreSelectOS, 1 = first OS, 2 = second OS), so that the restore posted
+    /// afterwards restores that system.
     /// </summary>
     public class Dlg_DualLoadSelectOS : Form
     {
@@ -25,7 +26,7 @@ namespace NorlaRia
         private Button button_OK;
         private Button button_Cancel;
 
-        public Dlg_DualLoadSelectOS(int kernelHandle, int nOSNumber, int nBootDefaultOS, CBrandBase brandFn)
+        public Dlg_DualLoadSelectOS(int kernelHandle, int nFirstOS, int nSecondOS, CBrandBase brandFn)
         {
             InitializeComponent();
             // The scaling mode follows MainForm's resolution check, as on the other dialogs.
@@ -33,30 +34,24 @@ namespace NorlaRia
 
             m_KernelHandle = kernelHandle;
             m_brandFn = brandFn;
-            AddOSChoices(nOSNumber, nBootDefaultOS);
+            AddOSChoices(nFirstOS, nSecondOS);
             SetUIStyle();
         }
 
-        /// <summary>
-        /// A boot default outside 1..nOSNumber leaves the first system chosen.
-        /// </summary>
-        private void AddOSChoices(int nOSNumber, int nBootDefaultOS)
+        private void AddOSChoices(int nFirstOS, int nSecondOS)
         {
             ComponentResourceManager resources = new ComponentResourceManager(typeof(Dlg_DualLoadSelectOS));
             string szChoiceText = resources.GetString("radioButton_OS.Text");
+            int[] nOSTypes = { nFirstOS, nSecondOS };
 
-            for (int i = 1; i <= nOSNumber; i++)
+            for (int i = 1; i <= nOSTypes.Length; i++)
             {
                 RadioButton radioButton_OS = new RadioButton();
                 radioButton_OS.AutoSize = true;
-                radioButton_OS.Text = string.Format(szChoiceText, i);
+                radioButton_OS.Text = string.Format(szChoiceText, i, resources.GetString("OSName_" + nOSTypes[i - 1]));
                 radioButton_OS.Tag = i;
-                radioButton_OS.Checked = (i == nBootDefaultOS);
+                radioButton_OS.Checked = (i == 1);
                 panel_OS.Controls.Add(radioButton_OS);
-            }
-            if (panel_OS.Controls.Count > 0 && GetSelectedOS() == 0)
-            {
-                ((RadioButton)panel_OS.Controls[0]).Checked = true;
             }
         }
 

@@ -1029,9 +1029,9 @@ namespace NorlaRia
                     dlg.ShowDialog(this);
                     DialogResult dlgResult = dlg.DialogResult;
                     // Yes restarts the burn on the drive panel with the same backup or restore
-                    // kind. Any other answer sends the engine back, reports 60013 with LParam 1
-                    // for backups, and posts DIALOG_CANCEL to this form through the 70000 path. It
-                    // also turns AutoPlay back on.
+                    // kind. Any other answer unmounts a backup's hidden partition, sends the engine
+                    // back, reports 60013 with LParam 1 for backups, and posts DIALOG_CANCEL to this
+                    // form through the 70000 path. It also turns AutoPlay back on.
                     if (dlgResult == DialogResult.Yes)
                     {
                         eRyImport.PostMessage(eRyMainHwnd, (uint)SYSCOMMAND.WM_USER_TEST2, (int)BURN_INFO_CODE.SET_BURNING_RESTART, 0);
@@ -1042,6 +1042,10 @@ namespace NorlaRia
                     }
                     else
                     {
+                        if (bIsBackupFunc == true)
+                        {
+                            eRyImport.PostMessage(eRyMainHwnd, (uint)SYSCOMMAND.WM_USER_TEST2, (int)BURN_INFO_CODE.MOUNT_HIDE_PARTITION, 0);
+                        }
                         eRyImport.PostMessage(eRyMainHwnd, (uint)SYSCOMMAND.WM_USER_TEST2, (int)BURN_INFO_CODE.SET_UISELF_UP, 0);
                         if (bIsBackupFunc == true)
                         {
@@ -1068,6 +1072,10 @@ namespace NorlaRia
                     }
                     else
                     {
+                        if (bIsBackupFunc == true)
+                        {
+                            eRyImport.PostMessage(eRyMainHwnd, (uint)SYSCOMMAND.WM_USER_TEST2, (int)BURN_INFO_CODE.MOUNT_HIDE_PARTITION, 0);
+                        }
                         eRyImport.PostMessage(eRyMainHwnd, (uint)SYSCOMMAND.WM_USER_TEST2, (int)BURN_INFO_CODE.SET_UISELF_UP, 0);
                         if (bIsBackupFunc == true)
                         {
@@ -1091,6 +1099,10 @@ namespace NorlaRia
                     SetUITop();
                     Dlg_BurnSuccess dlg = new Dlg_BurnSuccess(intptrLayer.ToInt32(), bIsBackupFunc, m_brandFn);
                     dlg.ShowDialog(this);
+                    if (bIsBackupFunc == true)
+                    {
+                        eRyImport.PostMessage(eRyMainHwnd, (uint)SYSCOMMAND.WM_USER_TEST2, (int)BURN_INFO_CODE.MOUNT_HIDE_PARTITION, 0);
+                    }
                     eRyImport.PostMessage(eRyMainHwnd, (uint)SYSCOMMAND.WM_USER_TEST2, (int)BURN_INFO_CODE.SET_UISELF_UP, 0);
                     if (bIsBackupFunc == true)
                     {
@@ -1100,6 +1112,7 @@ namespace NorlaRia
                         userControl_Backup.tipIconVisibleValue = false;
                     }
                     commonFuncs.SetAuToPlayEnable(true);//Add for StateMachine                   
+                    eRyImport.PostMessage(this.Handle.ToInt32(), (int)SYSCOMMAND.WM_USER_UISELF, 70000, (int)FINISH_STATUS.DIALOG_CANCEL);
 
                 }
                 else
@@ -1126,6 +1139,10 @@ namespace NorlaRia
                     }
                     else
                     {
+                        if (bIsBackupFunc == true)
+                        {
+                            eRyImport.PostMessage(eRyMainHwnd, (uint)SYSCOMMAND.WM_USER_TEST2, (int)BURN_INFO_CODE.MOUNT_HIDE_PARTITION, 0);
+                        }
                         eRyImport.PostMessage(eRyMainHwnd, (uint)SYSCOMMAND.WM_USER_TEST2, (int)BURN_INFO_CODE.SET_UISELF_UP, 0);
                         if (bIsBackupFunc == true)
                         {

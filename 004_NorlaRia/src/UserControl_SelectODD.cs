@@ -22,11 +22,18 @@ namespace NorlaRia
         private const int WM_ERY_KERNEL_REPLY_DATA = 1525;      // SYSTEMINFO_MODULE_MSG, WM_COPYDATA wParam
         private const int KERNEL_APICODE_GET_ODDINFO = 60002;
         private const int KERNEL_APICODE_REGISTERHANDLE = 60003;
+        private const int KERNEL_APICODE_SET_BURN_WARNING = 60013;
         private const int BURN_APICODE_APPLICATION_START = 60203;
         private const int BURN_APICODE_FACTORY_START = 60204;
         private const int BURN_APICODE_DRIVEID = 60205;
         private const int BURN_APICODE_SET_VERIFY = 60206;
         private const int BURN_APICODE_DISCINFO = 60209;
+        private const int BURN_APICODE_CLEAR = 60212;
+        private const int BURN_APICODE_MOUNT_CONTROL = 60215;
+        private const int DISC_READY = 4;
+        private const int MOUNT = 1;
+        private const int UNMOUNT = 0;
+        private const int BURN_WARNING_CANCELLED = 1;
         private const int BURN_PREPARE_DATA = 1;
         private const int BURN_START = 2;
         private const int VERIFY_YES = 1;
@@ -60,6 +67,8 @@ namespace NorlaRia
         // disc) comes from MainForm while the progress page is shown.
         private bool m_bBurnStarted = false;
         private bool m_bBurnBackup = true;
+        // The engine may answer one disc check twice; only the first answer is acted on.
+        private bool m_bDiscChecking = false;
 
         public UserControl_SelectODD(int eRyMainHwnd, IntPtr mainUIHandle, bool bBackup, int nPR, int nBackupDVD_Remind, int nRestoreDVD_Remind, CBrandBase brandFn)
             : this(eRyMainHwnd, mainUIHandle, bBackup, nPR, nBackupDVD_Remind, nRestoreDVD_Remind, 0, 0, 0, brandFn, false, 0, 0)
@@ -107,8 +116,8 @@ namespace NorlaRia
         private void SetUIStyle()
         {
             label_Title.ForeColor = m_BrandFn.m_colorBrand;
-            label_DiscNeed.Text = label_DiscNeed.Text.Replace("%s", nBackupDVD_Remind.ToString());
-            label_HidePart.Text = label_HidePart.Text.Replace("%s", nHidePartBackupDVD_Remind.ToString());
+            label_DiscNeed.Text = label_DiscNeed.Text.Replace("%s", GetDiscNeedText(nBackupDVD_Remind));
+            label_HidePart.Text = label_HidePart.Text.Replace("%s", GetDiscNeedText(nHidePartBackupDVD_Remind));
             label_HidePart.Visible = m_bHidePart;
             Btn_Burn.Enabled = false;
 
@@ -117,6 +126,20 @@ namespace NorlaRia
             label_DiscNeed.Font = label_HidePart.Font = label_ODD.Font = label_Status.Font = CommonFuncs.ChangeFontSize(label_DiscNeed.Font, m_BrandFn.fOS_DPIRateValue);
             checkBox_Verify.Font = CommonFuncs.ChangeFontSize(checkBox_Verify.Font, m_BrandFn.fOS_DPIRateValue);
             Btn_Burn.Font = Btn_Cancel.Font = CommonFuncs.ChangeFontSize(Btn_Burn.Font, m_BrandFn.fOS_DPIRateValue);
+        }
+
+        /// <summary>
+        /// The engine's disc count; when the DVD+R count differs it is packed in the units and the
+        /// DVD count in the tens (23: 2 discs, 3 DVD+R discs).
+        /// </summary>
+        private static string GetDiscNeedText(int nDVDNeed)
+        {
+            if (nDVDNeed < 10)
+            {
+                return nDVDNeed.ToString();
+            }
+            ComponentResourceManager resources = new ComponentResourceManager(typeof(UserControl_SelectODD));
+            return string.Format(resources.GetString("DiscNeed_DVDPlusR"), nDVDNeed / 10, nDVDNeed % 10);
         }
 
         public bool CheckResolutionSupported(int currentOSDPI)
@@ -161,6 +184,12 @@ namespace NorlaRia
             // The progress page took the engine's replies during the previous disc.
             eRyImport.PostMessage(m_KernelHandle, (uint)SYSCOMMAND.WM_USER_ERYPIE, KERNEL_APICODE_REGISTERHANDLE, this.Handle.ToInt32());
             eRyImport.PostMessage(m_KernelHandle, (uint)SYSCOMMAND.WM_USER_TEST2, BURN_APICODE_DRIVEID, m_ODDIdList[comboBox_ODD.SelectedIndex]);
+            AskDiscInfo();
+        }
+
+        private void AskDiscInfo()
+        {
+            m_bDiscChecking = true;
             eRyImport.PostMessage(m_KernelHandle, (uint)SYSCOMMAND.WM_USER_TEST2, BURN_APICODE_DISCINFO, 0);
         }
 
@@ -178,7 +207,11 @@ namespace NorlaRia
                     switch (msg.WParam.ToInt32())
                     {
                         case BURN_APICODE_DISCINFO:
-                            CheckDisc(msg.LParam.ToInt32());
+                            if (m_bDiscChecking)
+                            {
+                                m_bDiscChecking = false;
+                                CheckDisc(msg.LParam.ToInt32());
+                            }
                             break;
                         case BURN_APICODE_FACTORY_START:
                         case BURN_APICODE_APPLICATION_START:
@@ -224,8 +257,9 @@ namespace NorlaRia
         }
 
         /// <summary>
-        /// The engine's disc check: 1 not blank, 2 not burnable, 3 not supported, 6 no disc, 7 the
-        /// drive is not ready (asked again after 5 s); any other value is a burnable disc.
+        /// The engine's disc check: 4 a burnable disc, 1 not blank, 6 no disc, 7 the drive is not
+        /// ready (asked again after 5 s); 2 not burnable, 3 not supported and any other value are
+        /// discs this set can't be burned on.
         /// </summary>
         private void CheckDisc(int nDiscType)
         {
@@ -241,6 +275,7 @@ namespace NorlaRia
             {
                 case 2:
                 case 3:
+                default:
                     szDesc = MyTextResource.UnsupportedDisc;
                     AskForDisc(szCaption, szDesc);
                     break;
@@ -251,8 +286,13 @@ namespace NorlaRia
                 case 7:
                     timer_ReCheckDisc.Enabled = true;
                     break;
-                default:
+                case DISC_READY:
                     label_Status.Visible = false;
+                    // The factory set reads the hidden partition, mounted once for the whole set.
+                    if (m_bBurnBackup && !m_bBurnStarted)
+                    {
+                        eRyImport.PostMessage(m_KernelHandle, (uint)SYSCOMMAND.WM_USER_TEST2, BURN_APICODE_MOUNT_CONTROL, MOUNT);
+                    }
                     m_bBurnStarted = true;
                     // MainForm opens (or resets) the progress page: 2 backup, 3 drivers and
                     // applications.
@@ -264,7 +304,9 @@ namespace NorlaRia
 
         /// <summary>
         /// Retry checks the disc again. Cancel stays on this page, or, once the set is burning,
-        /// leaves the burn through MainForm's cancel step.
+        /// ends the set as MainForm's cancel paths do: the factory set's hidden partition is
+        /// unmounted before the engine's burn flow is cleared, the set is reported cancelled,
+        /// AutoPlay comes back and MainForm returns to the Backup panel.
         /// </summary>
         private void AskForDisc(string szCaption, string szDesc)
         {
@@ -272,7 +314,7 @@ namespace NorlaRia
             MESSAGE_DIALOG_RESULT nRet = msgBox.ShowMessage(szDesc, szCaption, MESSAGEBOX_ICON.MB_ICONWARNING, MESSAGEBOX_BUTTON.MB_RETRYCANCEL);
             if (nRet != MESSAGE_DIALOG_RESULT.MB_OUT_CANCEL)
             {
-                eRyImport.PostMessage(m_KernelHandle, (uint)SYSCOMMAND.WM_USER_TEST2, BURN_APICODE_DISCINFO, 0);
+                AskDiscInfo();
                 return;
             }
             label_Status.Visible = false;
@@ -280,6 +322,16 @@ namespace NorlaRia
             Btn_Burn.Enabled = !m_bBurnStarted;
             if (m_bBurnStarted)
             {
+                if (m_bBurnBackup)
+                {
+                    eRyImport.PostMessage(m_KernelHandle, (uint)SYSCOMMAND.WM_USER_TEST2, BURN_APICODE_MOUNT_CONTROL, UNMOUNT);
+                }
+                eRyImport.PostMessage(m_KernelHandle, (uint)SYSCOMMAND.WM_USER_TEST2, BURN_APICODE_CLEAR, 0);
+                if (m_bBurnBackup)
+                {
+                    eRyImport.PostMessage(m_KernelHandle, (uint)SYSCOMMAND.WM_USER_ERYPIE, KERNEL_APICODE_SET_BURN_WARNING, BURN_WARNING_CANCELLED);
+                }
+                new CommonFuncs().SetAuToPlayEnable(true);
                 eRyImport.PostMessage(m_MainUIHandle.ToInt32(), (uint)SYSCOMMAND.WM_USER_UISELF, CHILD_WINDOW_TYPE_UI_STEP, (int)FINISH_STATUS.DIALOG_CANCEL);
             }
         }
@@ -287,7 +339,7 @@ namespace NorlaRia
         private void timer_ReCheckDisc_Tick(object sender, EventArgs e)
         {
             timer_ReCheckDisc.Enabled = false;
-            eRyImport.PostMessage(m_KernelHandle, (uint)SYSCOMMAND.WM_USER_TEST2, BURN_APICODE_DISCINFO, 0);
+            AskDiscInfo();
         }
 
         private void Btn_Burn_Click(object sender, EventArgs e)

@@ -38,6 +38,7 @@ namespace NorlaRia.Tests
 
         [Theory]
         [InlineData("gateway", PLATFORM_BRAND.PLATFORM_BRAND_GATE)]
+        [InlineData("PELRAVO", PLATFORM_BRAND.PLATFORM_BRAND_PELRAVO)]
         [InlineData("NoSuchBrand", PLATFORM_BRAND.PLATFORM_BRAND_TELMETIX)]
         [InlineData(null, PLATFORM_BRAND.PLATFORM_BRAND_TELMETIX)]
         public void BrandIsReadFromTheRegistry(string szRegistryValue, PLATFORM_BRAND expected)

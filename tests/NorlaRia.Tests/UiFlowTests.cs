@@ -52,6 +52,9 @@ namespace NorlaRia.Tests
                 Find<Button>(form, "Btn_BackupApp").PerformClick();
                 UserControl_SelectODD selectODD = null;
                 Pump(() => (selectODD = Panels<UserControl_SelectODD>(form).FirstOrDefault()) != null && selectODD.Visible);
+                // Mono leaves the other forms disabled after a modal dialog that ends by Dispose
+                // (Dlg_Waiting does); Windows enables them again.
+                form.Enabled = true;
 
                 Deliver(selectODD, WM_COPYDATA, SYSTEMINFO_MODULE_MSG, "0_&E!_ROM_&E!_d_&E!_D:_&E!_0_&E!_DVD_ROM_&S#_3_&E!_Stand-in_&E!_d_&E!_E:_&E!_1_&E!_CD_BURNER");
                 Assert.Equal(ODD_ABILITY.CD_BURNER, selectODD.GetSelectedODDType());
@@ -76,11 +79,81 @@ namespace NorlaRia.Tests
         }
 
         [Fact]
+        public void FactoryDiscSet_DrivePageMountsOnceActsOnOneReplyPerCheckAndEndsTheSetOnCancel()
+        {
+            Recorder kernel = new Recorder(), mainUI = new Recorder();
+            UserControl_SelectODD selectODD = new UserControl_SelectODD(kernel.Handle.ToInt32(), mainUI.Handle, true, 0, 23, 0, CBrandBase.GetBrandFnObj(0));
+            int boxes = 0;
+            System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 100 };
+            user.Tick += (s, e) =>
+            {
+                eRYMessageBox box = Application.OpenForms.OfType<eRYMessageBox>().FirstOrDefault();
+                if (box == null)
+                    return;
+                user.Stop();
+                if (++boxes == 1)
+                {
+                    Deliver(selectODD, BURN_MSG, 60209, (IntPtr)4100);          // kernel: second reply, raw DISC_ERROR_UNSUPPORT
+                    ((Button)box.AcceptButton).PerformClick();                  // Retry
+                }
+                else
+                    ((Button)box.CancelButton).PerformClick();                  // no next disc: Cancel
+                user.Start();
+            };
+            user.Start();
+            try
+            {
+                Assert.Equal("Discs needed: 2 (DVD+R: 3)", Find<Label>(selectODD, "label_DiscNeed").Text);
+                Deliver(selectODD, WM_COPYDATA, SYSTEMINFO_MODULE_MSG, "3_&E!_Stand-in_&E!_d_&E!_E:_&E!_1_&E!_DVD_BURNER");
+                Find<Button>(selectODD, "Btn_Burn").PerformClick();
+                Deliver(selectODD, BURN_MSG, 60209, (IntPtr)3);                  // kernel: not supported (first reply)
+                Assert.Equal(1, boxes);
+                Deliver(selectODD, BURN_MSG, 60209, (IntPtr)4);                  // kernel, after Retry: the disc is burnable
+                Pump(() => kernel.Got.Any(m => m[1] == 60204 && m[2] == 2));
+                Assert.Single(mainUI.Got, m => m[1] == 70000 && m[2] == 2);
+                int mount = kernel.Got.FindIndex(m => m[1] == 60215 && m[2] == 1);
+                Assert.True(mount >= 0 && mount < kernel.Got.FindIndex(m => m[1] == 60204 && m[2] == 1));
+
+                // Next disc (MainForm, after Dlg_DiscFinish's OK): no disc, and the user cancels.
+                selectODD.StartBurning(true);
+                Deliver(selectODD, BURN_MSG, 60209, (IntPtr)6);
+                Pump(() => mainUI.Got.Any(m => m[1] == 70000 && m[2] == (int)FINISH_STATUS.DIALOG_CANCEL));
+                Pump(() => kernel.Got.Any(m => m[0] == SYSTEMINFO_MSG && m[1] == 60013 && m[2] == 1));
+                Assert.Single(kernel.Got, m => m[1] == 60215 && m[2] == 1);
+                int unmount = kernel.Got.FindIndex(m => m[1] == 60215 && m[2] == 0);
+                Assert.True(unmount >= 0 && unmount < kernel.Got.FindIndex(m => m[1] == 60212));
+                Assert.Equal(2, boxes);
+            }
+            finally
+            {
+                user.Stop();
+                selectODD.Dispose();
+                kernel.Dispose();
+                mainUI.Dispose();
+            }
+        }
+
+        [Fact]
         public void UiSelfMessages_RouteToThePanelAndStateTheyName()
         {
             MainForm form = NewMainForm();
             try
             {
+                // The restore page's OS choice on a dual-load computer, with the engine's answers
+                // (first OS Win7 = 3, second OS XP = 1): both systems by name, the first chosen;
+                // OK posts RESTORE_MSG / WP_RESTORE_DUAL_SELECT_OS with 2 for the second one.
+                using (Recorder kernel = new Recorder())
+                using (Dlg_DualLoadSelectOS dualLoad = new Dlg_DualLoadSelectOS(kernel.Handle.ToInt32(), 3, 1, CBrandBase.GetBrandFnObj(0)))
+                {
+                    RadioButton[] choices = All(dualLoad).OfType<RadioButton>().ToArray();
+                    Assert.Equal(new[] { "Operating system 1: Windows 7", "Operating system 2: Windows XP" }, choices.Select(c => c.Text));
+                    Assert.True(choices[0].Checked);
+                    dualLoad.Shown += (s, e) => { choices[1].Checked = true; Find<Button>(dualLoad, "button_OK").PerformClick(); };
+                    Assert.Equal(DialogResult.OK, dualLoad.ShowDialog(form));
+                    Pump(() => kernel.Got.Count > 0);
+                    Assert.Equal(new[] { 1527, 60304, 2 }, kernel.Got.Single());
+                }
+
                 Label backup = Find<Label>(form, "label_Backup"), restore = Find<Label>(form, "label_Restore");
 
                 // 70000/2: the progress page of a burn; navigation and closing are locked.
@@ -147,6 +220,19 @@ namespace NorlaRia.Tests
             finally
             {
                 CloseMainForm(form);
+            }
+        }
+
+        /// <summary>A window that keeps the engine messages (1524..1531) posted to it.</summary>
+        private class Recorder : Form
+        {
+            public List<int[]> Got = new List<int[]>();
+
+            protected override void WndProc(ref Message m)
+            {
+                if (m.Msg >= SYSTEMINFO_MSG && m.Msg <= OTHER_MSG)
+                    Got.Add(new[] { m.Msg, m.WParam.ToInt32(), m.LParam.ToInt32() });
+                base.WndProc(ref m);
             }
         }
 

@@ -18,6 +18,8 @@ namespace MSBurningEngine
     public class BurningEngineCore
     {
         private const string CLIENT_NAME = "MSBurningEngine";
+        // IMAPI2's HRESULT for a drive that is still becoming ready (imapi2error.h).
+        private const int E_IMAPI_RECORDER_MEDIA_BECOMING_READY = unchecked((int)0xC0AA0205);
 
         private IDiscMaster2 m_DiscMaster;
         private List<IDiscRecorder2> m_RecorderList = new List<IDiscRecorder2>();
@@ -116,8 +118,9 @@ namespace MSBurningEngine
         }
 
         /// <summary>
-        /// Fills the media facts of the disc in drive nODDid. No disc (the drive cannot tell a media
-        /// type) gives E_IMAPI_ODD_NOT_READY.
+        /// Fills the media facts of the disc in drive nODDid. A drive that is becoming ready gives
+        /// E_IMAPI_ODD_NOT_READY; no disc (any other failure to tell the media type) gives
+        /// E_BM_GET_DISC_INFO.
         /// </summary>
         public int BM_GetDiscInfo(int nODDid, ref DISC_MEDIA_INFO DiscMediaInfo)
         {
@@ -136,8 +139,12 @@ namespace MSBurningEngine
             }
             catch (Exception e)
             {
-                BaseFunction.StartLog("BM_GetDiscInfo(" + nODDid + "): no media, " + e.Message, true);
-                return (int)BM_ERROR_CODE_ENUM.E_IMAPI_ODD_NOT_READY;
+                BaseFunction.StartLog("BM_GetDiscInfo(" + nODDid + "): cannot tell the media type, " + e.Message, true);
+                if (e is COMException && ((COMException)e).ErrorCode == E_IMAPI_RECORDER_MEDIA_BECOMING_READY)
+                {
+                    return (int)BM_ERROR_CODE_ENUM.E_IMAPI_ODD_NOT_READY;
+                }
+                return (int)BM_ERROR_CODE_ENUM.E_BM_GET_DISC_INFO;
             }
             try
             {

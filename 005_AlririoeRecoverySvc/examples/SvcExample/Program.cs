@@ -30,7 +30,7 @@ namespace Alririo.eRecovery.Svc.Example
             Console.WriteLine("work folder: " + work);
 
             eRySvc svc = new eRySvc();
-            Console.WriteLine("LogFlag (HKLM\\SOFTWARE\\OEM\\Recovery Management\\Log\\eRecovery Service == 1): " + svc.LogFlag);
+            Console.WriteLine("LogFlag (HKLM\\SOFTWARE\\OEM\\Recovery Management\\Log\\eRecovery, Service == 1): " + svc.LogFlag);
 
             string ini = Path.Combine(work, "Restore.dat");
             Console.WriteLine("AdminWritePrivateProfileString(eRecovery, Source, HDD) = " + svc.AdminWritePrivateProfileString("eRecovery", "Source", "HDD", ini));

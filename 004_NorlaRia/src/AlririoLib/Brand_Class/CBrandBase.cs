@@ -75,8 +75,8 @@ namespace AlririoLib.Brand_Class
 
         /// <summary>
         /// Maps the Framework\Brand registry value, compared case-insensitively, to the brand:
-        /// ALRIRIO, QUADELIOS, GATEWAY or CALMELIXBELL. A missing key, a missing, empty or unknown
-        /// value gives Alririo.
+        /// ALRIRIO, QUADELIOS or the engine's name PELRAVO, GATEWAY or CALMELIXBELL. A missing key, a
+        /// missing, empty or unknown value gives Alririo.
         /// </summary>
         public static PLATFORM_BRAND ReadBrand()
         {
@@ -96,7 +96,8 @@ namespace AlririoLib.Brand_Class
             {
             }
 
-            if (String.Compare(szRegBrand, "QUADELIOS", StringComparison.OrdinalIgnoreCase) == 0)
+            if (String.Compare(szRegBrand, "QUADELIOS", StringComparison.OrdinalIgnoreCase) == 0
+                || String.Compare(szRegBrand, eRecoveryKernel.eRyConstants.BRAND_NAME_PELRAVO, StringComparison.OrdinalIgnoreCase) == 0)
                 return PLATFORM_BRAND.quadeLio;
             if (String.Compare(szRegBrand, "GATEWAY", StringComparison.OrdinalIgnoreCase) == 0)
                 return PLATFORM_BRAND.Gateway;

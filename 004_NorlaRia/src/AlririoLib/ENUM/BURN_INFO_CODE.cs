@@ -15,8 +15,9 @@ namespace AlririoLib.ENUM
         BACKUP_HAS_TWOLAYER = 60210,        //WP_GET_BURN_FLOW_STATUS, 1 = LP_BURN_FLOW_FINISH
         SET_UISELF_UP = 60212,              //WP_BURN_CLEAR, the burn flow is over
         SET_BURNING_RESTART = 60216,        //WP_BURN_PREVIOUS_DISC, burn the failed disc again
+        BACKUP_DVD_REMIND_TIMES = 60213,    //WP_DVD_NEED, discs of the opened set (packed: DVD count * 10 + DVD+R count when they differ)
+        MOUNT_HIDE_PARTITION = 60215,       //WP_MOUNT_CONTROL, lParam 1 = LP_MOUNT, 0 unmounts (factory set)
         GET_PARTITION_NUMBER = 60101,       //no engine handler
-        BACKUP_DVD_REMIND_TIMES = 60102,    //no engine handler
         RESTORE_DVD_REMIND_TIMES = 60103,   //no engine handler
         SET_BURN_FLAG_MAJOR = 60104,        //no engine handler
         SET_USE_FORMAT = 60105,             //no engine handler
