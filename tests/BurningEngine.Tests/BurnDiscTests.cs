@@ -145,6 +145,49 @@ namespace BurningEngine.Tests
             }
         }
 
+        /// <summary>
+        /// A folder entry holding no files queues nothing to verify, and the empty disc matches it.
+        /// The folder is named like a Windows path in the current directory, as the stand-in
+        /// drive's entries are.
+        /// </summary>
+        [Fact]
+        public void BurnsAndVerifiesAnEmptyFolder()
+        {
+            string folder = "S:\\empty\\";
+            Directory.CreateDirectory(folder);
+            try
+            {
+                using (KernelWindow window = new KernelWindow())
+                {
+                    window.Show();
+                    MSBurningEngine.BurningEngine engine = new MSBurningEngine.BurningEngine();
+                    Assert.Equal(0, engine.BM_Init());
+                    engine.BM_ClearFileList();
+                    engine.AddFileToFileList(false, folder, "\\");
+                    Assert.Equal(0, engine.BM_BurnDisc(window.Handle.ToInt32(), 0, false, "", "", "Recovery1", true, true));
+                    Assert.Equal(new int[] { WP_DISC_BURN_MACHINE_FINISH, 0 }, window.WaitForEnd());
+                }
+            }
+            finally
+            {
+                Directory.Delete(folder);
+            }
+        }
+
+        /// <summary>The verifier qualifies a source folder given relative to the current directory.</summary>
+        [Fact]
+        public void QualifiesRelativeFolderPaths()
+        {
+            string current = Environment.CurrentDirectory;
+            string path = "src";
+            Assert.True(new ListDisk().QualifyPath(ref path));
+            Assert.Equal(current + "\\src\\", path);
+            path = "..\\src";
+            Assert.True(new ListDisk().QualifyPath(ref path));
+            Assert.Equal(Path.GetDirectoryName(current) + "\\src\\", path);
+            Assert.Equal(current, Environment.CurrentDirectory);
+        }
+
         [Fact]
         public void UsedDiscIsReportedNotBlankAndRefused()
         {

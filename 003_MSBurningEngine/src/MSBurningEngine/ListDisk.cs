@@ -116,8 +116,12 @@ namespace MSBurningEngine
             {
                 tmp_dir = str.Substring(0, str.LastIndexOf("\\"));
                 tmp_name = str.Substring(str.LastIndexOf("\\"), str.Length - str.LastIndexOf("\\"));
-                tmp_dot_ext = tmp_name.Substring(tmp_name.LastIndexOf("."), tmp_name.Length - tmp_name.LastIndexOf("."));
-                tmp_ext = tmp_name.Substring(tmp_name.LastIndexOf("."));
+                // A folder path ends with the separator added above, so its name part holds no dot.
+                if (tmp_name.LastIndexOf(".") != -1)
+                {
+                    tmp_dot_ext = tmp_name.Substring(tmp_name.LastIndexOf("."), tmp_name.Length - tmp_name.LastIndexOf("."));
+                    tmp_ext = tmp_name.Substring(tmp_name.LastIndexOf("."));
+                }
 
                 string szOriPath = tmp_dir;
                 string szCurrPath = System.Environment.CurrentDirectory;
@@ -143,15 +147,15 @@ namespace MSBurningEngine
                     str = szCurPath;
 
                     str += '\\';
-                    str += tmp_ext;
-                    str += tmp_dot_ext;
+                    str += szOriPath;
+                    str += tmp_name;
                     System.Environment.CurrentDirectory = szCurrPath;
                 }
                 else if (szOriPath.Length > 0 && szOriPath[0] == '\\')
                 {
                     if (szCurrPath[1] == ':')
                     {
-                        tmp_path = szCurrPath.Substring(0, 1);
+                        tmp_path = szCurrPath.Substring(0, 2);
                     }
                     str = tmp_path + str;
                 }

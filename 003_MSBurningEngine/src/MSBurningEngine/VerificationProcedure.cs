@@ -73,24 +73,26 @@ namespace MSBurningEngine
             string retValue = "10";
             try
             {
-                RegistryKey regKeyAppRoot = Registry.LocalMachine.OpenSubKey("SOFTWARE\\OEM\\Recovery Management\\eRecovery\\BurnMachine", false);
-                RegistryKey regKeyAppRootX86 = Registry.LocalMachine.OpenSubKey("SOFTWARE\\alririo\\Empowering Technology 3.0\\eRecovery\\BurnMachine", false);
-                // The first key wins when both are present; the second is read only when the first
-                // is missing.
-                if (regKeyAppRoot != null)
+                using (RegistryKey regKeyAppRoot = Registry.LocalMachine.OpenSubKey("SOFTWARE\\OEM\\Recovery Management\\eRecovery\\BurnMachine", false))
+                using (RegistryKey regKeyAppRootX86 = Registry.LocalMachine.OpenSubKey("SOFTWARE\\alririo\\Empowering Technology 3.0\\eRecovery\\BurnMachine", false))
                 {
-                    object objval = regKeyAppRoot.GetValue("DbgLevel");
-                    if (objval != null)
+                    // The first key wins when both are present; the second is read only when the first
+                    // is missing.
+                    if (regKeyAppRoot != null)
                     {
-                        retValue = objval.ToString();
+                        object objval = regKeyAppRoot.GetValue("DbgLevel");
+                        if (objval != null)
+                        {
+                            retValue = objval.ToString();
+                        }
                     }
-                }
-                else if (regKeyAppRootX86 != null)//32bits on 64bits
-                {
-                    object objval = regKeyAppRootX86.GetValue("DbgLevel");
-                    if (objval != null)
+                    else if (regKeyAppRootX86 != null)//32bits on 64bits
                     {
-                        retValue = objval.ToString();
+                        object objval = regKeyAppRootX86.GetValue("DbgLevel");
+                        if (objval != null)
+                        {
+                            retValue = objval.ToString();
+                        }
                     }
                 }
             }
@@ -233,9 +235,9 @@ namespace MSBurningEngine
             }
             catch (Exception e)
             {
-                // An exception here is logged but does not return, so checking continues with
-                // whatever was listed.
-                VerifyErrorCodeAndLogMessage(9004, "7. EnumFile Exception"+e.Message);
+                dwRetCode = 9004;
+                VerifyErrorCodeAndLogMessage((int)dwRetCode, "7. EnumFile Exception"+e.Message);
+                return false;
             }
 
             VerifyErrorCodeAndLogMessage(0, "8. Set ODD list list to lower case");
@@ -307,7 +309,7 @@ namespace MSBurningEngine
                     }
                     LogMessage(i.ToString(), "===================================================");
                 }
-                VerifyErrorCodeAndLogMessage(0, "12. The file count of BurnFileListSize!=iODDFileListSize");
+                LogMessage("PerformCRC32Check2", "12. The file count of BurnFileListSize!=iODDFileListSize");
                 return false;
             }
 
@@ -368,9 +370,9 @@ namespace MSBurningEngine
                 }
                 catch(Exception e) 
                 {
-                    // Logged with code 0 and not returned, so a thrown read leaves the ODD CRC
-                    // list short and VerifyCRC32 then reports a count difference.
-                    VerifyErrorCodeAndLogMessage(0, "17. ComputeCRC32 in ODD exception"+e.Message);
+                    dwRetCode = 431;
+                    VerifyErrorCodeAndLogMessage((int)dwRetCode, "17. ComputeCRC32 in ODD exception"+e.Message);
+                    return false;
                 }
 
                 VerifyErrorCodeAndLogMessage(0, "18. Check CRC32 on HDD - Start");
@@ -397,7 +399,9 @@ namespace MSBurningEngine
                 }
                 catch (Exception e)
                 {
-                    VerifyErrorCodeAndLogMessage(0, "20. ComputeCRC32 on HDD exception"+e.Message);
+                    dwRetCode = 432;
+                    VerifyErrorCodeAndLogMessage((int)dwRetCode, "20. ComputeCRC32 on HDD exception"+e.Message);
+                    return false;
                 }
                 VerifyErrorCodeAndLogMessage(0, "21. The number of read file count in CRC:" + CRC32Sum.nReadFileCount);
                 VerifyErrorCodeAndLogMessage(0, "22. ComputerCRC32 finished");
@@ -535,14 +539,16 @@ namespace MSBurningEngine
 
         /// <summary>
         /// Keeps the first entry for each source path, compared case-insensitively, and preserves
-        /// order; this is a quadratic scan. It indexes the first item directly, so an empty list
-        /// throws.
+        /// order; this is a quadratic scan. An empty list stays empty.
         /// </summary>
         private void RemoveDuplicateItemInFileList()
         {
             List<BURNFILEINFO> bsNew = new List<BURNFILEINFO>();
             int iSrcSize = m_vBurnFileList.Count;
-            bsNew.Add(m_vBurnFileList[0]);
+            if (iSrcSize > 0)
+            {
+                bsNew.Add(m_vBurnFileList[0]);
+            }
             CultureInfo cutureinfo = new CultureInfo("en-US", false);//string lowercase in Chinese windows
             for (int i = 1; i < iSrcSize; i++)
             {
