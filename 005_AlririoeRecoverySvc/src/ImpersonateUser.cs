@@ -19,8 +19,10 @@ namespace Alririo.eRecovery.Svc
             using (WindowsIdentity identity = WindowsIdentity.GetCurrent())
             using (WindowsImpersonationContext context = identity.Impersonate())
             {
-                Process process = Process.Start(startInfo);
-                return process != null;
+                using (Process process = Process.Start(startInfo))
+                {
+                    return process != null;
+                }
             }
         }
     }

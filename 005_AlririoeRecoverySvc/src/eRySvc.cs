@@ -107,8 +107,8 @@ namespace Alririo.eRecovery.Svc
                         Thread.Sleep(1000);
                         eRyImport.GetVolumeNameForVolumeMountPoint(lDrive + "\\", strVolumeName, 250);
                         UnMountHiddenPartition(lDrive);                        
-                        eRyImport.SetVolumeMountPoint(lDrive + "\\", strVolumeName.ToString());
-                        return true;
+                        bRes = eRyImport.SetVolumeMountPoint(Path + "\\", strVolumeName.ToString());
+                        return bRes;
                     }
                 }
 
@@ -399,7 +399,10 @@ namespace Alririo.eRecovery.Svc
             startInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Hidden;
             startInfo.UseShellExecute = true;
             startInfo.CreateNoWindow = true;
-            ExecuteProcess(ProcessRunType.Administrator, startInfo);
+            if (!ExecuteProcess(ProcessRunType.Administrator, startInfo))
+            {
+                return false;
+            }
             Thread.Sleep(1000);
             LogResult("SetBootFormHiddenPartitionDiskpart returns true");
             return true;
@@ -519,7 +522,7 @@ namespace Alririo.eRecovery.Svc
 
             string FilePath = FullKeyPath + "\\" + FileName;
             bRes = AdminWritePrivateProfileString("MyData", "PD", lpPassword, FilePath);
-            bRes = AdminWritePrivateProfileString("MyData", "HT", lpHint, FilePath);
+            bRes &= AdminWritePrivateProfileString("MyData", "HT", lpHint, FilePath);
 
             UnMountHiddenPartition(FullKeyPath);
             LogResult("AddPassword returns " + bRes.ToString());
@@ -731,6 +734,7 @@ namespace Alririo.eRecovery.Svc
             }
 
             LogResult("LaunchProcessWait return true.");
+            pro.Close();
             return true;
         }
 
@@ -1024,6 +1028,7 @@ namespace Alririo.eRecovery.Svc
             {
                 pro.WaitForExit();
             }
+            pro.Close();
             Thread.Sleep(500);
             return true;
         }
@@ -1055,7 +1060,7 @@ namespace Alririo.eRecovery.Svc
         }
 
         //Create a dual optional process object
-        public static void ExecuteProcess(ProcessRunType RunType, ProcessParam startInfo)
+        public static bool ExecuteProcess(ProcessRunType RunType, ProcessParam startInfo)
         {
             Process sInfo = new Process();
 
@@ -1110,7 +1115,7 @@ namespace Alririo.eRecovery.Svc
                             string[] strDivide;
                             strDivide = startInfo.FileName.Split(new char[] { '\\' });
 
-                            if (strDivide.Length == 0)
+                            if (strDivide.Length == 1)
                             {
                                 if (startInfo.WorkingDirectory.EndsWith("\\"))
                                 {
@@ -1158,7 +1163,9 @@ namespace Alririo.eRecovery.Svc
             }
             catch
             {
+                return false;
             }
+            return true;
         }
 
         private string GetAvailableDrLetter()
