@@ -100,7 +100,8 @@ namespace NorlaRia
             //to get the taskbar height.
             int taskBarHwnd = AlririoLib.eRyImport.FindWindow("Shell_TrayWnd", "");
             AlririoLib.eRyImport.GetWindowRect(taskBarHwnd, out  rectAppBounds);
-            taskbarHeight = rectAppBounds.bottom - rectAppBounds.top;
+            // A taskbar docked at the left or right edge is taller than wide and takes no height.
+            taskbarHeight = rectAppBounds.right - rectAppBounds.left > rectAppBounds.bottom - rectAppBounds.top ? rectAppBounds.bottom - rectAppBounds.top : 0;
 
 
             int maxWidth, maxHeight;

@@ -77,7 +77,8 @@ namespace NorlaRia
 
             int tBar = eRyImport.FindWindow("Shell_TrayWnd", "");
             eRyImport.GetWindowRect(tBar, out rectTaskBar);
-            int tBarHeight = rectTaskBar.bottom - rectTaskBar.top;
+            // A taskbar docked at the left or right edge is taller than wide and takes no height.
+            int tBarHeight = rectTaskBar.right - rectTaskBar.left > rectTaskBar.bottom - rectTaskBar.top ? rectTaskBar.bottom - rectTaskBar.top : 0;
 
             int batchWidth;
             int batchHeight;

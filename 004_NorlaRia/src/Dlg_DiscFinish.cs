@@ -53,7 +53,8 @@ namespace NorlaRia
             RECT rectTaskBar = new RECT();
             int hTaskBar = eRyImport.FindWindow("Shell_TrayWnd", "");
             eRyImport.GetWindowRect(hTaskBar, out rectTaskBar);
-            int nTaskBarHeight = rectTaskBar.bottom - rectTaskBar.top;
+            // A taskbar docked at the left or right edge is taller than wide and takes no height.
+            int nTaskBarHeight = rectTaskBar.right - rectTaskBar.left > rectTaskBar.bottom - rectTaskBar.top ? rectTaskBar.bottom - rectTaskBar.top : 0;
 
             int nsMonitorWidth, nsMonitorHeight, ndlgMiniWidth, ndlgMiniHeight;
 

@@ -119,7 +119,8 @@ namespace NorlaRia
             AlririoLib.Struct.RECT rectTaskBar = new AlririoLib.Struct.RECT();
             int hwndTaskBar = eRyImport.FindWindow(@"Shell_TrayWnd", "");
             eRyImport.GetWindowRect(hwndTaskBar, out rectTaskBar);
-            int taskbarHeight = rectTaskBar.bottom - rectTaskBar.top;
+            // A taskbar docked at the left or right edge is taller than wide and takes no height.
+            int taskbarHeight = rectTaskBar.right - rectTaskBar.left > rectTaskBar.bottom - rectTaskBar.top ? rectTaskBar.bottom - rectTaskBar.top : 0;
             int maxDialogHorizontal;
             int maxDialogVertical;
             int currentDialogHorizontal;

@@ -1217,7 +1217,8 @@ namespace NorlaRia
             RECT rectTaskbar;
             int taskbarHwnd = eRyImport.FindWindow("Shell_TrayWnd", "");
             eRyImport.GetWindowRect(taskbarHwnd, out rectTaskbar);
-            int nTaskbarHeight = rectTaskbar.bottom - rectTaskbar.top;
+            // A taskbar docked at the left or right edge is taller than wide and takes no height.
+            int nTaskbarHeight = rectTaskbar.right - rectTaskbar.left > rectTaskbar.bottom - rectTaskbar.top ? rectTaskbar.bottom - rectTaskbar.top : 0;
             int nScreenWidth = System.Windows.Forms.SystemInformation.PrimaryMonitorSize.Width;
             // The taskbar height is taken off the usable height only; the width is compared with
             // the full screen width.

@@ -56,7 +56,9 @@ namespace NorlaRia
             // WinHandle receives the main window handle of an already running copy, or 0 if none
             // was found.
             bool CheckMutext = CheckSingleInstance(ref WinHandle);
-            if (!CheckMutext)
+            // A relaunched copy goes on even though the copy that relaunched it may still hold the
+            // mutex.
+            if (!CheckMutext && !bIsRelaunch)
             {
                 // A second, non-elevated copy on Vista or later checks the first copy's window. If
                 // that window is not in normal show state (showCmd 1), it relaunches elevated;

@@ -236,7 +236,8 @@ namespace NorlaRia
             AlririoLib.Struct.RECT taskbarPos = new AlririoLib.Struct.RECT();
             int taskbarHandle = AlririoLib.eRyImport.FindWindow("Shell_TrayWnd", "");
             AlririoLib.eRyImport.GetWindowRect(taskbarHandle, out taskbarPos);
-            int taskbarHeight = taskbarPos.bottom - taskbarPos.top;
+            // A taskbar docked at the left or right edge is taller than wide and takes no height.
+            int taskbarHeight = taskbarPos.right - taskbarPos.left > taskbarPos.bottom - taskbarPos.top ? taskbarPos.bottom - taskbarPos.top : 0;
 
             int currentWidth, currentHeight;
             int requireWidth, requireHeight;

@@ -83,8 +83,9 @@ namespace NorlaRia
             RECT rect = new RECT();
             int plHandle = eRyImport.FindWindow("Shell_TrayWnd", "");
             eRyImport.GetWindowRect(plHandle, out rect);
-            // Taskbar height, subtracted from the usable screen height below.
-            int level = rect.bottom - rect.top;
+            // Taskbar height, subtracted from the usable screen height below; a taskbar docked at
+            // the left or right edge is taller than wide and takes no height.
+            int level = rect.right - rect.left > rect.bottom - rect.top ? rect.bottom - rect.top : 0;
 
             int nMonitorWidth, nMonitorHeight, nUIWidth, nUIHeight;
             nMonitorWidth = SystemInformation.PrimaryMonitorSize.Width;

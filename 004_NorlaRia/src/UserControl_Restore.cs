@@ -135,7 +135,8 @@ namespace NorlaRia
             Struct.RECT traybarRECT = new Struct.RECT();
             int hwndTaskbar = eRyImport.FindWindow("Shell_TrayWnd", "");
             eRyImport.GetWindowRect(hwndTaskbar, out traybarRECT);
-            int nTraybarHeight = traybarRECT.bottom - traybarRECT.top;
+            // A taskbar docked at the left or right edge is taller than wide and takes no height.
+            int nTraybarHeight = traybarRECT.right - traybarRECT.left > traybarRECT.bottom - traybarRECT.top ? traybarRECT.bottom - traybarRECT.top : 0;
 
             int minScreenW, minScreenH, standardW, standardH;
             minScreenW = SystemInformation.PrimaryMonitorSize.Width;

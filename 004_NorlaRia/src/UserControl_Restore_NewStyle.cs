@@ -205,8 +205,9 @@ namespace NorlaRia
             int taskbarHandle = eRyImport.FindWindow("Shell_TrayWnd", "");
             eRyImport.GetWindowRect(taskbarHandle, out trayWinRect);
             // The taskbar height is taken off the usable height, so the check fails earlier when
-            // the taskbar is tall.
-            int hTaskbarHeight = (trayWinRect.bottom - trayWinRect.top);
+            // the taskbar is tall. A taskbar docked at the left or right edge is taller than wide
+            // and takes no height.
+            int hTaskbarHeight = (trayWinRect.right - trayWinRect.left > trayWinRect.bottom - trayWinRect.top ? trayWinRect.bottom - trayWinRect.top : 0);
 
             int iCurrentResolutionX = 0, iCurrentResolutionY = 0;
             int iDSWinWidth = 0, iDSWinHeight = 0;

@@ -148,7 +148,8 @@ namespace NorlaRia
             int taskbarHandle = eRyImport.FindWindow("Shell_TrayWnd", "");
             eRyImport.GetWindowRect(taskbarHandle, out taskbarPos);
             int currentWidth = SystemInformation.PrimaryMonitorSize.Width;
-            int currentHeight = SystemInformation.PrimaryMonitorSize.Height - (taskbarPos.bottom - taskbarPos.top);
+            // A taskbar docked at the left or right edge is taller than wide and takes no height.
+            int currentHeight = SystemInformation.PrimaryMonitorSize.Height - (taskbarPos.right - taskbarPos.left > taskbarPos.bottom - taskbarPos.top ? taskbarPos.bottom - taskbarPos.top : 0);
             if (776 * currentOSDPI / 96 > currentWidth || 492 * currentOSDPI / 96 > currentHeight)
             {
                 return false;

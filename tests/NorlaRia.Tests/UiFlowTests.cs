@@ -223,6 +223,71 @@ namespace NorlaRia.Tests
             }
         }
 
+        [Fact]
+        public void ResolutionCheck_TakesNoHeightForATaskbarDockedAtTheSide()
+        {
+            // The taskbar (class Shell_TrayWnd) at the left edge, as tall as the screen.
+            IntPtr display = XOpenDisplay(IntPtr.Zero);
+            IntPtr taskbar = XCreateSimpleWindow(display, XDefaultRootWindow(display), 0, 0, 40, (uint)SystemInformation.PrimaryMonitorSize.Height, 0, UIntPtr.Zero, UIntPtr.Zero);
+            XClassHint hint = new XClassHint { res_name = Marshal.StringToHGlobalAnsi("taskbar"), res_class = Marshal.StringToHGlobalAnsi("Shell_TrayWnd") };
+            XSetClassHint(display, taskbar, ref hint);
+            XSync(display, false);
+            MainForm form = NewMainForm();
+            try
+            {
+                using (Dlg_Waiting waiting = new Dlg_Waiting(0, false, form))
+                    Assert.True(waiting.CheckResolutionSupported(48));
+                Assert.True(form.CheckResolutionSupported(48));
+            }
+            finally
+            {
+                CloseMainForm(form);
+                XDestroyWindow(display, taskbar);
+                XCloseDisplay(display);
+            }
+        }
+
+        [Fact]
+        public void ElevatedRelaunch_OpensTheWindowWhileTheFirstCopyStillHoldsTheSingleInstanceMutex()
+        {
+            // The relaunched copy runs NorlaRia.exe in its own domain of this process, where the
+            // first copy, which started the relaunch and has not ended yet, holds the mutex.
+            AppDomain relaunched = AppDomain.CreateDomain("relaunched copy", null, AppDomain.CurrentDomain.SetupInformation);
+            using (Mutex firstCopy = new Mutex(true, "3A0C7466-5A57-4dc9-BCEF-3652EFA8F335"))
+            {
+                relaunched.DoCallBack(CloseMainFormOnceShown);
+                relaunched.ExecuteAssembly(typeof(MainForm).Assembly.Location, new[] { "UIRelaunch" });
+                firstCopy.ReleaseMutex();
+            }
+            Assert.Equal(true, relaunched.GetData("opened"));
+        }
+
+        private static void CloseMainFormOnceShown()
+        {
+            System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 100 };
+            user.Tick += (s, e) =>
+            {
+                MainForm form = Application.OpenForms.OfType<MainForm>().FirstOrDefault();
+                if (form != null && form.Visible)
+                {
+                    user.Stop();
+                    AppDomain.CurrentDomain.SetData("opened", true);
+                    CloseMainForm(form);
+                }
+            };
+            user.Start();
+        }
+
+        [StructLayout(LayoutKind.Sequential)]
+        private struct XClassHint { public IntPtr res_name, res_class; }
+        [DllImport("libX11.so.6")] private static extern IntPtr XOpenDisplay(IntPtr name);
+        [DllImport("libX11.so.6")] private static extern IntPtr XDefaultRootWindow(IntPtr display);
+        [DllImport("libX11.so.6")] private static extern IntPtr XCreateSimpleWindow(IntPtr display, IntPtr parent, int x, int y, uint width, uint height, uint border, UIntPtr borderPixel, UIntPtr background);
+        [DllImport("libX11.so.6")] private static extern int XSetClassHint(IntPtr display, IntPtr window, ref XClassHint hint);
+        [DllImport("libX11.so.6")] private static extern int XSync(IntPtr display, bool discard);
+        [DllImport("libX11.so.6")] private static extern int XDestroyWindow(IntPtr display, IntPtr window);
+        [DllImport("libX11.so.6")] private static extern int XCloseDisplay(IntPtr display);
+
         /// <summary>A window that keeps the engine messages (1524..1531) posted to it.</summary>
         private class Recorder : Form
         {
