@@ -222,6 +222,7 @@ namespace NorlaRia
                 if (m_RecoveryRegKey != null)
                 {
                     objTest = m_RecoveryRegKey.GetValue("TestUI_Mode");
+                    m_RecoveryRegKey.Close();
                     if (objTest != null)
                     {
                         sTest = objTest.ToString();
@@ -574,6 +575,7 @@ namespace NorlaRia
                 catch
                 {
                 }
+                m_RecoveryRegKey.Close();
             }
 
             String strCultureString = culture.Parent.Name;
@@ -599,7 +601,14 @@ namespace NorlaRia
             if (null != HelpProcess)
             {
                 commonFuncs.LogMessage("Help Click", "Help Process is not null");
-                IntPtr CurrentHelpWindow = HelpProcess.MainWindowHandle;                
+                IntPtr CurrentHelpWindow = IntPtr.Zero;
+                // The viewer may exit meanwhile: helpFileProcess_Exited clears the field, and an
+                // exited process has no window to read.
+                lock (helpFileProcessLock)
+                {
+                    try { if (null != HelpProcess) CurrentHelpWindow = HelpProcess.MainWindowHandle; }
+                    catch (InvalidOperationException) { }
+                }
                 int nCurrentHelpWindow = CurrentHelpWindow.ToInt32();
                 if (0 != nCurrentHelpWindow)
                 {                    
@@ -1366,6 +1375,11 @@ namespace NorlaRia
             // AutoPlay stays off while the drive panel is shown. SetFormByState and
             // ProcessBurnDiscFinish turn it back on.
             commonFuncs.SetAuToPlayEnable(false);
+
+            // The drive panel of an earlier run is built with that run's values: it is removed
+            // from the container and replaced.
+            if (userControl_SelectODD != null)
+                userControl_SelectODD.Dispose();
 
             //step  10: Call Select_ODD Dialog with parameters what we have got.
             if (bHidePart == true && bBackup != false)

@@ -256,6 +256,7 @@ namespace NorlaRia
                     bRunning = 1;    
 
                 nCenterkey.SetValue("eRyRunning", bRunning);
+                nCenterkey.Close();
             }
         }
 

@@ -234,6 +234,7 @@ namespace NorlaRia
 			if( key != null )
 			{
 				Object	BurnWaringVal = key.GetValue( "BurnWarning" );
+				key.Close();
 
 				if( BurnWaringVal != null )
 				{

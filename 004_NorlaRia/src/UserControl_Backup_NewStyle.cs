@@ -177,6 +177,7 @@ namespace NorlaRia
             // The DPI is written into the shared brand object, so the caller's object sees this
             // value too.
             brandFn.OS_DPIValue = (int)gfx.DpiX;
+            gfx.Dispose();
             bool resolutionSupport = CheckResolutionSupported(brandFn.OS_DPIValue);
 
             if (resolutionSupport == true)
@@ -268,6 +269,7 @@ namespace NorlaRia
             if (RegKey != null)
             {
                 object key = RegKey.GetValue("BurnWarning");
+                RegKey.Close();
                 if (key != null)
                 {
                     if (Convert.ToInt32(key) == 0)

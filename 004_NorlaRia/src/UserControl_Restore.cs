@@ -80,18 +80,17 @@ namespace NorlaRia
             this.tipIcon_RestoreFD.Image = m_BrandFn.GetTipProtected_Img();
             this.tipIcon_PartialRestore.Image = m_BrandFn.GetTipProtected_Img();
             string strSysDriveLetter = "c:";
-            commFuncs.ReplaceSystemDriveLetter(strSysDriveLetter);
+            strSysDriveLetter = commFuncs.ReplaceSystemDriveLetter(strSysDriveLetter);
 
             this.text_RestoreFD.Text = this.text_RestoreFD.Text.Replace("%s", strSysDriveLetter);
             string backupPath = "c:\\backup";
             int nSuffixNumber = 0;
-            // Each pass appends the next number to the path built so far, giving c:\backup,
-            // c:\backup1, c:\backup12 and so on. Past 2000 passes the loop stops with whatever
-            // path it has.
+            // Each pass puts the next number after c:\backup, giving c:\backup, c:\backup1,
+            // c:\backup2 and so on. Past 2000 passes the loop stops with whatever path it has.
             while (System.IO.Directory.Exists(backupPath) == true)
             {
                 nSuffixNumber++;
-                backupPath += nSuffixNumber.ToString();
+                backupPath = "c:\\backup" + nSuffixNumber.ToString();
                 if (nSuffixNumber > 2000)
                     break;
             }
@@ -255,17 +254,21 @@ namespace NorlaRia
             }
 
             //showing dialog confirm
-            Dlg_ConfirmRestore dlg = new Dlg_ConfirmRestore(m_BrandFn);
-            dlg.ShowDialog();
-            // Both dialogs must return OK. Cancelling either one returns before anything reaches
-            // the kernel.
-            if (dlg.DialogResult != DialogResult.OK)
-                return;
+            using (Dlg_ConfirmRestore dlg = new Dlg_ConfirmRestore(m_BrandFn))
+            {
+                dlg.ShowDialog();
+                // Both dialogs must return OK. Cancelling either one returns before anything
+                // reaches the kernel.
+                if (dlg.DialogResult != DialogResult.OK)
+                    return;
+            }
 
-            Dlg_RestorePartitionInfo dlgRPI = new Dlg_RestorePartitionInfo(m_KernelHandle, m_BrandFn);
-            dlgRPI.ShowDialog(this);
-            if (dlgRPI.DialogResult != DialogResult.OK)
-                return;
+            using (Dlg_RestorePartitionInfo dlgRPI = new Dlg_RestorePartitionInfo(m_KernelHandle, m_BrandFn))
+            {
+                dlgRPI.ShowDialog(this);
+                if (dlgRPI.DialogResult != DialogResult.OK)
+                    return;
+            }
 
             this.Reboot();
 

@@ -150,12 +150,12 @@ namespace NorlaRia
             //get next backup folder location
             string strBackupFolder = "c:\\backup";
             int iBkFolderIndex = 0;
-            // The index is appended to the previous name rather than to the base, so the names
-            // tried run c:\backup, c:\backup1, c:\backup12, c:\backup123 and so on.
+            // The index is appended to the base name, so the names tried run c:\backup,
+            // c:\backup1, c:\backup2, c:\backup3 and so on.
             while (Directory.Exists(strBackupFolder))
             {
                 iBkFolderIndex++;
-                strBackupFolder += iBkFolderIndex.ToString();
+                strBackupFolder = "c:\\backup" + iBkFolderIndex.ToString();
 
                 // The loop stops after 2000 tries; if it stops here, the folder named in the text
                 // may already exist.
@@ -334,10 +334,12 @@ namespace NorlaRia
                 mg.ShowMessage(sMessageInfo, caption, MESSAGEBOX_ICON.MB_ICONWARNING, MESSAGEBOX_BUTTON.MB_OK);
             }
 
-            Dlg_ConfirmRestore dlg = new Dlg_ConfirmRestore(m_BrandFn);
-            dlg.ShowDialog();
-            if (dlg.DialogResult != DialogResult.OK)
-                return;
+            using (Dlg_ConfirmRestore dlg = new Dlg_ConfirmRestore(m_BrandFn))
+            {
+                dlg.ShowDialog();
+                if (dlg.DialogResult != DialogResult.OK)
+                    return;
+            }
 
             bool bDualLoad = false;
             int iOSNumber = 0;
@@ -355,18 +357,22 @@ namespace NorlaRia
                 intPtr = eRyImport.SendMessage(m_KernelHandle, WM_ERY_KERNEL_COMMAND, (int)eRyImport.CommandWParam.GET_DUAL_LOAD_INFO, (int)eRyImport.DLCommandLParam.GET_BOOT_DEFAULT);
                 iBootDefaultOS = intPtr.ToInt32();
 
-                Dlg_DualLoadSelectOS DL_dlg = new Dlg_DualLoadSelectOS(m_KernelHandle, iOSNumber, iBootDefaultOS, m_BrandFn);
-                DL_dlg.ShowDialog(this);
-                if (DL_dlg.DialogResult != DialogResult.OK)
-                    return;
+                using (Dlg_DualLoadSelectOS DL_dlg = new Dlg_DualLoadSelectOS(m_KernelHandle, iOSNumber, iBootDefaultOS, m_BrandFn))
+                {
+                    DL_dlg.ShowDialog(this);
+                    if (DL_dlg.DialogResult != DialogResult.OK)
+                        return;
+                }
             }
 
             // Every restore path, dual-boot or not, must pass this dialog before any event is
             // posted to the kernel.
-            Dlg_RestorePartitionInfo dialog = new Dlg_RestorePartitionInfo(m_KernelHandle, m_BrandFn);
-            dialog.ShowDialog(this);
-            if (dialog.DialogResult != DialogResult.OK)
-                return;
+            using (Dlg_RestorePartitionInfo dialog = new Dlg_RestorePartitionInfo(m_KernelHandle, m_BrandFn))
+            {
+                dialog.ShowDialog(this);
+                if (dialog.DialogResult != DialogResult.OK)
+                    return;
+            }
             Reboot(bDualLoad);
         }
 

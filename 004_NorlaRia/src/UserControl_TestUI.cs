@@ -488,6 +488,7 @@ namespace NorlaRia
 			dlg_BurnError.SetErrorCodeValue(517);
 			dlg_BurnError.ShowDialog(this);
 			DialogResult dialogResult = dlg_BurnError.DialogResult;
+			dlg_BurnError.Dispose();
 		}
 		private void Btn_BurnFailedCD_Click(object sender, EventArgs e)
 		{
@@ -499,11 +500,13 @@ namespace NorlaRia
 			dlg_BurnErrorCD.SetErrorCodeValue(517);
 			dlg_BurnErrorCD.ShowDialog(this);
 			DialogResult dialogResult = dlg_BurnErrorCD.DialogResult;
+			dlg_BurnErrorCD.Dispose();
 		}
 		private void Btn_BurnSuc_Click(object sender, EventArgs e)
 		{
 			Dlg_DiscFinish dlg_DiscFinish = new Dlg_DiscFinish(3, BURN_FUNC_ENUM.BURN_BACKUP, this.m_brandFn);
 			dlg_DiscFinish.ShowDialog(this);
+			dlg_DiscFinish.Dispose();
 		}
 		private void Btn_BlankCD_Click(object sender, EventArgs e)
 		{
@@ -533,6 +536,7 @@ namespace NorlaRia
 		{
 			Dlg_BurnSuccess dlg_BurnSuccess = new Dlg_BurnSuccess(1, true, this.m_brandFn);
 			dlg_BurnSuccess.ShowDialog(this);
+			dlg_BurnSuccess.Dispose();
 		}
 		private void Btn_EnterPW_Click(object sender, EventArgs e)
 		{
@@ -554,12 +558,14 @@ namespace NorlaRia
 		{
 			Dlg_ConfirmRestore dlg_ConfirmRestore = new Dlg_ConfirmRestore(this.m_brandFn);
 			dlg_ConfirmRestore.ShowDialog();
+			dlg_ConfirmRestore.Dispose();
 		}
 		private void Btn_PartInfo_Click(object sender, EventArgs e)
 		{
 			// This is the only handler that needs the kernel handle passed to the constructor.
 			Dlg_RestorePartitionInfo dlg_RestorePartitionInfo = new Dlg_RestorePartitionInfo(this.m_KernelHandle, this.m_brandFn);
 			dlg_RestorePartitionInfo.ShowDialog(this);
+			dlg_RestorePartitionInfo.Dispose();
 		}
 		private void Btn_PWIncorrect_Click(object sender, EventArgs e)
 		{
@@ -585,6 +591,7 @@ namespace NorlaRia
 			dlg_BurnError.SetErrorCodeValue(517);
 			dlg_BurnError.ShowDialog(this);
 			DialogResult dialogResult = dlg_BurnError.DialogResult;
+			dlg_BurnError.Dispose();
 		}
 		private void Btn_SWCDImcompleted_Click(object sender, EventArgs e)
 		{
