@@ -367,11 +367,12 @@ namespace eRecoveryKernel
         {    
             try
             {
-                // The key is read from HKEY_LOCAL_MACHINE and is never closed here.
+                // The key is read from HKEY_LOCAL_MACHINE and closed once the value is read.
                 RegistryKey Key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(szSubKeyPath);              
                 if(Key != null)
                 {
                     RegKeyObj = Key.GetValue(szKeyName);
+                    Key.Close();
                     // A key that exists but has no such value returns false. RegKeyObj is then
                     // null.
                     if(RegKeyObj != null)
@@ -408,6 +409,7 @@ namespace eRecoveryKernel
                 if (Key != null)
                 {
                     RegKeyObj = Key.GetValue(szKeyName);
+                    Key.Close();
                     if (RegKeyObj != null)
                         return true;
                     else

@@ -622,8 +622,9 @@ namespace eRecoveryKernel
 				}
 				catch (Exception)
 				{
-					// Any I/O error returns 0. Entries added before the error stay in the list.
-					return 0L;
+					// On an I/O error the entries added before it stay in the list, and their
+					// size is returned.
+					return num;
 				}
 			}
 			return num;

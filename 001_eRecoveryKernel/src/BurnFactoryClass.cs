@@ -408,8 +408,8 @@ namespace eRecoveryKernel
                 }
             }
             // count reaches 60 both on a timeout and when the folder first appears on the 60th
-            // check. In that second case this still reports failure.
-            if (count >= 60) 
+            // check, so the folder itself decides.
+            if (false == Directory.Exists(szHiddenDriverLetter + "\\D2D\\IMAGES")) 
             {
                 return false;
             }
@@ -597,7 +597,7 @@ namespace eRecoveryKernel
 
             // Retries every half second, up to 600 times (about five minutes). Each retry moves
             // Restore.dat into a freshly created numbered subfolder. After the last attempt the
-            // loop gives up and burning goes on with whatever path was last set.
+            // method returns false, so the caller does not burn the disc.
             while (false == SetRestoreDat(
                             szRestoreDatDestinationPath,
                             "FD_Info",
@@ -619,7 +619,7 @@ namespace eRecoveryKernel
                 StartLog("Retry SetRestoreDat . Count = " + RetryCount.ToString() );
                 if (RetryCount <= 0)  
                 {
-                     break;
+                     return false;
                 }
             }
 
@@ -835,6 +835,14 @@ namespace eRecoveryKernel
                                         ref lPatchCDdatSize, 
                                         ref lPatchNecessarySize);
                 }
+                else
+                {
+                    // The lists are already built: the reservation is their size.
+                    foreach (BURN_DATA PatchData in this.NecessaryPatchForCalculatingDISCNeeded)
+                    {
+                        lPatchCDdatSize = lPatchCDdatSize + PatchData.nSize;
+                    }
+                }
             }
 
             DISC_KIND_ENUM thisDiscKind = DISC_KIND_ENUM.UNKNOWN;
@@ -1029,6 +1037,14 @@ namespace eRecoveryKernel
                                         ref this.BurnDataListForCalculatingDISCNeeded, 
                                         ref lPatchCDdatSize, 
                                         ref lPatchNecessarySize);
+                }
+                else
+                {
+                    // The lists are already built: the reservation is their size.
+                    foreach (BURN_DATA PatchData in this.NecessaryPatchForCalculatingDISCNeeded)
+                    {
+                        lPatchCDdatSize = lPatchCDdatSize + PatchData.nSize;
+                    }
                 }
             }
 
@@ -1633,6 +1649,11 @@ namespace eRecoveryKernel
                         this.StronglyLog("Single node size > disc size," + BurnDataList[EndNodeNumber].szSourcePath + ". Size: " + BurnDataList[EndNodeNumber].nSize.ToString());
                         BurnDataList[EndNodeNumber].bValidSize = false;
                         EndNodeNumber++;
+                        if (EndNodeNumber == BurnDataList.Count)
+                        {
+                            EndNodeNumber -= 1;
+                            break;
+                        }
                     }
                     else
                     {
@@ -1969,10 +1990,9 @@ namespace eRecoveryKernel
                         foreach (FileInfo Item in myfile)
                         {
                             // The language ID sits in characters 10 and 11 of the file name. Files
-                            // carrying that ID, the neutral "00", or a PXP prefix are kept. The
-                            // length check is made on FullName rather than Name, so a short Name
-                            // can still throw.
-                            if (Item.FullName.Length >= 12)
+                            // carrying that ID, the neutral "00", or a PXP prefix are kept. Names
+                            // too short to hold the ID are skipped.
+                            if (Item.Name.Length >= 12)
                             {
                                 //Only collect the PAP that FileName for Language.
                                 if (0 == string.Compare(Item.Name, 10, szLangID, 0, 2, StringComparison.OrdinalIgnoreCase) ||

@@ -345,6 +345,7 @@ namespace eRecoveryKernel
                         }
                     }
                 }
+                D2DActionRegKey.Close();
 
                 return true;
             }
@@ -374,7 +375,7 @@ namespace eRecoveryKernel
             //get first paramter;
             nIndex = szLaunchCommand.IndexOf("\"");
             String szProcessPath, szArgs;
-            if (nIndex != -1)
+            if (nIndex == 0)
             {
                 szProcessPath = szLaunchCommand.Substring(nIndex + 1);
                 // Text after the first quote is copied to both strings; later steps trim each one
@@ -473,6 +474,7 @@ namespace eRecoveryKernel
                     // blocks until the last one ends.
                     Process process = System.Diagnostics.Process.Start(startInfo);                    
                     process.WaitForExit();
+                    process.Dispose();
                 }
                 catch
                 {

@@ -127,17 +127,19 @@ namespace eRecoveryKernel
             bool bResult = true;
             // This default path is used only when the eRecovery key or its InstallPath value
             // cannot be read.
-            string szeRyInstallPath = "C:\\ProgramFiles\\Alririo eRecovery Management" ;
+            string szeRyInstallPath = eRyConstants.PATH_DEFAULT_INSTALL;
             string szHidChk = "\\HidChk.exe";
 
             try
             {
-                Microsoft.Win32.RegistryKey aKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Setup\\State"); //lint -esym(1058,aKey)
-                if (aKey != null)
+                using (Microsoft.Win32.RegistryKey aKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Setup\\State")) //lint -esym(1058,aKey)
                 {
-                    if (aKey.GetValue("ImageState").ToString() != "IMAGE_STATE_COMPLETE")
+                    if (aKey != null)
                     {
-                        return true;
+                        if (aKey.GetValue("ImageState").ToString() != "IMAGE_STATE_COMPLETE")
+                        {
+                            return true;
+                        }
                     }
                 }
             }
@@ -148,18 +150,20 @@ namespace eRecoveryKernel
 
             try
             {
-                Microsoft.Win32.RegistryKey Key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\OEM\\Recovery Management\\eRecovery"); //lint -esym(1058,Key)
-                if (Key != null)
+                using (Microsoft.Win32.RegistryKey Key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\OEM\\Recovery Management\\eRecovery")) //lint -esym(1058,Key)
                 {
-                    szeRyInstallPath = Key.GetValue("InstallPath").ToString();
-                    if (szeRyInstallPath == "")
+                    if (Key != null)
                     {
-                        StartLog("CheckHid error: InstallPath is empty");
+                        szeRyInstallPath = Key.GetValue("InstallPath").ToString();
+                        if (szeRyInstallPath == "")
+                        {
+                            StartLog("CheckHid error: InstallPath is empty");
+                        }
                     }
-                }
-                else
-                {
-                    StartLog("CheckHid error: SOFTWARE\\OEM\\Recovery Management\\eRecovery ETF Registry is null");
+                    else
+                    {
+                        StartLog("CheckHid error: SOFTWARE\\OEM\\Recovery Management\\eRecovery ETF Registry is null");
+                    }
                 }
             }
             catch (Exception ex)
@@ -183,11 +187,10 @@ namespace eRecoveryKernel
                 try
                 {
                     // Any single item equal to "0" marks the partition invalid. A missing item
-                    // makes GetValue return null, and the resulting exception is caught here. It
-                    // is logged, and bResult keeps its value from before the failed item.
+                    // reads as empty, so it marks nothing and the later items are still checked.
                     foreach (string item in HidentChkItem)
                     {
-                        if ((ChkResultKey != null) && (ChkResultKey.GetValue(item).ToString() == "0"))
+                        if ((ChkResultKey != null) && (ChkResultKey.GetValue(item, "").ToString() == "0"))
                         {
                             bResult = false;
                             break;
@@ -210,6 +213,7 @@ namespace eRecoveryKernel
                 {
                     StartLog("CheckHid Exception: Check Hidden Partition Items exception" + ex.Message);
                 }
+                ChkResultKey.Close();
             }
             else
             {
@@ -649,11 +653,11 @@ namespace eRecoveryKernel
             StartLog("SystemConfigClass: UnMountHiddenPartition()");
             StartLog("szHiddenDriverLetter = " + szHiddenDriverLetter);
             bool result = false;
-            // An empty letter means the mount never assigned one, so no unmount is sent. The
-            // return value is always false whatever the service reports.
+            // An empty letter means the mount never assigned one, so no unmount is sent and false
+            // is returned. Otherwise the service's result is returned.
             if (szHiddenDriverLetter.Length != 0)
             {
-                 eRyPluginObject.UnMountHiddenPartition(szHiddenDriverLetter);
+                 result = eRyPluginObject.UnMountHiddenPartition(szHiddenDriverLetter);
             }
             return result;
         }
@@ -1117,8 +1121,8 @@ namespace eRecoveryKernel
 
         /// <summary>
         /// Return codes: 4 means there are no preload files, 0 means Autorun.ini is missing, 3
-        /// means a read error, and 5 means more ini sections than files. Any other value is the
-        /// section count. The AutoRun folder is taken from the OEM tree when IsNewAppFolderExist is
+        /// means a read error, 5 means more ini sections than files, and 1 means the files are
+        /// complete. The AutoRun folder is taken from the OEM tree when IsNewAppFolderExist is
         /// true, and from the ALRIRIO tree otherwise. The drive letter is then swapped by
         /// ReplaceSystemDriveLetter.
         /// </summary>
@@ -1183,6 +1187,7 @@ namespace eRecoveryKernel
                     uint ResultCharCount = eRyImport.GetPrivateProfileSectionNames(StrRet, BufCharCount, szPreload_SectionFilePath);
                     if (ResultCharCount == 0)
                     {
+                        System.Runtime.InteropServices.Marshal.FreeCoTaskMem(StrRet);
                         return 3;   // Error!    
                     }
                     string strSectionsBuf = Marshal.PtrToStringAnsi(StrRet, (int)ResultCharCount).ToString();
@@ -1195,6 +1200,7 @@ namespace eRecoveryKernel
                         ResultCharCount = eRyImport.GetPrivateProfileSectionNames(StrRet, BufCharCount, szPreload_SectionFilePath);
                         if (ResultCharCount == 0)
                         {
+                            System.Runtime.InteropServices.Marshal.FreeCoTaskMem(StrRet);
                             return 3; //Error!
                         }
                         strSectionsBuf = Marshal.PtrToStringAnsi(StrRet, (int)ResultCharCount).ToString();
@@ -1205,13 +1211,10 @@ namespace eRecoveryKernel
                     // Dropping the last character before the split keeps the last name from being
                     // followed by an empty entry, so the array length equals the section count.
                     string[] strSections = strSectionsBuf.Substring(0, strSectionsBuf.Length - 1).Split('\0');
-                    // From here on, returnValue holds the section count, so a normal return passes
-                    // that count back. The codes 0, 3, 4 and 5 are reserved only by the early
-                    // returns.
-                    returnValue = strSections.Length;
                     // Returns 5 when the ini lists more sections than there are files under
-                    // AutoRun. For example, 12 sections against 10 files returns 5.
-                    if (returnValue > FileCount)
+                    // AutoRun. For example, 12 sections against 10 files returns 5. Otherwise
+                    // returnValue keeps 1, so no section count can read as one of the codes.
+                    if (strSections.Length > FileCount)
                     {
                         return 5;       	//reload registry
                     }

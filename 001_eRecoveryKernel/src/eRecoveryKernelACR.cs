@@ -159,6 +159,7 @@ namespace eRecoveryKernel
             if (LogReg != null)
             {
                 object ValueObj = LogReg.GetValue("Kernel");
+                LogReg.Close();
                 if (ValueObj != null)
                 {
                     if (Convert.ToInt32(ValueObj.ToString()) == (int)eRyMsg.LOGSTATUS_ON)
@@ -256,9 +257,16 @@ namespace eRecoveryKernel
                         if (this.BurnFacCls.IsBurnProcessFinish() == false)
                         {
                             this.StartLog("BurnFacCls.IsBurnProcessFinish() is false");
-                            this.BurnFacCls.PrepareThisBurnDataList();
-                            this.SysConfigCls.bIseRecoveryBurning = true;
-                            this.BurnFacCls.StartBurn();
+                            if (this.BurnFacCls.PrepareThisBurnDataList())
+                            {
+                                this.SysConfigCls.bIseRecoveryBurning = true;
+                                this.BurnFacCls.StartBurn();
+                            }
+                            else
+                            {
+                                // Restore.dat could not be written: the disc ends as a burn error.
+                                this.ProcessBurnModuleMessage((int)eRyMsg.WP_DISC_BURN_ERROR, (int)BM_ERROR_CODE_ENUM.E_BM_CREATE_IMAGE);
+                            }
                         }
                     }
                     else if (lParamValue == (int)eRyMsg.LP_BURN_FAKE_START)
@@ -362,6 +370,7 @@ namespace eRecoveryKernel
                             case DISC_ERROR.DISC_ERROR_UNSUPPORT:
                                 this.StartLog("BurnFacCls.GetDiscInfo() is DISC_ERROR_UNSUPPORT");
                                 eRyImport.PostMessage(this.SysConfigCls.eRyUIHwnd, (int)eRyMsg.BURN_MSG, (int)eRyMsg.WP_BURN_DISCINFO, (int)eRyMsg.LP_DISC_ERROR_UNSUPPORT);
+                                nReturn = (int)eRyMsg.LP_DISC_ERROR_UNSUPPORT;
                                 break;
                             case DISC_ERROR.DISC_ERROR_ODD_NOT_READY:
                                 this.StartLog("BurnFacCls.GetDiscInfo() is DISC_ERROR_ODD_NOT_READY");
@@ -700,6 +709,7 @@ namespace eRecoveryKernel
                         {
                             str = obj.ToString();
                         }
+                        winkey.Close();
                     }
                     if (str != "0")
                     {
@@ -1195,7 +1205,7 @@ namespace eRecoveryKernel
             {
                 if (PartitionList[i].nPartitionStatus != PARTITION_STATUS_ENUM.HIDDEN_PARTITION)
                 {
-                    if (i > 0)
+                    if (szMessageString.Length > 0)
                     {
                         szMessageString += "_&S#_";
                     }

@@ -68,6 +68,26 @@ namespace Kernel.Tests
             Assert.Equal(1100L, (long)disc2[2]);
         }
 
+        // A last node larger than a whole disc is marked invalid and the set still completes, so
+        // the disc-count loops end and no disc reads past the list.
+        [Fact]
+        public void FactoryPacking_LastNodeLargerThanADisc_CompletesTheSet()
+        {
+            List<BURN_DATA> nodes = new List<BURN_DATA>
+            {
+                new BURN_DATA(true, 2000, "X:\\D2D\\IMAGES\\A.SWM", "\\IMAGES\\", 0, 0, DISC_KIND_ENUM.IMAGE_DISC, 0),
+                new BURN_DATA(true, 9000, "X:\\D2D\\IMAGES\\B.SWM", "\\IMAGES\\", 0, 0, DISC_KIND_ENUM.IMAGE_DISC, 0)
+            };
+            BurnFactoryClass factory = new BurnFactoryClass(PLATFORM_BRAND.ALRIRIO);
+            factory.bLogValue = false;
+            MethodInfo pack = typeof(BurnFactoryClass).GetMethod("CalculateNodeToBurn", BindingFlags.Instance | BindingFlags.NonPublic);
+
+            object[] disc1 = { nodes, 0, 0L, 4500L, 4500L, 0L, 1, 0, 0, 0, DISC_KIND_ENUM.UNKNOWN };
+            Assert.True((bool)pack.Invoke(factory, disc1));
+            Assert.Equal(1, (int)disc1[1]);
+            Assert.False(nodes[1].bValidSize);
+        }
+
         // WP_DVD_NEED / WP_ESTIMATE_BURN_SIZE answer from <InstallPath>\eRyInfo.dat once it holds a
         // count; the second OS of a dual-load system is counted and cached under its own keys.
         [Fact]
@@ -106,6 +126,21 @@ namespace Kernel.Tests
                          lines.Where(l => l.Trim().Length > 0).Take(7).ToArray());
         }
 
+        // D2DAction: a command whose program is not quoted runs that program with its quoted
+        // argument.
+        [Fact]
+        public void D2DActionCommand_UnquotedProgram_RunsWithItsQuotedArgument()
+        {
+            string tool = Path.Combine(dir, "tool.sh");
+            string output = Path.Combine(dir, "out.txt");
+            File.WriteAllText(tool, "#!/bin/sh\necho \"$1\" > \"" + output + "\"\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + tool).WaitForExit();
+
+            RestoreClass restore = new RestoreClass(PLATFORM_BRAND.ALRIRIO);
+            Assert.True(restore.LaunchThirdPartyTool(tool + " \"my arg\""));
+            Assert.Equal("my arg", File.ReadAllText(output).Trim());
+        }
+
         // WP_GET_ODDINFO / WP_GET_PARTITIONINFO: records joined by _&S#_, fields by _&E!_; the
         // hidden partition is never shown to the UI.
         [Fact]
@@ -128,6 +163,11 @@ namespace Kernel.Tests
                     new PARTITION_INFO("0", "1", "X:", "PQSERVICE", PARTITION_STATUS_ENUM.HIDDEN_PARTITION)
                 };
                 Assert.Equal("0_&E!_0_&E!_C:_&E!_OS_&E!_2_&S#_1_&E!_0_&E!_D:_&E!_DATA_&E!_0",
+                             Call(kernel, "PartitionInfoToMessageString", parts));
+
+                // the hidden partition first: the string still starts with the first shown partition
+                parts.Reverse();
+                Assert.Equal("1_&E!_0_&E!_D:_&E!_DATA_&E!_0_&S#_0_&E!_0_&E!_C:_&E!_OS_&E!_2",
                              Call(kernel, "PartitionInfoToMessageString", parts));
             }
         }
