@@ -9,7 +9,7 @@ namespace AlririoLib
     /// <summary>
     /// The UI's user32, kernel32 and shell32 imports, and the codes of the messages the UI sends
     /// to the engine ("eRecovery Main") and to itself. The engine codes are the engine's eRyMsg
-    /// numbers (001_eRecoveryKernel/src/eRyMsg.cs).
+    /// numbers (eRecoveryKernel/src/eRyMsg.cs).
     /// </summary>
     public static class eRyImport
     {

@@ -2,7 +2,7 @@ namespace AlririoLib.ENUM
 {
     /// <summary>
     /// Window messages the UI sends, posts to itself or handles. The engine messages carry the
-    /// numbers of the engine's eRyMsg (001_eRecoveryKernel/src/eRyMsg.cs).
+    /// numbers of the engine's eRyMsg (eRecoveryKernel/src/eRyMsg.cs).
     /// </summary>
     public enum SYSCOMMAND
     {
