@@ -7,7 +7,7 @@ namespace IMAPI2FS
 	/// Managed event side of DFileSystemImageImportEvents; MsftFileSystemImageClass declares no
 	/// event, so none is declared here.
 	/// </summary>
-	[TypeLibType((short)16)]
+	[TypeLibType(TypeLibTypeFlags.FHidden)]
 	[ComVisible(false)]
 	public interface DFileSystemImageImportEvents_Event
 	{

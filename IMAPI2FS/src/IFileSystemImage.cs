@@ -8,7 +8,7 @@ namespace IMAPI2FS {
     /// </summary>
     [System.Reflection.DefaultMemberAttribute("Root")]
     [System.Runtime.InteropServices.GuidAttribute("2C941FE1-975B-59BE-A960-9A2A262853A5")]
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(4288)))]
+    [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FDual | System.Runtime.InteropServices.TypeLibTypeFlags.FDispatchable | System.Runtime.InteropServices.TypeLibTypeFlags.FNonExtensible)]
     [System.Runtime.InteropServices.ComImportAttribute()]
     public interface IFileSystemImage {
     

@@ -112,7 +112,7 @@ namespace IMAPI2FS {
     /// name and dispatch id rather than by vtable slot.
     /// </summary>
     [ComImportAttribute()]
-    [TypeLibTypeAttribute(((short)(TypeLibTypeFlags.FNonExtensible | TypeLibTypeFlags.FOleAutomation | TypeLibTypeFlags.FDispatchable)))]
+    [TypeLibTypeAttribute(TypeLibTypeFlags.FNonExtensible | TypeLibTypeFlags.FOleAutomation | TypeLibTypeFlags.FDispatchable)]
     [GuidAttribute("2C941FDF-975B-59BE-A960-9A2A262853A5")]
     [System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("StyleCop.CSharp.NamingRules", "SA1300:ElementMustBeginWithUpperCaseLetter", Justification="Interopt")]
     public interface DFileSystemImageEvents
@@ -143,7 +143,7 @@ namespace IMAPI2FS {
     /// build events.
     /// </summary>
     [ComImportAttribute()]
-    [TypeLibTypeAttribute(((short)(TypeLibTypeFlags.FNonExtensible | TypeLibTypeFlags.FOleAutomation | TypeLibTypeFlags.FDispatchable)))]
+    [TypeLibTypeAttribute(TypeLibTypeFlags.FNonExtensible | TypeLibTypeFlags.FOleAutomation | TypeLibTypeFlags.FDispatchable)]
     [GuidAttribute("D25C30F9-4087-4366-9E24-E55BE286424B")]
     [System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("StyleCop.CSharp.NamingRules", "SA1300:ElementMustBeginWithUpperCaseLetter", Justification="Interopt")]
     public interface DFileSystemImageImportEvents

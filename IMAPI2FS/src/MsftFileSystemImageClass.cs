@@ -12,8 +12,8 @@ namespace IMAPI2FS
     /// id. Every member here is extern, so calls go straight to the COM object and no managed body
     /// runs.
     /// </summary>
-    [TypeLibType(2)]
-    [ClassInterface(((short) 0))]
+    [TypeLibType(TypeLibTypeFlags.FCanCreate)]
+    [ClassInterface(ClassInterfaceType.None)]
     [Guid("2C941FC5-975B-59BE-A960-9A2A262853A5")]
     [DefaultMember("Root")]
     [ComSourceInterfaces("IMAPI2FS.DFileSystemImageEvents\0IMAPI2FS.DFileSystemImageImportEvents\0\0")]
