@@ -23,7 +23,7 @@ namespace IMAPI2FS {
         
         [System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("StyleCop.CSharp.NamingRules", "SA1305:FieldNamesMustNotUseHungarianNotation", Justification="IMAPI")]
         [System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Naming", "CA1707:IdentifiersShouldNotContainUnderscores", Justification="Intropt")]
-        public void UpdateImport(object a, FsiFileSystems b, string c, int d, int e, int f, int g)
+        public void UpdateImport(object @object, FsiFileSystems fileSystem, string currentItem, int importedDirectoryItems, int totalDirectoryItems, int importedFileItems, int totalFileItems)
         {
             // Reads the field once per test and once per call; a handler set to null between the
             // two reads on another thread would throw at the call.
@@ -32,7 +32,7 @@ namespace IMAPI2FS {
                 // Passes all seven arguments on in the order the COM event declares them: source
                 // object, file system, current item, imported and total directory items, then
                 // imported and total file items.
-                this.m_UpdateImportDelegate(a, b, c, d, e, f, g);
+                this.m_UpdateImportDelegate(@object, fileSystem, currentItem, importedDirectoryItems, totalDirectoryItems, importedFileItems, totalFileItems);
             }
         }
         
@@ -62,7 +62,7 @@ namespace IMAPI2FS {
         
         [System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("StyleCop.CSharp.NamingRules", "SA1305:FieldNamesMustNotUseHungarianNotation", Justification="IMAPI")]
         [System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Naming", "CA1707:IdentifiersShouldNotContainUnderscores", Justification="Intropt")]
-        public void Update(object a, string b, int c, int d)
+        public void Update(object @object, string currentFile, int copiedSectors, int totalSectors)
         {
             // Same null check as the import sink: a callback arriving before a handler is set
             // returns without doing anything.
@@ -70,7 +70,7 @@ namespace IMAPI2FS {
             {
                 // Arguments are passed on unchanged; copiedSectors against totalSectors gives the
                 // progress fraction, for example 512 of 2048 sectors is 25 percent.
-                this.m_UpdateDelegate(a, b, c, d);
+                this.m_UpdateDelegate(@object, currentFile, copiedSectors, totalSectors);
             }
         }
         
