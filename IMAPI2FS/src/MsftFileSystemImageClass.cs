@@ -24,9 +24,9 @@ namespace IMAPI2FS
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(36)]
         public virtual extern void SetMaxMediaBlocksFromDevice([In, MarshalAs(UnmanagedType.Interface)] IDiscRecorder2 discRecorder);
-        [MethodImpl(MethodImplOptions.InternalCall), DispId(0x20)]
+        [MethodImpl(MethodImplOptions.InternalCall), DispId(32)]
         public virtual extern void ChooseImageDefaults([In, MarshalAs(UnmanagedType.Interface)] IDiscRecorder2 discRecorder);
-        [DispId(0x21), MethodImpl(MethodImplOptions.InternalCall)]
+        [DispId(33), MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern void ChooseImageDefaultsForMediaType([In, ComAliasName("IMAPI2FS.IMAPI_MEDIA_PHYSICAL_TYPE")] IMAPI_MEDIA_PHYSICAL_TYPE value);
         /// <summary>
         /// The result is returned as a new runtime callable wrapper. The underlying COM object
@@ -35,27 +35,27 @@ namespace IMAPI2FS
         [DispId(15), MethodImpl(MethodImplOptions.InternalCall)]
         [return: MarshalAs(UnmanagedType.Interface)]
         public virtual extern FileSystemImageResult CreateResultImage();
-        [MethodImpl(MethodImplOptions.InternalCall), DispId(0x10)]
+        [MethodImpl(MethodImplOptions.InternalCall), DispId(16)]
         public virtual extern FsiItemType Exists([In, MarshalAs(UnmanagedType.BStr)] string FullPath);
-        [DispId(0x12), MethodImpl(MethodImplOptions.InternalCall)]
+        [DispId(18), MethodImpl(MethodImplOptions.InternalCall)]
         [return: MarshalAs(UnmanagedType.BStr)]
         public virtual extern string CalculateDiscIdentifier();
-        [DispId(0x13), MethodImpl(MethodImplOptions.InternalCall)]
+        [DispId(19), MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern FsiFileSystems IdentifyFileSystemsOnDisc([In, MarshalAs(UnmanagedType.Interface)] IDiscRecorder2 discRecorder);
         [MethodImpl(MethodImplOptions.InternalCall), DispId(20)]
         public virtual extern FsiFileSystems GetDefaultFileSystemForImport([In] FsiFileSystems fileSystems);
-        [MethodImpl(MethodImplOptions.InternalCall), DispId(0x15)]
+        [MethodImpl(MethodImplOptions.InternalCall), DispId(21)]
         public virtual extern FsiFileSystems ImportFileSystem();
-        [DispId(0x16), MethodImpl(MethodImplOptions.InternalCall)]
+        [DispId(22), MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern void ImportSpecificFileSystem([In] FsiFileSystems fileSystemToUse);
-        [MethodImpl(MethodImplOptions.InternalCall), DispId(0x17)]
+        [MethodImpl(MethodImplOptions.InternalCall), DispId(23)]
         public virtual extern void RollbackToChangePoint([In] int ChangePoint);
-        [DispId(0x18), MethodImpl(MethodImplOptions.InternalCall)]
+        [DispId(24), MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern void LockInChangePoint();
-        [MethodImpl(MethodImplOptions.InternalCall), DispId(0x19)]
+        [MethodImpl(MethodImplOptions.InternalCall), DispId(25)]
         [return: MarshalAs(UnmanagedType.Interface)]
         public virtual extern IFsiDirectoryItem CreateDirectoryItem([In, MarshalAs(UnmanagedType.BStr)] string Name);
-        [MethodImpl(MethodImplOptions.InternalCall), DispId(0x1a)]
+        [MethodImpl(MethodImplOptions.InternalCall), DispId(26)]
         [return: MarshalAs(UnmanagedType.Interface)]
         public virtual extern IFsiFileItem CreateFileItem([In, MarshalAs(UnmanagedType.BStr)] string Name);
         [DispId(70), MethodImpl(MethodImplOptions.InternalCall)]
