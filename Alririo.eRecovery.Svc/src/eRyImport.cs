@@ -6,7 +6,7 @@ namespace Alririo.eRecovery.Svc
 {
     /// <summary>
     /// kernel32 functions used by eRySvc.
-    /// Internal, because 004 imports both this namespace and AlririoLib, which has its own eRyImport.
+    /// Internal, because NorlaRia imports both this namespace and AlririoLib, which has its own eRyImport.
     /// </summary>
     internal static class eRyImport
     {
