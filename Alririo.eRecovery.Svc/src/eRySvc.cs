@@ -962,12 +962,12 @@ namespace Alririo.eRecovery.Svc
             }
             catch (Exception e)
             {
-                LogResult(e.Message.ToString());
+                LogResult(e.Message);
             }
 
 
             LogResult("SetHidPartIDAs27::" + szDiskPartScriptFilePath);
-            string szExe = System.Environment.SystemDirectory.ToString() + @"\DiskPart.exe";
+            string szExe = System.Environment.SystemDirectory + @"\DiskPart.exe";
             StartProcessAsAdminAndWait(szExe, @" /s " + szDiskPartScriptFilePath, 10000);
             LogResult("SetHidPartIDAs27::Set HID part id as 27 end");
 
@@ -977,7 +977,7 @@ namespace Alririo.eRecovery.Svc
             }
             catch (Exception e)
             {
-                LogResult("SetHidPartIDAs27:: Delete script file failed" + e.Message.ToString());
+                LogResult("SetHidPartIDAs27:: Delete script file failed" + e.Message);
             }
         }
 
