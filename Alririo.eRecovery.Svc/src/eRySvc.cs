@@ -842,7 +842,7 @@ namespace Alririo.eRecovery.Svc
             }
 
             string strSysPath = System.Environment.SystemDirectory;
-            string strVolumeName = strSysPath.Substring(0, 2); ;
+            string strVolumeName = strSysPath.Substring(0, 2);
             ConnectionOptions mangOptions = null;
             mangOptions = new ConnectionOptions();
             mangOptions.Username = null;
