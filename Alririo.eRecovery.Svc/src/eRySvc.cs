@@ -827,8 +827,7 @@ namespace Alririo.eRecovery.Svc
             string szDiskIndex = "";
             if (GetDiskIndexOfPQSERVICEVolume(ref szDiskIndex))
             {
-                string strPartitionInfo = @"\Device\Harddisk" + szDiskIndex + @"\Partition1";
-                szPath = strPartitionInfo;
+                szPath = @"\Device\Harddisk" + szDiskIndex + @"\Partition1";
                 return true;
             }
             return false;
@@ -843,8 +842,7 @@ namespace Alririo.eRecovery.Svc
 
             string strSysPath = System.Environment.SystemDirectory;
             string strVolumeName = strSysPath.Substring(0, 2);
-            ConnectionOptions mangOptions = null;
-            mangOptions = new ConnectionOptions();
+            ConnectionOptions mangOptions = new ConnectionOptions();
             mangOptions.Username = null;
             mangOptions.Password = null;
 
