@@ -81,8 +81,8 @@ namespace Alririo.eRecovery.Svc
                     bRes = eRyImport.DefineDosDevice(1, Path, szHidPartPath);
                     if (!bRes)
                     {
-                        int iTem = Marshal.GetLastWin32Error();
-                        LogResult(iTem.ToString());
+                        int dwErr = Marshal.GetLastWin32Error();
+                        LogResult(dwErr.ToString());
                         LogResult("mount is failed");
                         retry++;
                         Thread.Sleep(500);
@@ -255,8 +255,8 @@ namespace Alririo.eRecovery.Svc
                     bRes = eRyImport.DefineDosDevice(7, Path, szHidPartPath);
                     if (!bRes)
                     {
-                        int iTem = Marshal.GetLastWin32Error();
-                        LogResult(iTem.ToString());
+                        int dwErr = Marshal.GetLastWin32Error();
+                        LogResult(dwErr.ToString());
                         LogResult("unmount is failed");
                         retry++;
                         Thread.Sleep(500);
