@@ -34,9 +34,8 @@ namespace ROOT.WMI
 
         public bool GetElement(uint Type, out ManagementBaseObject Element)
         {
-            ManagementBaseObject inParams = null;
-            inParams = PrivateLateBoundObject.GetMethodParameters("GetElement");
-            inParams["Type"] = ((uint)(Type));
+            ManagementBaseObject inParams = PrivateLateBoundObject.GetMethodParameters("GetElement");
+            inParams["Type"] = Type;
             ManagementBaseObject outParams = PrivateLateBoundObject.InvokeMethod("GetElement", inParams, null);
             Element = ((ManagementBaseObject)(outParams["Element"]));
             return System.Convert.ToBoolean(outParams["ReturnValue"]);
