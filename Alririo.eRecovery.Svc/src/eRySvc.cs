@@ -97,8 +97,8 @@ namespace Alririo.eRecovery.Svc
             {
                 if (System.Environment.OSVersion.Version.Major == 5)
                 {
-                    char m_chSetupDriveLetter = GetAvailabeDriveLetter();
-                    string lDrive = m_chSetupDriveLetter + ":";
+                    char chDriveLetter = GetAvailabeDriveLetter();
+                    string lDrive = chDriveLetter + ":";
                     StringBuilder strVolumeName = new StringBuilder(260);
                     StringBuilder strVolumeName2 = new StringBuilder(260);
 
