@@ -28,32 +28,4 @@ namespace IMAPI2.Interop
 
     [UnmanagedFunctionPointer(CallingConvention.StdCall)]
     public delegate void DiscFormat2Data_EventsHandler([MarshalAs(UnmanagedType.IDispatch), In] object sender, [MarshalAs(UnmanagedType.IDispatch), In] object args);
-
-    public enum EmulationType
-    {
-        EmulationNone = 0,
-        Emulation12MFloppy = 1,
-        Emulation144MFloppy = 2,
-        Emulation288MFloppy = 3,
-        EmulationHardDisk = 4
-    }
-
-    /// <summary>
-    /// Values are distinct bits, so they combine with OR. For example, ISO9660 | Joliet = 3.
-    /// </summary>
-    public enum FsiFileSystems
-    {
-        FsiFileSystemNone = 0,
-        FsiFileSystemISO9660 = 1,
-        FsiFileSystemJoliet = 2,
-        FsiFileSystemUDF = 4,
-        FsiFileSystemUnknown = 0x40000000
-    }
-
-    public enum FsiItemType
-    {
-        FsiItemNotFound = 0,
-        FsiItemDirectory = 1,
-        FsiItemFile = 2
-    }
 }

@@ -1,0 +1,9 @@
+namespace IMAPI2.Interop
+{
+    public enum FsiItemType
+    {
+        FsiItemNotFound = 0,
+        FsiItemDirectory = 1,
+        FsiItemFile = 2
+    }
+}
