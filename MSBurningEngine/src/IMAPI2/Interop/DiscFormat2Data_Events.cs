@@ -9,7 +9,7 @@ namespace IMAPI2.Interop
     /// <summary>
     /// COM source interface for progress callbacks. DispId 0x200 must match the id that is fired.
     /// </summary>
-    [ComImport, TypeLibType((short) 0x1180), Guid("2735413C-7F64-5B0F-8F00-5D77AFBE261E")]
+    [ComImport, TypeLibType(TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FOleAutomation | TypeLibTypeFlags.FNonExtensible), Guid("2735413C-7F64-5B0F-8F00-5D77AFBE261E")]
     public interface DDiscFormat2DataEvents
     {
         [DispId(0x200), MethodImpl(MethodImplOptions.InternalCall)]
@@ -20,7 +20,7 @@ namespace IMAPI2.Interop
     /// Subscribing to Update connects to DDiscFormat2DataEvents through
     /// DiscFormat2Data_EventsProvider.
     /// </summary>
-    [TypeLibType((short) 16), ComVisible(false), ComEventInterface(typeof(DDiscFormat2DataEvents), typeof(DiscFormat2Data_EventsProvider))]
+    [TypeLibType(TypeLibTypeFlags.FHidden), ComVisible(false), ComEventInterface(typeof(DDiscFormat2DataEvents), typeof(DiscFormat2Data_EventsProvider))]
     public interface DiscFormat2Data_Events
     {
         event DiscFormat2Data_EventsHandler Update;

@@ -7,7 +7,7 @@ namespace IMAPI2.Interop
     /// The data writer. The first five slots come from IDiscFormat2; the order is the vtable order,
     /// so Write keeps its place after every property before it.
     /// </summary>
-    [ComImport, Guid("27354153-9F64-5B0F-8F00-5D77AFBE261E"), TypeLibType((short) 0x10C0)]
+    [ComImport, Guid("27354153-9F64-5B0F-8F00-5D77AFBE261E"), TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FNonExtensible)]
     public interface IDiscFormat2Data
     {
         [DispId(0x800)]

@@ -7,7 +7,7 @@ namespace IMAPI2.Interop
     /// The args object of DiscFormat2Data_Events.Update. The first seven slots come from
     /// IWriteEngine2EventArgs; block numbers are sectors, times are seconds.
     /// </summary>
-    [ComImport, Guid("2735413D-7F64-5B0F-8F00-5D77AFBE261E"), TypeLibType((short) 0x10C0)]
+    [ComImport, Guid("2735413D-7F64-5B0F-8F00-5D77AFBE261E"), TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FNonExtensible)]
     public interface IDiscFormat2DataEventArgs
     {
         [DispId(0x100)]

@@ -5,13 +5,13 @@ using System.Collections;
 namespace IMAPI2.Interop
 {
 
-    [ComImport, Guid("27354130-7F64-5B0F-8F00-5D77AFBE261E"), TypeLibType((short) 0x10C0)]
+    [ComImport, Guid("27354130-7F64-5B0F-8F00-5D77AFBE261E"), TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FNonExtensible)]
     public interface IDiscMaster2
     {
         /// <summary>
         /// DispId -4 is DISPID_NEWENUM, which lets foreach enumerate the items.
         /// </summary>
-        [TypeLibFunc((short) 0x41), DispId(-4)]
+        [TypeLibFunc(TypeLibFuncFlags.FRestricted | TypeLibFuncFlags.FHidden), DispId(-4)]
         IEnumerator GetEnumerator();
 
         /// <summary>

@@ -7,7 +7,7 @@ namespace IMAPI2.Interop
     /// One optical drive. Declared in slot order up to SupportedProfiles, the last member the
     /// engine reads; the same IID is IMAPI2FS.IDiscRecorder2 on the image side.
     /// </summary>
-    [ComImport, Guid("27354133-7F64-5B0F-8F00-5D77AFBE261E"), TypeLibType((short) 0x10C0)]
+    [ComImport, Guid("27354133-7F64-5B0F-8F00-5D77AFBE261E"), TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FNonExtensible)]
     public interface IDiscRecorder2
     {
         [DispId(0x100)]
