@@ -410,7 +410,7 @@ namespace MSBurningEngine
                 // regardless of which file it came from.
                 if (-1 == VerifyCRC32(ref CRC32StructODD, ref CRC32StructHDD, ref  ErrIndex, ref  ErrCode))
                 {
-                    dwRetCode = (ulong)0;
+                    dwRetCode = 0;
                     if (ErrCode == 1)
                     {
                         dwRetCode = 9005;
@@ -588,7 +588,7 @@ namespace MSBurningEngine
             {
                 verify.CRC32FileBegin(xFile, ref ulTmpSize);
                 // A zero-length file skips the loop and takes the CRC of no data.
-                while (ReadBytes < (UInt64)dwMaxFileSize)
+                while (ReadBytes < dwMaxFileSize)
                 {
                     if (0 == verify.CRC32FileNext(ref ulTmpSize))
                     {
@@ -627,7 +627,7 @@ namespace MSBurningEngine
         private long VerifyCRC32(ref List<ulong> va, ref List<ulong> vb, ref int ErrIndex, ref int ErrCode)
         {
             CVerify verify = new CVerify();
-            int ret = 0; ;
+            int ret = 0;
             ErrCode = 0;
             ErrIndex=0;
             if (vb.Count != va.Count)
@@ -637,7 +637,7 @@ namespace MSBurningEngine
             }
             // IsMatch2 returns the count when all match, otherwise an index or a negative error
             // value, each of which counts as a mismatch here.
-            if ((ret = verify.IsMatch2(ref va, ref vb)) != (int)(va.Count))
+            if ((ret = verify.IsMatch2(ref va, ref vb)) != va.Count)
             {
                 ErrIndex = ret;
                 ErrCode = 2;
