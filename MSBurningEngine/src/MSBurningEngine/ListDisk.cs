@@ -142,9 +142,7 @@ namespace MSBurningEngine
                     }
 
 
-                    string szCurPath;
-                    szCurPath = System.Environment.CurrentDirectory;
-                    str = szCurPath;
+                    str = System.Environment.CurrentDirectory;
 
                     str += '\\';
                     str += szOriPath;
