@@ -16,8 +16,6 @@ namespace BurnExample
     /// </summary>
     public class BurnExampleForm : Form
     {
-        private const int BURN_MODULE_MSG = 1530;
-
         private readonly TextBox m_Log;
         private readonly string m_szFolder;
         private string m_szChangeFile;
@@ -93,13 +91,13 @@ namespace BurnExample
 
         protected override void WndProc(ref Message m)
         {
-            if (m.Msg == BURN_MODULE_MSG)
+            if (m.Msg == (int)BM_MSG_ENUM.BURN_MODULE_MSG)
             {
                 int wParam = m.WParam.ToInt32();
                 int lParam = m.LParam.ToInt32();
                 switch (wParam)
                 {
-                    case 60401:
+                    case (int)BM_MSG_ENUM.WP_DISC_BURN_PROGRESS:
                         Print("WP_DISC_BURN_PROGRESS " + lParam + "%");
                         if (m_szChangeFile != null)
                         {
@@ -108,21 +106,21 @@ namespace BurnExample
                             m_szChangeFile = null;
                         }
                         break;
-                    case 60402:
+                    case (int)BM_MSG_ENUM.WP_DISC_VERIFY_PROGRESS:
                         Print("WP_DISC_VERIFY_PROGRESS " + lParam + "%");
                         break;
-                    case 60403:
+                    case (int)BM_MSG_ENUM.WP_DISC_BURN_REMAINING_TIME:
                         Print("WP_DISC_BURN_REMAINING_TIME " + lParam + " s");
                         break;
-                    case 60404:
+                    case (int)BM_MSG_ENUM.WP_DISC_BURN_ERROR:
                         Print("WP_DISC_BURN_ERROR " + lParam + ": " + m_Engine.GetErrorMsgValue);
                         Finish(lParam);
                         break;
-                    case 60405:
+                    case (int)BM_MSG_ENUM.WP_DISC_VERIFY_ERROR:
                         Print("WP_DISC_VERIFY_ERROR " + lParam + ": " + m_Engine.GetErrorMsgValue);
                         Finish(lParam);
                         break;
-                    case 60406:
+                    case (int)BM_MSG_ENUM.WP_DISC_BURN_MACHINE_FINISH:
                         Print("WP_DISC_BURN_MACHINE_FINISH: burned and verified");
                         Finish(0);
                         break;
