@@ -22,31 +22,31 @@ namespace NorlaRia
 
         public bool bIsBackupFlow()
         {
-            // BACKUPTORAW and SAVEHDAUDIO count as backup flow as well.
-            if (m_curState == STATE.BACKUP || m_curState == STATE.BACKUPTORAW || m_curState == STATE.SAVEHDAUDIO)
+            // BACKUP_SELECT_ODD and BURN_DISC_PROCESSING count as backup flow as well.
+            if (m_curState == STATE.STATE_BACKUP_DVD || m_curState == STATE.BACKUP_SELECT_ODD || m_curState == STATE.BURN_DISC_PROCESSING)
                 return true;
             return false;
         }
 
         public bool bIsRestoreFlow()
         {
-            // RESTORETOFD counts as restore flow. A state outside every group makes all four
+            // STATE_RESTORE_EXTRACT counts as restore flow. A state outside every group makes all four
             // checks return false.
-            if (m_curState==STATE.RESTORE || m_curState ==STATE.RESTORETOFD)
+            if (m_curState==STATE.STATE_RESTORE_DVD || m_curState ==STATE.STATE_RESTORE_EXTRACT)
                 return true;
             return false;
         }
 
         public bool bIsSettingsFlow()
         {
-            if (m_curState == STATE.SETTINGS)
+            if (m_curState == STATE.STATE_SETTINGS)
                 return true;
             return false;
         }
 
         public bool bIsTestingFlow()
         {
-            if (m_curState == STATE.SYSTEM_TESTING)
+            if (m_curState == STATE.STATE_WINRE_FUNC)
                 return true;
             return false;
         }
