@@ -528,7 +528,7 @@ namespace NorlaRia
                 if (eRyMainHwnd != 0)
                 {
                     // This is posted rather than sent, so closing does not wait on the engine.
-                    eRyImport.PostMessage(eRyMainHwnd, (uint)SYSCOMMAND.SC_CLOSE, 0, 0);
+                    eRyImport.PostMessage(eRyMainHwnd, (uint)SYSCOMMAND.WM_CLOSE, 0, 0);
                 }
 
                 Program.CloseProcess("AutorunX");
@@ -1020,11 +1020,11 @@ namespace NorlaRia
             {
                 // This is sent, not posted, so the engine has handled the major-burn flag before
                 // the format and optical settings below are queued.
-                eRyImport.SendMessage(eRyMainHwnd, (uint)SYSCOMMAND.WM_USER_TEST2, (int)BURN_INFO_CODE.SET_BURN_FLAG_MAJOR, 0);
+                eRyImport.SendMessage(eRyMainHwnd, (uint)SYSCOMMAND.BURN_MSG, (int)BURN_INFO_CODE.SET_BURN_FLAG_MAJOR, 0);
             }
 
-            eRyImport.PostMessage(eRyMainHwnd, (uint)SYSCOMMAND.WM_USER_TEST2, (int)BURN_INFO_CODE.SET_USE_FORMAT, 0);
-            eRyImport.PostMessage(eRyMainHwnd, (uint)SYSCOMMAND.WM_USER_TEST2, (int)BURN_INFO_CODE.SET_BURN_OPTICAL, 0);
+            eRyImport.PostMessage(eRyMainHwnd, (uint)SYSCOMMAND.BURN_MSG, (int)BURN_INFO_CODE.SET_USE_FORMAT, 0);
+            eRyImport.PostMessage(eRyMainHwnd, (uint)SYSCOMMAND.BURN_MSG, (int)BURN_INFO_CODE.SET_BURN_OPTICAL, 0);
             if (nError != 0)
             {
                 // CD drives get their own error dialog and every other drive type uses
@@ -1043,7 +1043,7 @@ namespace NorlaRia
                     // form through the 70000 path. It also turns AutoPlay back on.
                     if (dlgResult == DialogResult.Yes)
                     {
-                        eRyImport.PostMessage(eRyMainHwnd, (uint)SYSCOMMAND.WM_USER_TEST2, (int)BURN_INFO_CODE.SET_BURNING_RESTART, 0);
+                        eRyImport.PostMessage(eRyMainHwnd, (uint)SYSCOMMAND.BURN_MSG, (int)BURN_INFO_CODE.SET_BURNING_RESTART, 0);
                         if (userControl_SelectODD != null)
                         {
                             userControl_SelectODD.StartBurning(bIsBackupFunc);
@@ -1053,12 +1053,12 @@ namespace NorlaRia
                     {
                         if (bIsBackupFunc == true)
                         {
-                            eRyImport.PostMessage(eRyMainHwnd, (uint)SYSCOMMAND.WM_USER_TEST2, (int)BURN_INFO_CODE.MOUNT_HIDE_PARTITION, 0);
+                            eRyImport.PostMessage(eRyMainHwnd, (uint)SYSCOMMAND.BURN_MSG, (int)BURN_INFO_CODE.MOUNT_HIDE_PARTITION, 0);
                         }
-                        eRyImport.PostMessage(eRyMainHwnd, (uint)SYSCOMMAND.WM_USER_TEST2, (int)BURN_INFO_CODE.SET_UISELF_UP, 0);
+                        eRyImport.PostMessage(eRyMainHwnd, (uint)SYSCOMMAND.BURN_MSG, (int)BURN_INFO_CODE.SET_UISELF_UP, 0);
                         if (bIsBackupFunc == true)
                         {
-                            eRyImport.PostMessage(eRyMainHwnd, (uint)SYSCOMMAND.WM_USER_ERYPIE, 60013, 1);
+                            eRyImport.PostMessage(eRyMainHwnd, (uint)SYSCOMMAND.SYSTEMINFO_MSG, 60013, 1);
                         }
                         eRyImport.PostMessage(this.Handle.ToInt32(), (int)SYSCOMMAND.WM_USER_UISELF, 70000, (int)FINISH_STATUS.DIALOG_CANCEL);
                         commonFuncs.SetAuToPlayEnable(true);//Add for StateMachine
@@ -1073,7 +1073,7 @@ namespace NorlaRia
                     DialogResult dlgResult = dlg.DialogResult;
                     if (dlgResult == DialogResult.Yes)
                     {
-                        eRyImport.PostMessage(eRyMainHwnd, (uint)SYSCOMMAND.WM_USER_TEST2, (int)BURN_INFO_CODE.SET_BURNING_RESTART, 0);
+                        eRyImport.PostMessage(eRyMainHwnd, (uint)SYSCOMMAND.BURN_MSG, (int)BURN_INFO_CODE.SET_BURNING_RESTART, 0);
                         if (userControl_SelectODD != null)
                         {
                             userControl_SelectODD.StartBurning(bIsBackupFunc);
@@ -1083,12 +1083,12 @@ namespace NorlaRia
                     {
                         if (bIsBackupFunc == true)
                         {
-                            eRyImport.PostMessage(eRyMainHwnd, (uint)SYSCOMMAND.WM_USER_TEST2, (int)BURN_INFO_CODE.MOUNT_HIDE_PARTITION, 0);
+                            eRyImport.PostMessage(eRyMainHwnd, (uint)SYSCOMMAND.BURN_MSG, (int)BURN_INFO_CODE.MOUNT_HIDE_PARTITION, 0);
                         }
-                        eRyImport.PostMessage(eRyMainHwnd, (uint)SYSCOMMAND.WM_USER_TEST2, (int)BURN_INFO_CODE.SET_UISELF_UP, 0);
+                        eRyImport.PostMessage(eRyMainHwnd, (uint)SYSCOMMAND.BURN_MSG, (int)BURN_INFO_CODE.SET_UISELF_UP, 0);
                         if (bIsBackupFunc == true)
                         {
-                            eRyImport.PostMessage(eRyMainHwnd, (uint)SYSCOMMAND.WM_USER_ERYPIE, 60013, 1);
+                            eRyImport.PostMessage(eRyMainHwnd, (uint)SYSCOMMAND.SYSTEMINFO_MSG, 60013, 1);
                         }
                         eRyImport.PostMessage(this.Handle.ToInt32(), (int)SYSCOMMAND.WM_USER_UISELF, 70000, (int)FINISH_STATUS.DIALOG_CANCEL);
                         commonFuncs.SetAuToPlayEnable(true);//Add for StateMachine
@@ -1098,26 +1098,26 @@ namespace NorlaRia
             else
             {
 
-                IntPtr intptrLayer = eRyImport.SendMessage(eRyMainHwnd, (uint)SYSCOMMAND.WM_USER_TEST2, (int)BURN_INFO_CODE.BACKUP_HAS_TWOLAYER, 0);
+                IntPtr intptrLayer = eRyImport.SendMessage(eRyMainHwnd, (uint)SYSCOMMAND.BURN_MSG, (int)BURN_INFO_CODE.BACKUP_HAS_TWOLAYER, 0);
                 // A reply of 1 to BACKUP_HAS_TWOLAYER leads to the success dialog. Any other reply
                 // leads to Dlg_DiscFinish, whose OK starts the next burn on the same drive panel.
                 // The same variable then holds the BURNING_CONSUM_TIME reply passed to the dialog.
                 if (intptrLayer.ToInt32() == 1)
                 {
-                    intptrLayer = eRyImport.SendMessage(eRyMainHwnd, (uint)SYSCOMMAND.WM_USER_TEST2, (int)BURN_INFO_CODE.BURNING_CONSUM_TIME, 0);
+                    intptrLayer = eRyImport.SendMessage(eRyMainHwnd, (uint)SYSCOMMAND.BURN_MSG, (int)BURN_INFO_CODE.BURNING_CONSUM_TIME, 0);
                     SetUITop();
                     Dlg_BurnSuccess dlg = new Dlg_BurnSuccess(intptrLayer.ToInt32(), bIsBackupFunc, m_brandFn);
                     dlg.ShowDialog(this);
                     if (bIsBackupFunc == true)
                     {
-                        eRyImport.PostMessage(eRyMainHwnd, (uint)SYSCOMMAND.WM_USER_TEST2, (int)BURN_INFO_CODE.MOUNT_HIDE_PARTITION, 0);
+                        eRyImport.PostMessage(eRyMainHwnd, (uint)SYSCOMMAND.BURN_MSG, (int)BURN_INFO_CODE.MOUNT_HIDE_PARTITION, 0);
                     }
-                    eRyImport.PostMessage(eRyMainHwnd, (uint)SYSCOMMAND.WM_USER_TEST2, (int)BURN_INFO_CODE.SET_UISELF_UP, 0);
+                    eRyImport.PostMessage(eRyMainHwnd, (uint)SYSCOMMAND.BURN_MSG, (int)BURN_INFO_CODE.SET_UISELF_UP, 0);
                     if (bIsBackupFunc == true)
                     {
                         // Success reports 60013 with LParam 0 instead of 1 and hides the Backup
                         // panel's tip icon.
-                        eRyImport.PostMessage(eRyMainHwnd, (uint)SYSCOMMAND.WM_USER_ERYPIE, 60013, 0);
+                        eRyImport.PostMessage(eRyMainHwnd, (uint)SYSCOMMAND.SYSTEMINFO_MSG, 60013, 0);
                         userControl_Backup.tipIconVisibleValue = false;
                     }
                     commonFuncs.SetAuToPlayEnable(true);//Add for StateMachine                   
@@ -1126,7 +1126,7 @@ namespace NorlaRia
                 }
                 else
                 {
-                    IntPtr intptrTwoDisc = eRyImport.SendMessage(eRyMainHwnd, (uint)SYSCOMMAND.WM_USER_TEST2, (int)BURN_INFO_CODE.BURNING_CONSUM_TIME, 0);
+                    IntPtr intptrTwoDisc = eRyImport.SendMessage(eRyMainHwnd, (uint)SYSCOMMAND.BURN_MSG, (int)BURN_INFO_CODE.BURNING_CONSUM_TIME, 0);
                     SetUITop();
                     Dlg_DiscFinish dlg;
                     if (bIsBackupFunc)
@@ -1150,12 +1150,12 @@ namespace NorlaRia
                     {
                         if (bIsBackupFunc == true)
                         {
-                            eRyImport.PostMessage(eRyMainHwnd, (uint)SYSCOMMAND.WM_USER_TEST2, (int)BURN_INFO_CODE.MOUNT_HIDE_PARTITION, 0);
+                            eRyImport.PostMessage(eRyMainHwnd, (uint)SYSCOMMAND.BURN_MSG, (int)BURN_INFO_CODE.MOUNT_HIDE_PARTITION, 0);
                         }
-                        eRyImport.PostMessage(eRyMainHwnd, (uint)SYSCOMMAND.WM_USER_TEST2, (int)BURN_INFO_CODE.SET_UISELF_UP, 0);
+                        eRyImport.PostMessage(eRyMainHwnd, (uint)SYSCOMMAND.BURN_MSG, (int)BURN_INFO_CODE.SET_UISELF_UP, 0);
                         if (bIsBackupFunc == true)
                         {
-                            eRyImport.PostMessage(eRyMainHwnd, (uint)SYSCOMMAND.WM_USER_ERYPIE, 60013, 1);
+                            eRyImport.PostMessage(eRyMainHwnd, (uint)SYSCOMMAND.SYSTEMINFO_MSG, 60013, 1);
                         }
                         eRyImport.PostMessage(this.Handle.ToInt32(), (int)SYSCOMMAND.WM_USER_UISELF, 70000, (int)FINISH_STATUS.DIALOG_CANCEL);
                         commonFuncs.SetAuToPlayEnable(true);//Add for StateMachine
@@ -1175,7 +1175,7 @@ namespace NorlaRia
             }
 
             IntPtr intptrLayerValue = IntPtr.Zero;
-            intptrLayerValue = eRyImport.SendMessage(eRyMainHwnd, (uint)SYSCOMMAND.WM_USER_TEST2, (uint)BURN_INFO_CODE.BURNING_CONSUM_TIME, 0);
+            intptrLayerValue = eRyImport.SendMessage(eRyMainHwnd, (uint)SYSCOMMAND.BURN_MSG, (uint)BURN_INFO_CODE.BURNING_CONSUM_TIME, 0);
 
             if (userControl_BurningProgress != null)
             {
@@ -1209,7 +1209,7 @@ namespace NorlaRia
         private void CheckACPower()
         {
             IntPtr intptrAC = IntPtr.Zero;
-            intptrAC = eRyImport.SendMessage(eRyMainHwnd, (uint)SYSCOMMAND.WM_USER_ERYPIE, (uint)BURN_INFO_CODE.QUERY_AC_POWER, 0);
+            intptrAC = eRyImport.SendMessage(eRyMainHwnd, (uint)SYSCOMMAND.SYSTEMINFO_MSG, (uint)BURN_INFO_CODE.QUERY_AC_POWER, 0);
             eRYMessageBox dlg = new eRYMessageBox(m_brandFn);
 
             // A reply of 0 to QUERY_AC_POWER shows a warning only; the flow goes on either way.
@@ -1276,7 +1276,7 @@ namespace NorlaRia
                     }
                     nKernelStatus = 1;
                 }
-                IntPtr intptrHadResDisc = eRyImport.SendMessage(eRyMainHwnd, (uint)SYSCOMMAND.WM_USER_ERYPIE, (int)CHECK_RESTORE_DISC_STATUS.CHECK_DISC_STATUS, IntPtr.Zero);
+                IntPtr intptrHadResDisc = eRyImport.SendMessage(eRyMainHwnd, (uint)SYSCOMMAND.SYSTEMINFO_MSG, (int)CHECK_RESTORE_DISC_STATUS.CHECK_DISC_STATUS, IntPtr.Zero);
                 // A reply of 0 to CHECK_DISC_STATUS stops the backup after a notice, before any
                 // wizard is opened.
                 if (intptrHadResDisc.ToInt32() == 0)
@@ -1324,11 +1324,11 @@ namespace NorlaRia
             {
                 // The wizard is opened on the engine, with LParam 1 for backup and 0 for restore,
                 // before any partition figures are queried.
-                eRyImport.SendMessage(eRyMainHwnd, (uint)SYSCOMMAND.WM_USER_TEST2, (int)BURN_INFO_CODE.OPEN_BURNING_WIZARD, 1);
+                eRyImport.SendMessage(eRyMainHwnd, (uint)SYSCOMMAND.BURN_MSG, (int)BURN_INFO_CODE.OPEN_BURNING_WIZARD, 1);
             }
             else
             {
-                eRyImport.SendMessage(eRyMainHwnd, (uint)SYSCOMMAND.WM_USER_TEST2, (int)BURN_INFO_CODE.OPEN_RESTORE_WIZARD, 0);
+                eRyImport.SendMessage(eRyMainHwnd, (uint)SYSCOMMAND.BURN_MSG, (int)BURN_INFO_CODE.OPEN_RESTORE_WIZARD, 0);
             }
             CheckACPower();
             //step  9:Get the attribute info what will use to construct Select_ODD
@@ -1340,13 +1340,13 @@ namespace NorlaRia
             int nHidePartInfo1 = 0;
             int nHidePartInfo2 = 0;
 
-            pRValue = eRyImport.SendMessage(eRyMainHwnd, (uint)SYSCOMMAND.WM_USER_TEST2, (uint)BURN_INFO_CODE.GET_PARTITION_NUMBER, 0);
+            pRValue = eRyImport.SendMessage(eRyMainHwnd, (uint)SYSCOMMAND.BURN_MSG, (uint)BURN_INFO_CODE.GET_PARTITION_NUMBER, 0);
             nPR = pRValue.ToInt32();
 
-            pRValue = eRyImport.SendMessage(eRyMainHwnd, (uint)SYSCOMMAND.WM_USER_TEST2, (uint)BURN_INFO_CODE.BACKUP_DVD_REMIND_TIMES, 0);
+            pRValue = eRyImport.SendMessage(eRyMainHwnd, (uint)SYSCOMMAND.BURN_MSG, (uint)BURN_INFO_CODE.BACKUP_DVD_REMIND_TIMES, 0);
             nBackupDVD_Remind = pRValue.ToInt32();
             
-            pRValue = eRyImport.SendMessage(eRyMainHwnd, (uint)SYSCOMMAND.WM_USER_TEST2, (uint)BURN_INFO_CODE.RESTORE_DVD_REMIND_TIMES, 0);
+            pRValue = eRyImport.SendMessage(eRyMainHwnd, (uint)SYSCOMMAND.BURN_MSG, (uint)BURN_INFO_CODE.RESTORE_DVD_REMIND_TIMES, 0);
             nRestoreDVD_Remind = pRValue.ToInt32();
 
             if (bBackup)
@@ -1354,20 +1354,20 @@ namespace NorlaRia
                 // Hidden-partition figures are queried only for backups, and only when
                 // CHECK_EFI_PARTITION replies 1. The same queries with LParam 2 return that
                 // partition's values.
-                pRValue = eRyImport.SendMessage(eRyMainHwnd, (uint)SYSCOMMAND.WM_USER_ERYPIE, (uint)BURN_INFO_CODE.CHECK_EFI_PARTITION, 0);
+                pRValue = eRyImport.SendMessage(eRyMainHwnd, (uint)SYSCOMMAND.SYSTEMINFO_MSG, (uint)BURN_INFO_CODE.CHECK_EFI_PARTITION, 0);
                 int nHasHidePart = pRValue.ToInt32();
                 if (nHasHidePart == 1)
                 {
-                    pRValue = eRyImport.SendMessage(eRyMainHwnd, (uint)SYSCOMMAND.WM_USER_TEST2, (uint)BURN_INFO_CODE.GET_PARTITION_NUMBER, 2);
+                    pRValue = eRyImport.SendMessage(eRyMainHwnd, (uint)SYSCOMMAND.BURN_MSG, (uint)BURN_INFO_CODE.GET_PARTITION_NUMBER, 2);
                     nHidePartPR = pRValue.ToInt32();
-                    pRValue = eRyImport.SendMessage(eRyMainHwnd, (uint)SYSCOMMAND.WM_USER_TEST2, (uint)BURN_INFO_CODE.BACKUP_DVD_REMIND_TIMES, 2);
+                    pRValue = eRyImport.SendMessage(eRyMainHwnd, (uint)SYSCOMMAND.BURN_MSG, (uint)BURN_INFO_CODE.BACKUP_DVD_REMIND_TIMES, 2);
                     nHidePartBackupDVD_Remind = pRValue.ToInt32();
-                    pRValue = eRyImport.SendMessage(eRyMainHwnd, (uint)SYSCOMMAND.WM_USER_TEST2, (uint)BURN_INFO_CODE.RESTORE_DVD_REMIND_TIMES, 2);
+                    pRValue = eRyImport.SendMessage(eRyMainHwnd, (uint)SYSCOMMAND.BURN_MSG, (uint)BURN_INFO_CODE.RESTORE_DVD_REMIND_TIMES, 2);
                     nHidePartRestoreDVD_Remind = pRValue.ToInt32();
                     bHidePart = true;
-                    pRValue = eRyImport.SendMessage(eRyMainHwnd, (uint)SYSCOMMAND.WM_USER_ERYPIE, (uint)BURN_INFO_CODE.GET_HIDE_PARTITION, 1);
+                    pRValue = eRyImport.SendMessage(eRyMainHwnd, (uint)SYSCOMMAND.SYSTEMINFO_MSG, (uint)BURN_INFO_CODE.GET_HIDE_PARTITION, 1);
                     nHidePartInfo1 = pRValue.ToInt32();
-                    pRValue = eRyImport.SendMessage(eRyMainHwnd, (uint)SYSCOMMAND.WM_USER_ERYPIE, (uint)BURN_INFO_CODE.GET_HIDE_PARTITION, 2);
+                    pRValue = eRyImport.SendMessage(eRyMainHwnd, (uint)SYSCOMMAND.SYSTEMINFO_MSG, (uint)BURN_INFO_CODE.GET_HIDE_PARTITION, 2);
                     nHidePartInfo2 = pRValue.ToInt32();
                 }
             }

@@ -95,7 +95,7 @@ namespace NorlaRia
             label_DiscNumber.Text = m_szDiscNumber.Replace("%s", m_nDisc.ToString());
             label_RemainTime.Text = m_szRemainTime.Replace("%s", "--:--:--");
 
-            eRyImport.PostMessage(m_KernelHandle, (uint)SYSCOMMAND.WM_USER_ERYPIE, KERNEL_APICODE_REGISTERHANDLE, this.Handle.ToInt32());
+            eRyImport.PostMessage(m_KernelHandle, (uint)SYSCOMMAND.SYSTEMINFO_MSG, KERNEL_APICODE_REGISTERHANDLE, this.Handle.ToInt32());
         }
 
         public string[] GetBurnErrorMsg

@@ -109,8 +109,8 @@ namespace NorlaRia
 
             // The engine posts its replies to the window registered last (MainForm has opened the
             // burn kind before). The drive list comes back as WM_COPYDATA with wParam 1525.
-            eRyImport.PostMessage(m_KernelHandle, (uint)SYSCOMMAND.WM_USER_ERYPIE, KERNEL_APICODE_REGISTERHANDLE, this.Handle.ToInt32());
-            eRyImport.PostMessage(m_KernelHandle, (uint)SYSCOMMAND.WM_USER_ERYPIE, KERNEL_APICODE_GET_ODDINFO, 0);
+            eRyImport.PostMessage(m_KernelHandle, (uint)SYSCOMMAND.SYSTEMINFO_MSG, KERNEL_APICODE_REGISTERHANDLE, this.Handle.ToInt32());
+            eRyImport.PostMessage(m_KernelHandle, (uint)SYSCOMMAND.SYSTEMINFO_MSG, KERNEL_APICODE_GET_ODDINFO, 0);
         }
 
         private void SetUIStyle()
@@ -183,15 +183,15 @@ namespace NorlaRia
             Btn_Burn.Enabled = Btn_Cancel.Enabled = comboBox_ODD.Enabled = false;
             label_Status.Visible = true;
             // The progress page took the engine's replies during the previous disc.
-            eRyImport.PostMessage(m_KernelHandle, (uint)SYSCOMMAND.WM_USER_ERYPIE, KERNEL_APICODE_REGISTERHANDLE, this.Handle.ToInt32());
-            eRyImport.PostMessage(m_KernelHandle, (uint)SYSCOMMAND.WM_USER_TEST2, BURN_APICODE_DRIVEID, m_ODDIdList[comboBox_ODD.SelectedIndex]);
+            eRyImport.PostMessage(m_KernelHandle, (uint)SYSCOMMAND.SYSTEMINFO_MSG, KERNEL_APICODE_REGISTERHANDLE, this.Handle.ToInt32());
+            eRyImport.PostMessage(m_KernelHandle, (uint)SYSCOMMAND.BURN_MSG, BURN_APICODE_DRIVEID, m_ODDIdList[comboBox_ODD.SelectedIndex]);
             AskDiscInfo();
         }
 
         private void AskDiscInfo()
         {
             m_bDiscChecking = true;
-            eRyImport.PostMessage(m_KernelHandle, (uint)SYSCOMMAND.WM_USER_TEST2, BURN_APICODE_DISCINFO, 0);
+            eRyImport.PostMessage(m_KernelHandle, (uint)SYSCOMMAND.BURN_MSG, BURN_APICODE_DISCINFO, 0);
         }
 
         protected override void WndProc(ref Message msg)
@@ -204,7 +204,7 @@ namespace NorlaRia
                         SetODDList(new CommonFuncs().ReceiveMessageString(msg.LParam));
                     }
                     break;
-                case (int)SYSCOMMAND.WM_USER_TEST2:
+                case (int)SYSCOMMAND.BURN_MSG:
                     switch (msg.WParam.ToInt32())
                     {
                         case BURN_APICODE_DISCINFO:
@@ -218,9 +218,9 @@ namespace NorlaRia
                         case BURN_APICODE_APPLICATION_START:
                             // Posted to itself after MainForm was told to open the progress page,
                             // so the progress page has registered before the engine starts.
-                            eRyImport.PostMessage(m_KernelHandle, (uint)SYSCOMMAND.WM_USER_TEST2, BURN_APICODE_SET_VERIFY, checkBox_Verify.Checked ? VERIFY_YES : 0);
-                            eRyImport.PostMessage(m_KernelHandle, (uint)SYSCOMMAND.WM_USER_TEST2, msg.WParam.ToInt32(), BURN_PREPARE_DATA);
-                            eRyImport.PostMessage(m_KernelHandle, (uint)SYSCOMMAND.WM_USER_TEST2, msg.WParam.ToInt32(), BURN_START);
+                            eRyImport.PostMessage(m_KernelHandle, (uint)SYSCOMMAND.BURN_MSG, BURN_APICODE_SET_VERIFY, checkBox_Verify.Checked ? VERIFY_YES : 0);
+                            eRyImport.PostMessage(m_KernelHandle, (uint)SYSCOMMAND.BURN_MSG, msg.WParam.ToInt32(), BURN_PREPARE_DATA);
+                            eRyImport.PostMessage(m_KernelHandle, (uint)SYSCOMMAND.BURN_MSG, msg.WParam.ToInt32(), BURN_START);
                             break;
                     }
                     break;
@@ -292,13 +292,13 @@ namespace NorlaRia
                     // The factory set reads the hidden partition, mounted once for the whole set.
                     if (m_bBurnBackup && !m_bBurnStarted)
                     {
-                        eRyImport.PostMessage(m_KernelHandle, (uint)SYSCOMMAND.WM_USER_TEST2, BURN_APICODE_MOUNT_CONTROL, MOUNT);
+                        eRyImport.PostMessage(m_KernelHandle, (uint)SYSCOMMAND.BURN_MSG, BURN_APICODE_MOUNT_CONTROL, MOUNT);
                     }
                     m_bBurnStarted = true;
                     // MainForm opens (or resets) the progress page: 2 backup, 3 drivers and
                     // applications.
                     eRyImport.PostMessage(m_MainUIHandle.ToInt32(), (uint)SYSCOMMAND.WM_USER_UISELF, CHILD_WINDOW_TYPE_UI_STEP, (int)(m_bBurnBackup ? FINISH_STATUS.BACKUP_2_PROGRESSBAR : FINISH_STATUS.RESTORE_2_PROGRESSBAR));
-                    eRyImport.PostMessage(this.Handle.ToInt32(), (uint)SYSCOMMAND.WM_USER_TEST2, m_bBurnBackup ? BURN_APICODE_FACTORY_START : BURN_APICODE_APPLICATION_START, 0);
+                    eRyImport.PostMessage(this.Handle.ToInt32(), (uint)SYSCOMMAND.BURN_MSG, m_bBurnBackup ? BURN_APICODE_FACTORY_START : BURN_APICODE_APPLICATION_START, 0);
                     break;
             }
         }
@@ -325,12 +325,12 @@ namespace NorlaRia
             {
                 if (m_bBurnBackup)
                 {
-                    eRyImport.PostMessage(m_KernelHandle, (uint)SYSCOMMAND.WM_USER_TEST2, BURN_APICODE_MOUNT_CONTROL, UNMOUNT);
+                    eRyImport.PostMessage(m_KernelHandle, (uint)SYSCOMMAND.BURN_MSG, BURN_APICODE_MOUNT_CONTROL, UNMOUNT);
                 }
-                eRyImport.PostMessage(m_KernelHandle, (uint)SYSCOMMAND.WM_USER_TEST2, BURN_APICODE_CLEAR, 0);
+                eRyImport.PostMessage(m_KernelHandle, (uint)SYSCOMMAND.BURN_MSG, BURN_APICODE_CLEAR, 0);
                 if (m_bBurnBackup)
                 {
-                    eRyImport.PostMessage(m_KernelHandle, (uint)SYSCOMMAND.WM_USER_ERYPIE, KERNEL_APICODE_SET_BURN_WARNING, BURN_WARNING_CANCELLED);
+                    eRyImport.PostMessage(m_KernelHandle, (uint)SYSCOMMAND.SYSTEMINFO_MSG, KERNEL_APICODE_SET_BURN_WARNING, BURN_WARNING_CANCELLED);
                 }
                 new CommonFuncs().SetAuToPlayEnable(true);
                 eRyImport.PostMessage(m_MainUIHandle.ToInt32(), (uint)SYSCOMMAND.WM_USER_UISELF, CHILD_WINDOW_TYPE_UI_STEP, (int)FINISH_STATUS.DIALOG_CANCEL);

@@ -1,14 +1,14 @@
 namespace AlririoLib.ENUM
 {
     /// <summary>
-    /// wParam codes of the burn flow. Codes sent with WM_USER_TEST2 (BURN_MSG) or WM_USER_ERYPIE
-    /// (SYSTEMINFO_MSG) carry the engine's eRyMsg wParam that does what the UI asks. Requests the
+    /// wParam codes of the burn flow. Codes sent with BURN_MSG or SYSTEMINFO_MSG carry the
+    /// engine's eRyMsg wParam that does what the UI asks. Requests the
     /// engine has no handler for carry numbers outside every engine switch (60100 ...), which the
     /// engine answers with 0.
     /// </summary>
     public enum BURN_INFO_CODE
     {
-        //WM_USER_TEST2 (BURN_MSG)
+        //BURN_MSG
         OPEN_BURNING_WIZARD = 60201,        //WP_BURN_FACTORY, lParam 1 = LP_BURN_FACTORY_FULL
         OPEN_RESTORE_WIZARD = 60202,        //WP_BURN_APPLICATION
         BURNING_CONSUM_TIME = 60208,        //WP_GET_BURNED_DISC_NUM, the disc number
@@ -23,7 +23,7 @@ namespace AlririoLib.ENUM
         SET_USE_FORMAT = 60105,             //no engine handler
         SET_BURN_OPTICAL = 60106,           //no engine handler
 
-        //WM_USER_ERYPIE (SYSTEMINFO_MSG)
+        //SYSTEMINFO_MSG
         QUERY_AC_POWER = 60005,             //WP_SYSTEM_POWERSTATUS, 1 = AC, 0 = battery
         CHECK_EFI_PARTITION = 60107,        //no engine handler
         GET_HIDE_PARTITION = 60108          //no engine handler

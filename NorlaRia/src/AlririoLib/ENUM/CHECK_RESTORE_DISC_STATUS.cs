@@ -1,7 +1,7 @@
 namespace AlririoLib.ENUM
 {
     /// <summary>
-    /// wParam sent with WM_USER_ERYPIE (SYSTEMINFO_MSG) before a factory-default backup.
+    /// wParam sent with SYSTEMINFO_MSG before a factory-default backup.
     /// </summary>
     public enum CHECK_RESTORE_DISC_STATUS
     {

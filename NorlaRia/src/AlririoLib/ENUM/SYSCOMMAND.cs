@@ -9,13 +9,13 @@ namespace AlririoLib.ENUM
         //Win32 messages
         WM_DESTROY = 0x0002,
         WM_QUIT = 0x0012,
-        // Posted to the engine window as the message id when the UI closes: WM_CLOSE, which the
-        // engine form's default window procedure turns into closing the engine.
-        SC_CLOSE = 0x0010,
+        // Posted to the engine window when the UI closes; the engine form's default window
+        // procedure turns it into closing the engine.
+        WM_CLOSE = 0x0010,
 
         //engine messages (eRyMsg)
-        WM_USER_ERYPIE = 1524,      //SYSTEMINFO_MSG
-        WM_USER_TEST2 = 1528,       //BURN_MSG
+        SYSTEMINFO_MSG = 1524,
+        BURN_MSG = 1528,
 
         //UI messages
         WM_USER_UISELF = 1529,      //the UI's own message (70000 step codes ...)
