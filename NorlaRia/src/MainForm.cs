@@ -1101,10 +1101,10 @@ namespace NorlaRia
                 IntPtr intptrLayer = eRyImport.SendMessage(eRyMainHwnd, (uint)SYSCOMMAND.BURN_MSG, (int)BURN_INFO_CODE.BACKUP_HAS_TWOLAYER, 0);
                 // A reply of 1 to BACKUP_HAS_TWOLAYER leads to the success dialog. Any other reply
                 // leads to Dlg_DiscFinish, whose OK starts the next burn on the same drive panel.
-                // The same variable then holds the BURNING_CONSUM_TIME reply passed to the dialog.
+                // The same variable then holds the BURNED_DISC_NUMBER reply passed to the dialog.
                 if (intptrLayer.ToInt32() == 1)
                 {
-                    intptrLayer = eRyImport.SendMessage(eRyMainHwnd, (uint)SYSCOMMAND.BURN_MSG, (int)BURN_INFO_CODE.BURNING_CONSUM_TIME, 0);
+                    intptrLayer = eRyImport.SendMessage(eRyMainHwnd, (uint)SYSCOMMAND.BURN_MSG, (int)BURN_INFO_CODE.BURNED_DISC_NUMBER, 0);
                     SetUITop();
                     Dlg_BurnSuccess dlg = new Dlg_BurnSuccess(intptrLayer.ToInt32(), bIsBackupFunc, m_brandFn);
                     dlg.ShowDialog(this);
@@ -1126,7 +1126,7 @@ namespace NorlaRia
                 }
                 else
                 {
-                    IntPtr intptrTwoDisc = eRyImport.SendMessage(eRyMainHwnd, (uint)SYSCOMMAND.BURN_MSG, (int)BURN_INFO_CODE.BURNING_CONSUM_TIME, 0);
+                    IntPtr intptrTwoDisc = eRyImport.SendMessage(eRyMainHwnd, (uint)SYSCOMMAND.BURN_MSG, (int)BURN_INFO_CODE.BURNED_DISC_NUMBER, 0);
                     SetUITop();
                     Dlg_DiscFinish dlg;
                     if (bIsBackupFunc)
@@ -1175,11 +1175,11 @@ namespace NorlaRia
             }
 
             IntPtr intptrLayerValue = IntPtr.Zero;
-            intptrLayerValue = eRyImport.SendMessage(eRyMainHwnd, (uint)SYSCOMMAND.BURN_MSG, (uint)BURN_INFO_CODE.BURNING_CONSUM_TIME, 0);
+            intptrLayerValue = eRyImport.SendMessage(eRyMainHwnd, (uint)SYSCOMMAND.BURN_MSG, (uint)BURN_INFO_CODE.BURNED_DISC_NUMBER, 0);
 
             if (userControl_BurningProgress != null)
             {
-                // The BURNING_CONSUM_TIME reply is passed on plus one, so a reply of 1 becomes 2.
+                // The BURNED_DISC_NUMBER reply is passed on plus one, so a reply of 1 becomes 2.
                 // An existing progress panel is reinitialised rather than replaced, keeping the
                 // single instance that ProcessBurnDiscFinish reads from.
                 userControl_BurningProgress.SetInitialStatus(eRyMainHwnd, this.Handle, true, isBackup, intptrLayerValue.ToInt32() + 1, bTestUI_Mode, m_brandFn);

@@ -11,7 +11,7 @@ namespace AlririoLib.ENUM
         //BURN_MSG
         OPEN_BURNING_WIZARD = 60201,        //WP_BURN_FACTORY, lParam 1 = LP_BURN_FACTORY_FULL
         OPEN_RESTORE_WIZARD = 60202,        //WP_BURN_APPLICATION
-        BURNING_CONSUM_TIME = 60208,        //WP_GET_BURNED_DISC_NUM, the disc number
+        BURNED_DISC_NUMBER = 60208,         //WP_GET_BURNED_DISC_NUM
         BACKUP_HAS_TWOLAYER = 60210,        //WP_GET_BURN_FLOW_STATUS, 1 = LP_BURN_FLOW_FINISH
         SET_UISELF_UP = 60212,              //WP_BURN_CLEAR, the burn flow is over
         SET_BURNING_RESTART = 60216,        //WP_BURN_PREVIOUS_DISC, burn the failed disc again
