@@ -4,6 +4,7 @@ using System.ComponentModel ;
 using System.Drawing ;
 using AlririoLib ;
 using AlririoLib.Struct ;
+using AlririoLib.ENUM ;
 
 namespace NorlaRia
 {
@@ -54,15 +55,15 @@ namespace NorlaRia
 			this.Visible = false;
 			eRyMainHwnd = Hwnd;
 
-			// Sends this dialog's handle first so the main window knows where to post the 1528
+			// Sends this dialog's handle first so the main window knows where to post the BURN_MSG
 			// reply; the disc request follows.
 			eRyImport.PostMessage(	eRyMainHwnd  ,	// handle to destination window 
-					1524  ,	// message
-					60003,	// first message parameter
+					(uint)SYSCOMMAND.SYSTEMINFO_MSG  ,	// message
+					(int)eRyImport.CommandWParam.REGISTER_UI_HANDLE,	// first message parameter
 					(int)this.Handle.ToInt32()  ) ;		// second message parameter
 
 			eRyImport.PostMessage( eRyMainHwnd,
-							 1528  ,
+							 (uint)SYSCOMMAND.BURN_MSG  ,
 							 60209,
 							 0 ) ;
 		}
@@ -104,7 +105,7 @@ namespace NorlaRia
 
 			switch(msg.Msg)
 			{
-				case 1528  :
+				case (int)SYSCOMMAND.BURN_MSG  :
 				{
 					this.ProcessBurnMsg(msg.WParam.ToInt32(), msg.LParam.ToInt32() ) ;	
 					break;
@@ -213,7 +214,7 @@ namespace NorlaRia
 			this.timer_ReCheckDisc.Enabled = false;
 
 			eRyImport.PostMessage( eRyMainHwnd,
-							 1528  ,
+							 (uint)SYSCOMMAND.BURN_MSG  ,
 							 60209,
 							 0 ) ;
 		}

@@ -289,11 +289,11 @@ namespace NorlaRia
         
 		private void Btn_BackupFD_Click(object sender, System.EventArgs e)
 		{
-			// Posts 1529 with 70000 to the main window; lParam 0 selects the system image backup,
+			// Posts WM_USER_UISELF with 70000 to the main window; lParam 0 selects the system image backup,
 			// 1 the applications. PostMessage does not wait for handling.
 			eRyImport.PostMessage(
 							this.m_MainUIHandle.ToInt32(), 
-							1529,
+							(int)AlririoLib.ENUM.SYSCOMMAND.WM_USER_UISELF,
 							70000,
 							0
 						 ) ;
@@ -323,7 +323,7 @@ namespace NorlaRia
 		{
 			eRyImport.PostMessage(
 							this.m_MainUIHandle.ToInt32(), 
-							1529,
+							(int)AlririoLib.ENUM.SYSCOMMAND.WM_USER_UISELF,
 							70000,
 							1
 						 ) ;

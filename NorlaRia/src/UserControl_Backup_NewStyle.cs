@@ -312,7 +312,7 @@ namespace NorlaRia
         {
             // The message is posted, so the click returns without waiting for the main window.
             // lParam 0 picks the factory-default backup, and 1 picks drivers and applications.
-            AlririoLib.eRyImport.PostMessage(m_MainUIHandle.ToInt32(), 1529, 70000, 0);
+            AlririoLib.eRyImport.PostMessage(m_MainUIHandle.ToInt32(), (int)AlririoLib.ENUM.SYSCOMMAND.WM_USER_UISELF, 70000, 0);
         }
 
         private void Btn_BackupApp_MouseHover(object sender, EventArgs e)
@@ -325,7 +325,7 @@ namespace NorlaRia
         }
         private void Btn_BackupApp_Click(object sender, EventArgs e)
         {
-            AlririoLib.eRyImport.PostMessage(m_MainUIHandle.ToInt32(), 1529, 70000, 1);
+            AlririoLib.eRyImport.PostMessage(m_MainUIHandle.ToInt32(), (int)AlririoLib.ENUM.SYSCOMMAND.WM_USER_UISELF, 70000, 1);
         }
         private void Btn_BackupFD_MouseDown(object sender, MouseEventArgs e)
         {

@@ -463,19 +463,19 @@ namespace NorlaRia
 			// All PostMessage buttons send the same message and wParam, and only lParam picks the
 			// screen: 0 Backup FD, 1 Backup App, 2 Progress FD, 3 Progress App, 4 Enter Password.
 			// PostMessage returns before the main UI handles the message.
-			eRyImport.PostMessage(this.m_MainUIHandle.ToInt32(), 1529, 70000, 0);
+			eRyImport.PostMessage(this.m_MainUIHandle.ToInt32(), (int)SYSCOMMAND.WM_USER_UISELF, 70000, 0);
 		}
 		private void Btn_BackupApp_Click(object sender, EventArgs e)
 		{
-			eRyImport.PostMessage(this.m_MainUIHandle.ToInt32(), 1529, 70000, 1);
+			eRyImport.PostMessage(this.m_MainUIHandle.ToInt32(), (int)SYSCOMMAND.WM_USER_UISELF, 70000, 1);
 		}
 		private void Btn_ProgressApp_Click(object sender, EventArgs e)
 		{
-			eRyImport.PostMessage(this.m_MainUIHandle.ToInt32(), 1529, 70000, 3);
+			eRyImport.PostMessage(this.m_MainUIHandle.ToInt32(), (int)SYSCOMMAND.WM_USER_UISELF, 70000, 3);
 		}
 		private void Btn_ProgressFD_Click(object sender, EventArgs e)
 		{
-			eRyImport.PostMessage(this.m_MainUIHandle.ToInt32(), 1529, 70000, 2);
+			eRyImport.PostMessage(this.m_MainUIHandle.ToInt32(), (int)SYSCOMMAND.WM_USER_UISELF, 70000, 2);
 		}
 		private void Btn_BurnFailed_Click(object sender, EventArgs e)
 		{
@@ -540,7 +540,7 @@ namespace NorlaRia
 		}
 		private void Btn_EnterPW_Click(object sender, EventArgs e)
 		{
-			eRyImport.PostMessage(this.m_MainUIHandle.ToInt32(), 1529, 70000, 4);
+			eRyImport.PostMessage(this.m_MainUIHandle.ToInt32(), (int)SYSCOMMAND.WM_USER_UISELF, 70000, 4);
 		}
 		private void Btn_HidPartValid_Click(object sender, EventArgs e)
 		{
