@@ -69,7 +69,7 @@ namespace NorlaRia
                     eRyImport.WINDOWPLACEMENT placement = new eRyImport.WINDOWPLACEMENT();
                     placement.length = Marshal.SizeOf(placement);
                     eRyImport.GetWindowPlacement(new IntPtr(WinHandle), ref placement);
-                    if (placement.showCmd != 1)
+                    if (placement.showCmd != (int)eRyImport.ShowCommands.SW_SHOWNORMAL)
                     {
                         RestartElevated("UIRelaunch");
                         return;
@@ -228,7 +228,7 @@ namespace NorlaRia
             foreach (Process process in Process.GetProcessesByName(processName))
             {
                 hwnd = process.MainWindowHandle;
-                 eRyImport.ShowWindow(hwnd, 1);
+                 eRyImport.ShowWindow(hwnd, (int)eRyImport.ShowCommands.SW_SHOWNORMAL);
                  eRyImport.SetForegroundWindow(hwnd);
                  if (hwnd.ToInt32() != 0)
                      return hwnd.ToInt32();

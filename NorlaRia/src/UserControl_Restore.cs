@@ -366,8 +366,8 @@ namespace NorlaRia
                 IntPtr MainWinHandle = processArray[0].MainWindowHandle;
                 // ShowWindow is called with SW_SHOWNORMAL and then SW_RESTORE, so a minimized
                 // window is restored before it takes the foreground.
-                eRyImport.ShowWindow(MainWinHandle, 1);
-                eRyImport.ShowWindow(MainWinHandle, 9);
+                eRyImport.ShowWindow(MainWinHandle, (int)eRyImport.ShowCommands.SW_SHOWNORMAL);
+                eRyImport.ShowWindow(MainWinHandle, (int)eRyImport.ShowCommands.SW_RESTORE);
                 eRyImport.SetForegroundWindow(MainWinHandle);
                 return;
             }
