@@ -13,7 +13,7 @@ namespace NorlaRia
     /// </summary>
     public class Dlg_Waiting : Form
     {
-        private const int MSG_RPARTA_NOTIFY = 1524;
+        private const int MSG_SYSTEMINFO = 1524;
         private const int MSG_KERNEL = 1531;
         private const int CMD_PROGRESS_WAIT_KERNEL = 60003;
         private const int CMD_CHECK_SWCD_STATUS = 60021;
@@ -38,7 +38,7 @@ namespace NorlaRia
         private bool bBurnFD = false;
         public int nSWCDStatus;
 
-        private MainForm MainFmHwnd;
+        private MainForm m_MainForm;
 
         #region Windows Form Designer generated code
         /// <summary> 
@@ -96,7 +96,7 @@ namespace NorlaRia
             this.ResumeLayout(false);
         }
         #endregion
-        public Dlg_Waiting(int heRyMainHandle, bool burnFD, MainForm MainFormHwnd)
+        public Dlg_Waiting(int heRyMainHandle, bool burnFD, MainForm mainForm)
         {
             bBurnFD = burnFD;
             AutoScaleMode = CommonFuncs.IsSupportCurrentResolution ? AutoScaleMode.Dpi : AutoScaleMode.Font;
@@ -107,7 +107,7 @@ namespace NorlaRia
             this.eRyMainHandle = heRyMainHandle;
             // Captured after InitializeComponent, so it holds the designer size.
             m_OriginalSize = this.Size;
-            MainFmHwnd = MainFormHwnd;
+            m_MainForm = mainForm;
         }
         /// <summary>
         /// Returns true only if the minimum dialog size, scaled to the given DPI, fits the primary
@@ -146,7 +146,7 @@ namespace NorlaRia
         /*****************************************************************************
         * Message handler
         * 
-        * MSG_RPARTA_NOTIFY
+        * MSG_SYSTEMINFO
         *	1. WPARAM: command
         *	2. LPARAM: command value
         * 
@@ -159,7 +159,7 @@ namespace NorlaRia
         {
             switch (msg.Msg)
             {
-                case MSG_RPARTA_NOTIFY:
+                case MSG_SYSTEMINFO:
                     ProcessSysInfoMsg(msg.WParam.ToInt32(), msg.LParam.ToInt32());
                     break;
                 case MSG_KERNEL:
@@ -268,9 +268,9 @@ namespace NorlaRia
 
             // Re-read every tick, so a handle set on MainForm after this dialog was built is
             // picked up.
-            eRyMainHandle = MainFmHwnd.eRyMainHwndValue;
+            eRyMainHandle = m_MainForm.eRyMainHwndValue;
             // Passes this dialog's handle so the main window can reply to it.
-            eRyImport.PostMessage(eRyMainHandle, MSG_RPARTA_NOTIFY, CMD_PROGRESS_WAIT_KERNEL, (int)Handle);
+            eRyImport.PostMessage(eRyMainHandle, MSG_SYSTEMINFO, CMD_PROGRESS_WAIT_KERNEL, (int)Handle);
             eRyImport.PostMessage(eRyMainHandle, MSG_KERNEL, CMD_KERNEL_STATUS, 0);
             timer_WaitKernel.Enabled = true;
         }
@@ -292,8 +292,8 @@ namespace NorlaRia
             timer_CheckSWDisc.Interval = 20000;
 
             // Uses the handle last refreshed by the kernel wait timer.
-            eRyImport.PostMessage(eRyMainHandle, MSG_RPARTA_NOTIFY, CMD_PROGRESS_WAIT_KERNEL, (int)Handle);
-            eRyImport.PostMessage(eRyMainHandle, MSG_RPARTA_NOTIFY, CMD_CHECK_SWCD_STATUS, 0);
+            eRyImport.PostMessage(eRyMainHandle, MSG_SYSTEMINFO, CMD_PROGRESS_WAIT_KERNEL, (int)Handle);
+            eRyImport.PostMessage(eRyMainHandle, MSG_SYSTEMINFO, CMD_CHECK_SWCD_STATUS, 0);
 
             timer_CheckSWDisc.Enabled = true;
         }
