@@ -41,7 +41,7 @@ namespace NorlaRia
             // The DPI is stored on the shared brand object first, because the screen check below
             // reads it back from there.
             brandFn.OS_DPIValue = (int)currentGraphics.DpiX;
-            bool DPISupported = CheckResolutionSupported((int)brandFn.OS_DPIValue);
+            bool DPISupported = CheckResolutionSupported(brandFn.OS_DPIValue);
             this.AutoScaleMode = DPISupported ? AutoScaleMode.Dpi : AutoScaleMode.Font;
             InitializeComponent();
             // InitializeComponent always sets AutoScaleMode to Dpi, so the mode chosen from the

@@ -108,7 +108,7 @@ namespace NorlaRia
         {
             Int32 cc;
             //讀取燒錄完成之Label IT
-            String Dp1 = (String)MyTextResource.Disc_Finish_Label_it;
+            String Dp1 = MyTextResource.Disc_Finish_Label_it;
 
             //將燒錄片數取代%s
             cc = Dp1.IndexOf("%s");

@@ -60,7 +60,7 @@ namespace NorlaRia
 			eRyImport.PostMessage(	eRyMainHwnd  ,	// handle to destination window 
 					(uint)SYSCOMMAND.SYSTEMINFO_MSG  ,	// message
 					(int)eRyImport.CommandWParam.REGISTER_UI_HANDLE,	// first message parameter
-					(int)this.Handle.ToInt32()  ) ;		// second message parameter
+					this.Handle.ToInt32()  ) ;		// second message parameter
 
 			eRyImport.PostMessage( eRyMainHwnd,
 							 (uint)SYSCOMMAND.BURN_MSG  ,

@@ -472,7 +472,7 @@ namespace NorlaRia
             PollingeRyMainCount++;
 
             // FindWindow the MainForm of eRecoveryMain
-            eRyMainHwnd = eRyImport.FindWindow((string)null, "eRecovery Main");            
+            eRyMainHwnd = eRyImport.FindWindow(null, "eRecovery Main");            
             if (eRyMainHwnd != 0)
             {
                 commonFuncs.LogMessage("timer_FindeRyMain_Tick", "Get handle of eRy Main successfully");
