@@ -112,7 +112,7 @@ namespace NorlaRia
             nIndex = DescInfo.IndexOf("%s");
             if (nIndex != -1)
             {
-                DescInfo = DescInfo.Remove(nIndex, 2); ;
+                DescInfo = DescInfo.Remove(nIndex, 2);
                 DescInfo = DescInfo.Insert(nIndex, nDiscNumber.ToString());
                 label_Desp1.Text = DescInfo;
             }

@@ -161,7 +161,7 @@ namespace NorlaRia
                                 string szMsg = MyTextResource.ForbidMultiUser;
                                 szMsg = MyBrand.ReplaceAcereRecoveryWording(szMsg);
                                 msgBox.StartPosition = FormStartPosition.CenterScreen;
-                                msgBox.ShowMessage(szMsg, szTitle, MESSAGEBOX_ICON.WIN_ERROR,MESSAGEBOX_BUTTON.OK); ;
+                                msgBox.ShowMessage(szMsg, szTitle, MESSAGEBOX_ICON.WIN_ERROR,MESSAGEBOX_BUTTON.OK);
                             }
                         }
                     }
@@ -312,7 +312,7 @@ namespace NorlaRia
 
             try
             {
-                Process p = Process.Start(startInfo);
+                Process.Start(startInfo);
             }
             catch
             {

@@ -276,17 +276,17 @@ namespace NorlaRia
             // When the key or file is missing the "GetFail" default comes back, and AutorunX is
             // started with no arguments. Values longer than the 255-character buffer are cut
             // short.
-            eRyImport.GetPrivateProfileString(@"Autorun", @"open", "GetFail", autorunCmdInf, (uint)autorunCmdInf.Capacity, @sAutorunPath);
+            eRyImport.GetPrivateProfileString(@"Autorun", @"open", "GetFail", autorunCmdInf, (uint)autorunCmdInf.Capacity, sAutorunPath);
 
             string autorunCmdKeyValue = autorunCmdInf.ToString();
 
             if (autorunCmdKeyValue.CompareTo("GetFail") == 0)
             {
-                eRyImport.ShellExecute((IntPtr)0, "", @sAutorunFilePath, "", @sBaseFilePath, eRyImport.ShowCommands.SW_SHOWNOACTIVATE);
+                eRyImport.ShellExecute((IntPtr)0, "", sAutorunFilePath, "", sBaseFilePath, eRyImport.ShowCommands.SW_SHOWNOACTIVATE);
             }
             else
             {
-                eRyImport.ShellExecute((IntPtr)0, "", @sAutorunFilePath, autorunCmdKeyValue, @sBaseFilePath, eRyImport.ShowCommands.SW_SHOWNOACTIVATE);
+                eRyImport.ShellExecute((IntPtr)0, "", sAutorunFilePath, autorunCmdKeyValue, sBaseFilePath, eRyImport.ShowCommands.SW_SHOWNOACTIVATE);
             }
         }
 

@@ -487,7 +487,6 @@ namespace NorlaRia
 			Dlg_BurnError dlg_BurnError = new Dlg_BurnError(disk_Array, true, this.m_brandFn);
 			dlg_BurnError.SetErrorCodeValue(517);
 			dlg_BurnError.ShowDialog(this);
-			DialogResult dialogResult = dlg_BurnError.DialogResult;
 			dlg_BurnError.Dispose();
 		}
 		private void Btn_BurnFailedCD_Click(object sender, EventArgs e)
@@ -499,7 +498,6 @@ namespace NorlaRia
 			Dlg_BurnErrorCD dlg_BurnErrorCD = new Dlg_BurnErrorCD(disk_Array, true, this.m_brandFn);
 			dlg_BurnErrorCD.SetErrorCodeValue(517);
 			dlg_BurnErrorCD.ShowDialog(this);
-			DialogResult dialogResult = dlg_BurnErrorCD.DialogResult;
 			dlg_BurnErrorCD.Dispose();
 		}
 		private void Btn_BurnSuc_Click(object sender, EventArgs e)
@@ -590,7 +588,6 @@ namespace NorlaRia
 			Dlg_BurnError dlg_BurnError = new Dlg_BurnError(disk_Array, false, this.m_brandFn);
 			dlg_BurnError.SetErrorCodeValue(517);
 			dlg_BurnError.ShowDialog(this);
-			DialogResult dialogResult = dlg_BurnError.DialogResult;
 			dlg_BurnError.Dispose();
 		}
 		private void Btn_SWCDImcompleted_Click(object sender, EventArgs e)
