@@ -202,7 +202,7 @@ namespace NorlaRia
 			toolTip_BackupFD.SetToolTip(tipIcon_BackupFD, strTipBackupString);
 
 			// The icon is hidden only when the registry turns the burn warning off.
-			tipIcon_BackupFD.Visible = GetBurnWaningStatus();
+			tipIcon_BackupFD.Visible = GetBurnWarningStatus();
 
 			this.tipIcon_BackupFD.Image		= this.m_BrandFn.GetTipBackup_Img() ;
 
@@ -226,23 +226,23 @@ namespace NorlaRia
 		/// converts to 0. A missing key or value also gives true, and a value Convert.ToInt32
 		/// cannot parse throws.
 		/// </summary>
-		public bool GetBurnWaningStatus()
+		public bool GetBurnWarningStatus()
 		{
 			RegistryKey hive = Registry.LocalMachine;
 			RegistryKey key = hive.OpenSubKey( @"SOFTWARE\OEM\Recovery Management\eRecovery", false );
 
 			if( key != null )
 			{
-				Object	BurnWaringVal = key.GetValue( "BurnWarning" );
+				Object	BurnWarningVal = key.GetValue( "BurnWarning" );
 				key.Close();
 
-				if( BurnWaringVal != null )
+				if( BurnWarningVal != null )
 				{
-					if( Convert.ToInt32(BurnWaringVal)  == 0  )
+					if( Convert.ToInt32(BurnWarningVal)  == 0  )
 					{
 						return false;
 					}
-				}//if( BurnWaringVal != null )
+				}//if( BurnWarningVal != null )
 			}
      
 			return true ;

@@ -215,7 +215,7 @@ namespace NorlaRia
             toolTip_BackupFD.SetToolTip(this.tipIcon_BackupFD, tipString);
             // The warning icon is hidden only when the BurnWarning value exists and equals 0. A
             // missing key or value shows it.
-            tipIcon_BackupFD.Visible = GetBurnWaningStatus();
+            tipIcon_BackupFD.Visible = GetBurnWarningStatus();
             tipIcon_BackupFD.Image = m_BrandFn.GetTipBackup_Img();
             
             // Setting DisabledColor too keeps the brand colour when the title is disabled, instead
@@ -263,7 +263,7 @@ namespace NorlaRia
             }
         }
 
-        public bool GetBurnWaningStatus()
+        public bool GetBurnWarningStatus()
         {
             Microsoft.Win32.RegistryKey RegKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\OEM\\Recovery Management\\eRecovery", false);
             if (RegKey != null)
