@@ -53,7 +53,7 @@ namespace NorlaRia
             InitializeComponent();
             this.AutoScaleMode = ((bResolutionSupported == true) ? AutoScaleMode.Dpi : AutoScaleMode.Font);
             gGraphics.Dispose();
-            #region  ''#Region "body"''
+            #region body
             m_MainUIHandle = uiHandle;
             m_KernelHandle = kernelHanle;
             commFuncs = new AlririoLib.CommonFuncs(false);
@@ -63,7 +63,6 @@ namespace NorlaRia
             #endregion
         }
         #region protected funcs
-        #region ''#Region "protected_func"''
         private void SetUIInitStyle()
         {
             // Both protected options share one tooltip text.
@@ -202,10 +201,8 @@ namespace NorlaRia
             }
         }
         #endregion
-        #endregion
 
         #region private funcs
-        #region #Region "private_func"
         private void RestoreProcess(bool bFD)
         {
             // The mode is stored before the password branch because Reboot reads it later. With a
@@ -283,7 +280,6 @@ namespace NorlaRia
             else
                 eRyImport.PostMessage(m_KernelHandle, WM_MSGID_TO_KERNEL_POST, KERNEL_APICODE_RESTORE_ADDCBID_MODE, 0);
         }
-        #endregion
         #endregion
 
         private void Btn_RestoreFD_MouseHover(object sender, EventArgs e)
