@@ -86,18 +86,18 @@ namespace NorlaRia
             // A taskbar docked at the left or right edge is taller than wide and takes no height.
             int tBarHeight = rectTaskBar.right - rectTaskBar.left > rectTaskBar.bottom - rectTaskBar.top ? rectTaskBar.bottom - rectTaskBar.top : 0;
 
-            int batchWidth;
-            int batchHeight;
+            int screenWidth;
+            int screenHeight;
             int needWidth;
             int needHeight;
-            batchWidth = System.Windows.Forms.SystemInformation.PrimaryMonitorSize.Width;
-            batchHeight = System.Windows.Forms.SystemInformation.PrimaryMonitorSize.Height - tBarHeight;
+            screenWidth = System.Windows.Forms.SystemInformation.PrimaryMonitorSize.Width;
+            screenHeight = System.Windows.Forms.SystemInformation.PrimaryMonitorSize.Height - tBarHeight;
 
             needWidth = 776 * currentOSDPI / 96;
             needHeight = 492 * currentOSDPI / 96;
 
 
-            if (needWidth > batchWidth || needHeight > batchHeight)
+            if (needWidth > screenWidth || needHeight > screenHeight)
             {
                 return false;
             }

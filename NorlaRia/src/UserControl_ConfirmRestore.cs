@@ -81,15 +81,15 @@ namespace NorlaRia
         public bool CheckResolutionSupported(int currentOSDPI)
         {
             RECT rect = new RECT();
-            int plHandle = eRyImport.FindWindow("Shell_TrayWnd", "");
-            eRyImport.GetWindowRect(plHandle, out rect);
+            int taskbarHandle = eRyImport.FindWindow("Shell_TrayWnd", "");
+            eRyImport.GetWindowRect(taskbarHandle, out rect);
             // Taskbar height, subtracted from the usable screen height below; a taskbar docked at
             // the left or right edge is taller than wide and takes no height.
-            int level = rect.right - rect.left > rect.bottom - rect.top ? rect.bottom - rect.top : 0;
+            int taskbarHeight = rect.right - rect.left > rect.bottom - rect.top ? rect.bottom - rect.top : 0;
 
             int nMonitorWidth, nMonitorHeight, nUIWidth, nUIHeight;
             nMonitorWidth = SystemInformation.PrimaryMonitorSize.Width;
-            nMonitorHeight = SystemInformation.PrimaryMonitorSize.Height - level;
+            nMonitorHeight = SystemInformation.PrimaryMonitorSize.Height - taskbarHeight;
             // The layout is 776x492 at 96 DPI. At 144 DPI it needs 1164x738, and if that exceeds
             // the screen minus the taskbar, Font scaling is used instead of Dpi.
             nUIWidth = (776 * currentOSDPI) / 96;
