@@ -296,7 +296,7 @@ namespace NorlaRia
             // mode has to be stored before any branch below returns.
             m_bFD = bFD;
 
-            IntPtr intPtr = eRyImport.SendMessage(m_KernelHandle, WM_ERY_KERNEL_COMMAND, (int)eRyImport.CommandWParam.GET_BACKUP_PW_STATUS, IntPtr.Zero);
+            IntPtr intPtr = eRyImport.SendMessage(m_KernelHandle, WM_ERY_KERNEL_COMMAND, (int)eRyImport.CommandWParam.CHECK_HIDDENPART_EXIST, IntPtr.Zero);
             // A zero reply shows the warning and ends the flow before any password or restore
             // step.
             if (intPtr.ToInt32() == 0)

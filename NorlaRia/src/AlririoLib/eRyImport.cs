@@ -105,7 +105,7 @@ namespace AlririoLib
             GET_PARTIAL_RESTORE = 60014,    //WP_GET_PARTIAL_RESTORE_ALLOW_INFO, 0 = not allowed
             GET_DUAL_LOAD_STATUS = 60015,   //WP_DUALLOAD_QUERY, 1 = dual-load system
             GET_DUAL_LOAD_INFO = 60016,     //WP_DUALLOAD_OSNAME, lParam DLCommandLParam
-            GET_BACKUP_PW_STATUS = 60023,   //WP_RECEIVE_HIDPART_INFO, 0 = hidden partition invalid
+            CHECK_HIDDENPART_EXIST = 60023, //WP_RECEIVE_HIDPART_INFO, 0 = hidden partition invalid
             RESTORE_PARTITION_INFO_DATA = 60025, //WP_RESTORE_PARTITIONINFO_DATA, WM_COPYDATA engine to UI
             SET_PASSWORD_HINT = 60504,      //WP_SET_PASSWORD_HINT, WM_COPYDATA UI to engine
             DELETE_PASSWORD = 61203         //WP_DELETE_PASSWORD, sent with WM_OTHER
