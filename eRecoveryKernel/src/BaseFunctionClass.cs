@@ -52,7 +52,7 @@ namespace eRecoveryKernel
                     try
                     {
                         // Send data. (WM_COPYDATA)
-                        eRyImport.SendMessage(Hwnd, 0x004A, wParamValue, gchCDS.AddrOfPinnedObject());
+                        eRyImport.SendMessage(Hwnd, (int)eRyMsg.WM_COPYDATA, wParamValue, gchCDS.AddrOfPinnedObject());
                     }
                     finally
                     {
@@ -85,7 +85,7 @@ namespace eRecoveryKernel
                     try
                     {
                         // Send data. (WM_COPYDATA)
-                        eRyImport.SendMessage(Hwnd, 0x004A, wParamValue, gchCDS.AddrOfPinnedObject());
+                        eRyImport.SendMessage(Hwnd, (int)eRyMsg.WM_COPYDATA, wParamValue, gchCDS.AddrOfPinnedObject());
                     }
                     finally
                     {

@@ -1061,7 +1061,7 @@ namespace eRecoveryKernel
         {
             // Posts a fixed message to the window handle stored in eRyUIHwnd. It returns without
             // waiting for that window to process it.
-            eRyImport.PostMessage(eRyUIHwnd, 1524, 60019, 2);
+            eRyImport.PostMessage(eRyUIHwnd, (int)eRyMsg.SYSTEMINFO_MSG, (int)eRyMsg.WP_RESTORE_SWCD, 2);
 
             return;
         }
