@@ -207,7 +207,7 @@ namespace eRecoveryKernel
 			base.ThisBurnDiscInfo.nThisBurnDiscNumber++;
 			// Only 90% of the reported free space is planned for. For example, 700,000,000 free
 			// bytes gives a budget of 630,000,000.
-			long num2 = (long)((double)base.ThisBurnDiscMediaInfo.nDisc_Free_Size * 0.9);
+			long num2 = (long)(base.ThisBurnDiscMediaInfo.nDisc_Free_Size * eRyConstants.BURN_DISC_PERCENT);
 			long num3 = num2;
 			// The previous disc's end node is saved before it is moved, so nPreDiscEndNodeNum
 			// always refers to the disc burned last.
@@ -327,12 +327,12 @@ namespace eRecoveryKernel
 			base.StartLog("AppDataListForCalculatingDISCNeed: " + this.AppDataListForCalculatingDISCNeed.Count.ToString());
 			// On this brand, 9999 is stored as the CD count to mean that CDs cannot be used.
 			// ReadCDNeed turns that value back into bBurnCDSupport = false.
-			if (base.PlatformBrandEnum == PLATFORM_BRAND.TELMETIX && !this.CheckBurnDiscSupport(663262617L - this.nNecessarySizeForCalculatingDISCNeed, this.AppDataListForCalculatingDISCNeed))
+			if (base.PlatformBrandEnum == PLATFORM_BRAND.TELMETIX && !this.CheckBurnDiscSupport(eRyConstants.BURN_CD_SIZE - this.nNecessarySizeForCalculatingDISCNeed, this.AppDataListForCalculatingDISCNeed))
 			{
-				num = 9999;
+				num = eRyConstants.BURN_CD_NOT_SUPPORT;
 				this.bBurnCDSupport = false;
 			}
-			else if (this.nNecessarySizeForCalculatingDISCNeed + this.nAppDataSizeForCalculatingDISCNeed < 663262617L)
+			else if (this.nNecessarySizeForCalculatingDISCNeed + this.nAppDataSizeForCalculatingDISCNeed < eRyConstants.BURN_CD_SIZE)
 			{
 				num2 = this.nNecessarySizeForCalculatingDISCNeed + this.nAppDataSizeForCalculatingDISCNeed;
 				num = 1;
@@ -341,7 +341,7 @@ namespace eRecoveryKernel
 			{
 				// Each disc's capacity is reduced by the necessary set, because that set is
 				// repeated on every disc.
-				long remainingDiscSize = 663262617L - this.nNecessarySizeForCalculatingDISCNeed;
+				long remainingDiscSize = eRyConstants.BURN_CD_SIZE - this.nNecessarySizeForCalculatingDISCNeed;
 				while (this.AppDataListForCalculatingDISCNeed.Count != 0)
 				{
 					// num4 carries the last node placed on the disc just planned. The increment
@@ -396,14 +396,14 @@ namespace eRecoveryKernel
 			{
 				this.nAppDataSizeForCalculatingDISCNeed = this.GetAppDRVListNode(this.szSourcePath, ref this.AppDataListForCalculatingDISCNeed);
 			}
-			if (this.nNecessarySizeForCalculatingDISCNeed + this.nAppDataSizeForCalculatingDISCNeed < 4230335692L)
+			if (this.nNecessarySizeForCalculatingDISCNeed + this.nAppDataSizeForCalculatingDISCNeed < eRyConstants.BURN_DVD_PLUS_R_SIZE)
 			{
 				num = 1;
 				num2 = this.nNecessarySizeForCalculatingDISCNeed + this.nAppDataSizeForCalculatingDISCNeed;
 			}
 			else
 			{
-				long remainingDiscSize = 4230335692L - this.nNecessarySizeForCalculatingDISCNeed;
+				long remainingDiscSize = eRyConstants.BURN_DVD_PLUS_R_SIZE - this.nNecessarySizeForCalculatingDISCNeed;
 				while (this.AppDataListForCalculatingDISCNeed.Count != 0)
 				{
 					if (this.CalculateNodeToBurn(ref this.AppDataListForCalculatingDISCNeed, ref num4, ref num3, remainingDiscSize, num))
@@ -443,14 +443,14 @@ namespace eRecoveryKernel
 			{
 				this.nAppDataSizeForCalculatingDISCNeed = this.GetAppDRVListNode(this.szSourcePath, ref this.AppDataListForCalculatingDISCNeed);
 			}
-			if (this.nNecessarySizeForCalculatingDISCNeed + this.nAppDataSizeForCalculatingDISCNeed < 4236587827L)
+			if (this.nNecessarySizeForCalculatingDISCNeed + this.nAppDataSizeForCalculatingDISCNeed < eRyConstants.BURN_DVD_SIZE)
 			{
 				num = 1;
 				num2 = this.nNecessarySizeForCalculatingDISCNeed + this.nAppDataSizeForCalculatingDISCNeed;
 			}
 			else
 			{
-				long remainingDiscSize = 4236587827L - this.nNecessarySizeForCalculatingDISCNeed;
+				long remainingDiscSize = eRyConstants.BURN_DVD_SIZE - this.nNecessarySizeForCalculatingDISCNeed;
 				while (this.AppDataListForCalculatingDISCNeed.Count != 0)
 				{
 					if (this.CalculateNodeToBurn(ref this.AppDataListForCalculatingDISCNeed, ref num4, ref num3, remainingDiscSize, num))
@@ -494,7 +494,7 @@ namespace eRecoveryKernel
 			{
 				num = Convert.ToInt32(stringBuilder.ToString());
 				// 9999 is the marker stored by CalculateCDNeed when CDs are not supported.
-				if (num == 9999)
+				if (num == eRyConstants.BURN_CD_NOT_SUPPORT)
 				{
 					this.bBurnCDSupport = false;
 				}

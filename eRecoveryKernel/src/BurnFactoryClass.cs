@@ -515,7 +515,7 @@ namespace eRecoveryKernel
 
             // Only 90% of the reported free space is used as a margin. For example, 700,000,000
             // free bytes gives 630,000,000 usable.
-            lDiscCapacity = (Int64)(ThisBurnDiscMediaInfo.nDisc_Free_Size * 0.9);
+            lDiscCapacity = (Int64)(ThisBurnDiscMediaInfo.nDisc_Free_Size * eRyConstants.BURN_DISC_PERCENT);
             // The first disc of a tool-plus-image set is bootable, so the boot folder's size is
             // reserved on it.
             if (this.FactoryTypeEnum == BURN_FACTORY_TYPE.DISC_TOOL_IMAGE_PATCH && 
@@ -812,7 +812,7 @@ namespace eRecoveryKernel
             long lBurnNodeSize = 0;
             // This is the fixed CD capacity used for the estimate. Unlike real burning, no 90%
             // margin is applied.
-            Int64 lDiscCapacity = Convert.ToInt64(663262617);
+            Int64 lDiscCapacity = eRyConstants.BURN_CD_SIZE;
             Int64 lThisDiscCapacity = 0;
             Int64 lPatchNecessarySize = 0;
             Int64 lPatchCDdatSize = 0;
@@ -927,7 +927,7 @@ namespace eRecoveryKernel
             int nPatchNeedDisc = 0;
 
             long lBurnNodeSize = 0;
-            Int64 lDiscCapacity = Convert.ToInt64(4230335692);
+            Int64 lDiscCapacity = eRyConstants.BURN_DVD_PLUS_R_SIZE;
             Int64 lThisDiscCapacity = 0;
             Int64 lPatchCDdatSize = nPatchModuleSizeO;
             Int64 lPatchNecessarySize = nPatchNecessarySizeO;
@@ -992,7 +992,7 @@ namespace eRecoveryKernel
             long lCalculateDefaultSize = 0;
             StringBuilder inBuf = new StringBuilder(64);
 
-            Int64 lDiscCapacity = Convert.ToInt64(4236587827);
+            Int64 lDiscCapacity = eRyConstants.BURN_DVD_SIZE;
 
             //--Add check and read Dual Load information--//
             if (BurningDualLoadInfo.nSelectedBurningOS == 2)
