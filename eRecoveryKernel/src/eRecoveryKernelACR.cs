@@ -1003,10 +1003,10 @@ namespace eRecoveryKernel
                     this.StartLog("ProcessWMCopyData, WP_SET_PASSWORD_HINT");
                     strData = clsBase.ReceiveMessageString(LParamValue);
                     string szPassword = "", szHint = ""; int index = 0;
-                    if ((index = strData.IndexOf("_&E!_")) != -1)
+                    if ((index = strData.IndexOf(eRyConstants.MESSAGE_STRUCT_ELEMENT_TOKEN)) != -1)
                     {
                         szPassword = strData.Substring(0, index);
-                        szHint = strData.Substring(index + "_&E!_".Length);
+                        szHint = strData.Substring(index + eRyConstants.MESSAGE_STRUCT_ELEMENT_TOKEN.Length);
                     }
                     strData = "";
                     this.SysConfigCls.eRyPluginObjectValue.AddPassword(szPassword, szHint);
@@ -1179,14 +1179,14 @@ namespace eRecoveryKernel
             {
                 if (i > 0)
                 {
-                    szMessageString += "_&S#_";
+                    szMessageString += eRyConstants.MESSAGE_STRUCT_TOKEN;
                 }
-                szMessageString += ODDList[i].nODDid.ToString() + "_&E!_";
-                szMessageString += ODDList[i].szODDName + "_&E!_";
-                szMessageString += ODDList[i].szODDDescription + "_&E!_";
-                szMessageString += ODDList[i].szODDDriverLetter + "_&E!_";
+                szMessageString += ODDList[i].nODDid.ToString() + eRyConstants.MESSAGE_STRUCT_ELEMENT_TOKEN;
+                szMessageString += ODDList[i].szODDName + eRyConstants.MESSAGE_STRUCT_ELEMENT_TOKEN;
+                szMessageString += ODDList[i].szODDDescription + eRyConstants.MESSAGE_STRUCT_ELEMENT_TOKEN;
+                szMessageString += ODDList[i].szODDDriverLetter + eRyConstants.MESSAGE_STRUCT_ELEMENT_TOKEN;
                 szMessageString += (ODDList[i].bIsBurnDevice == true) ? "1" : "0";
-                szMessageString += "_&E!_";
+                szMessageString += eRyConstants.MESSAGE_STRUCT_ELEMENT_TOKEN;
                 szMessageString += ODDList[i].nODDAbility.ToString();
             }
             this.StartLog("szMessageString = " + szMessageString);
@@ -1207,12 +1207,12 @@ namespace eRecoveryKernel
                 {
                     if (szMessageString.Length > 0)
                     {
-                        szMessageString += "_&S#_";
+                        szMessageString += eRyConstants.MESSAGE_STRUCT_TOKEN;
                     }
-                    szMessageString += PartitionList[i].nDiskNumber.ToString() + "_&E!_";
-                    szMessageString += PartitionList[i].nPartitionNumber.ToString() + "_&E!_";
-                    szMessageString += PartitionList[i].szDriverLetter + "_&E!_";
-                    szMessageString += PartitionList[i].szPartitionLable + "_&E!_";
+                    szMessageString += PartitionList[i].nDiskNumber.ToString() + eRyConstants.MESSAGE_STRUCT_ELEMENT_TOKEN;
+                    szMessageString += PartitionList[i].nPartitionNumber.ToString() + eRyConstants.MESSAGE_STRUCT_ELEMENT_TOKEN;
+                    szMessageString += PartitionList[i].szDriverLetter + eRyConstants.MESSAGE_STRUCT_ELEMENT_TOKEN;
+                    szMessageString += PartitionList[i].szPartitionLable + eRyConstants.MESSAGE_STRUCT_ELEMENT_TOKEN;
                     szMessageString += Convert.ToInt32(PartitionList[i].nPartitionStatus).ToString();
                 }
             }
