@@ -155,10 +155,10 @@ namespace eRecoveryKernel
 
         private bool GetLogStatus()
         {
-            Microsoft.Win32.RegistryKey LogReg = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"Software\OEM\Recovery Management\Log\eRecovery", false);
+            Microsoft.Win32.RegistryKey LogReg = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(eRyConstants.REG_PATH_LOG_KERNEL, false);
             if (LogReg != null)
             {
-                object ValueObj = LogReg.GetValue("Kernel");
+                object ValueObj = LogReg.GetValue(eRyConstants.REG_ITEM_LOG_KERNEL);
                 LogReg.Close();
                 if (ValueObj != null)
                 {
@@ -695,16 +695,16 @@ namespace eRecoveryKernel
                     break;
                 case (int)eRyMsg.WP_SET_VERIFY_REG:
                     this.StartLog("ProcessSystemInfoMessage, WP_SET_VERIFY_REG");
-                    SysConfigCls.SetRegLocalMachine(eRecoveryKernel.Enum.RegistryRoot.LOCALMACHINE, @"SOFTWARE\OEM\Recovery Management\eRecovery", "Verify", lParamValue);
+                    SysConfigCls.SetRegLocalMachine(eRecoveryKernel.Enum.RegistryRoot.LOCALMACHINE, eRyConstants.REG_PATH_ERECOVERY, eRyConstants.REG_ITEM_VERIFY, lParamValue);
                     break;
                 case (int)eRyMsg.WP_SET_BURN_WARNING_REG:
                     #region
                     this.StartLog("ProcessSystemInfoMessage, WP_SET_BURN_WARNING_REG");
                     string str = "1";
-                    Microsoft.Win32.RegistryKey winkey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\OEM\Recovery Management\eRecovery");
+                    Microsoft.Win32.RegistryKey winkey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(eRyConstants.REG_PATH_ERECOVERY);
                     if (winkey != null)
                     {
-                        object obj = winkey.GetValue("BurnWarning");
+                        object obj = winkey.GetValue(eRyConstants.REG_ITEM_BURN_WARNING);
                         if (obj != null)
                         {
                             str = obj.ToString();
@@ -713,7 +713,7 @@ namespace eRecoveryKernel
                     }
                     if (str != "0")
                     {
-                        SysConfigCls.SetRegLocalMachine(eRecoveryKernel.Enum.RegistryRoot.LOCALMACHINE, @"SOFTWARE\OEM\Recovery Management\eRecovery", "BurnWarning", lParamValue);
+                        SysConfigCls.SetRegLocalMachine(eRecoveryKernel.Enum.RegistryRoot.LOCALMACHINE, eRyConstants.REG_PATH_ERECOVERY, eRyConstants.REG_ITEM_BURN_WARNING, lParamValue);
                         if (lParamValue == (int)eRyMsg.BURNWARNING_DISABLE)
                         {
                             OperatingSystem osInfo = System.Environment.OSVersion;
@@ -1395,12 +1395,12 @@ namespace eRecoveryKernel
 
         private void RemoveNotificationCenterForXP()
         {
-            Microsoft.Win32.RegistryKey winkey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Run", true);
+            Microsoft.Win32.RegistryKey winkey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(eRyConstants.REG_PATH_WIN_AUTORUN, true);
             if (winkey != null)
             {
                 try
                 {
-                    winkey.DeleteValue("NotificationCenterLauncher");
+                    winkey.DeleteValue(eRyConstants.REG_KEY_NAME_NOTIFICATION_LAUNCHER);
                 }
                 catch
                 {
@@ -1426,7 +1426,7 @@ namespace eRecoveryKernel
             BaseFunctionClass func = new BaseFunctionClass();
             try
             {
-                if (func.GetRegistryKeyObjCurUser(@"SOFTWARE\OEM\Recovery Management\eRecovery\Main", "DiscCalculateFinish", ref value))
+                if (func.GetRegistryKeyObjCurUser(eRyConstants.REG_PATH_ERECOVERY_MAIN, eRyConstants.REG_KEY_NAME_FINISH_CALCULATE_DISC, ref value))
                 {
                     iValue = Convert.ToInt32(value);
                     if (iValue == (int)eRyMsg.DISCCALCULATEFINISH_YES)
@@ -1446,8 +1446,8 @@ namespace eRecoveryKernel
             Registry clsReg = new Registry();
             try
             {
-                Microsoft.Win32.RegistryKey StatusKey = clsReg.CreateSubKey(eRecoveryKernel.Enum.RegistryRoot.CURRENTUSER, @"SOFTWARE\OEM\Recovery Management\eRecovery\Main");
-                StatusKey.SetValue(@"DiscCalculateFinish", (int)eRyMsg.DISCCALCULATEFINISH_YES, Microsoft.Win32.RegistryValueKind.DWord);
+                Microsoft.Win32.RegistryKey StatusKey = clsReg.CreateSubKey(eRecoveryKernel.Enum.RegistryRoot.CURRENTUSER, eRyConstants.REG_PATH_ERECOVERY_MAIN);
+                StatusKey.SetValue(eRyConstants.REG_KEY_NAME_FINISH_CALCULATE_DISC, (int)eRyMsg.DISCCALCULATEFINISH_YES, Microsoft.Win32.RegistryValueKind.DWord);
             }
             catch
             {
@@ -1489,7 +1489,7 @@ namespace eRecoveryKernel
             try
             {
                 IMAPI2.Interop.IDiscRecorder2 odd = null;
-                Microsoft.Win32.RegistryKey StatusKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\OEM\Recovery Management\eRecovery\Main", true);
+                Microsoft.Win32.RegistryKey StatusKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(eRyConstants.REG_PATH_ERECOVERY_MAIN, true);
                 if (clsBase.GetDiscRecorder(0, ref odd) == 0)
                 {//沒有odd
                     StatusKey.SetValue(@"ODDExist", (int)eRyMsg.ODDExist_No);
