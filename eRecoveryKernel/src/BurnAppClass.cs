@@ -34,11 +34,11 @@ namespace eRecoveryKernel
 			// drive letter.
 			if (baseFunctionClass.IsNewAppFolderExist())
 			{
-				this.szSourcePath = "C:\\OEM\\Preload\\AutoRun";
+				this.szSourcePath = eRyConstants.PATH_APP_DISC_NEW;
 			}
 			else
 			{
-				this.szSourcePath = "C:\\ALRIRIO\\Preload\\AutoRun";
+				this.szSourcePath = eRyConstants.PATH_APP_DISC;
 			}
 			BaseFunctionClass baseFunctionClass2 = new BaseFunctionClass();
 			this.szSourcePath = baseFunctionClass2.ReplaceSystemDriveLetter(this.szSourcePath);
@@ -54,11 +54,11 @@ namespace eRecoveryKernel
 			BaseFunctionClass baseFunctionClass = new BaseFunctionClass();
 			if (baseFunctionClass.IsNewAppFolderExist())
 			{
-				this.szSourcePath = "C:\\OEM\\Preload\\AutoRun";
+				this.szSourcePath = eRyConstants.PATH_APP_DISC_NEW;
 			}
 			else
 			{
-				this.szSourcePath = "C:\\ALRIRIO\\Preload\\AutoRun";
+				this.szSourcePath = eRyConstants.PATH_APP_DISC;
 			}
 			BaseFunctionClass baseFunctionClass2 = new BaseFunctionClass();
 			this.szSourcePath = baseFunctionClass2.ReplaceSystemDriveLetter(this.szSourcePath);

@@ -180,10 +180,10 @@ namespace eRecoveryKernel
             int nReturn = 0;
             bool bOn = false;
             string szHiddenLetter = "";
-            string szSilentString = "C:\\Alririo\\Preload\\Alririo\\Recovery\\HPartition";
+            string szSilentString = eRyConstants.PATH_HIDDEN_PARTITION_FOLDER;
             BaseFunctionClass clsBase = new BaseFunctionClass();
             if (clsBase.IsNewAppFolderExist())
-                szSilentString = "C:\\OEM\\Preload\\OEM\\Recovery\\HPartition";
+                szSilentString = eRyConstants.PATH_HIDDEN_PARTITION_FOLDER_NEW;
             szHiddenLetter = clsBase.ReplaceSystemDriveLetter(szSilentString);
             switch (wParamValue)
             {
@@ -1407,7 +1407,7 @@ namespace eRecoveryKernel
                 }
             }
             Process[] myProcesses;
-            myProcesses = Process.GetProcessesByName("NotificationLauncher");
+            myProcesses = Process.GetProcessesByName(eRyConstants.FILE_NAME_NOTIFICATION_LAUNCER);
             if (myProcesses != null)
             {
                 int iProcessCount = 0;
@@ -1463,9 +1463,9 @@ namespace eRecoveryKernel
             string szHiddenLetter = "";
             BaseFunctionClass base_func = new BaseFunctionClass();
             if (base_func.IsNewAppFolderExist())
-                szHiddenLetter = base_func.ReplaceSystemDriveLetter("C:\\OEM\\Preload\\OEM\\Recovery\\HPartition");
+                szHiddenLetter = base_func.ReplaceSystemDriveLetter(eRyConstants.PATH_HIDDEN_PARTITION_FOLDER_NEW);
             else
-                szHiddenLetter = base_func.ReplaceSystemDriveLetter("C:\\Alririo\\Preload\\Alririo\\Recovery\\HPartition");
+                szHiddenLetter = base_func.ReplaceSystemDriveLetter(eRyConstants.PATH_HIDDEN_PARTITION_FOLDER);
             SystemConfigClass SysConfigCls = new SystemConfigClass(BrandValue);
             SysConfigCls.UpdatePartitionInfo();
             PARTITION_INFO _OSPartitionInfo = SysConfigCls.OSPartitionInfoValue;//C槽資訊
