@@ -180,11 +180,11 @@ namespace eRecoveryKernel
             int nReturn = 0;
             bool bOn = false;
             string szHiddenLetter = "";
-            string szSilentString = eRyConstants.PATH_HIDDEN_PARTITION_FOLDER;
+            string szHiddenPartitionFolder = eRyConstants.PATH_HIDDEN_PARTITION_FOLDER;
             BaseFunctionClass clsBase = new BaseFunctionClass();
             if (clsBase.IsNewAppFolderExist())
-                szSilentString = eRyConstants.PATH_HIDDEN_PARTITION_FOLDER_NEW;
-            szHiddenLetter = clsBase.ReplaceSystemDriveLetter(szSilentString);
+                szHiddenPartitionFolder = eRyConstants.PATH_HIDDEN_PARTITION_FOLDER_NEW;
+            szHiddenLetter = clsBase.ReplaceSystemDriveLetter(szHiddenPartitionFolder);
             switch (wParamValue)
             {
                 case (int)eRyMsg.WP_BURN_FACTORY:
@@ -868,12 +868,12 @@ namespace eRecoveryKernel
 
         public void ProcessRestoreMessage(int wParamValue, int lParamValue)
         {
-            string ParamStr_s = "";
+            string szHiddenDriverLetter = "";
             switch (wParamValue)
             {
                 case (int)eRyMsg.WP_RESTORE_FACTORY:
                     this.StartLog("ProcessRestoreMessage, WP_RESTORE_FACTORY");
-                    this.SysConfigCls.MountHiddenPartition(ref ParamStr_s);
+                    this.SysConfigCls.MountHiddenPartition(ref szHiddenDriverLetter);
                     this.SysConfigCls.UpdatePartitionInfo();
                     if (this.SysConfigCls.HiddenPartitionInfoValue == null)
                     {
@@ -883,21 +883,21 @@ namespace eRecoveryKernel
                     this.RestoreCls.HiddenPartitionInfoValue = this.SysConfigCls.HiddenPartitionInfoValue;
                     this.RestoreCls.eRyPluginObjectValue = this.SysConfigCls.eRyPluginObjectValue;
                     this.RestoreCls.D2DRestoreTypeValue = D2D_RESTORE_TYPE_ENUM.FACTORY_DEFAULT;
-                    this.RestoreCls.HiddenPartitionPathValue = ParamStr_s;
+                    this.RestoreCls.HiddenPartitionPathValue = szHiddenDriverLetter;
                     if (this.RestoreCls.D2DRestore() == true)
                     {
-                        this.SysConfigCls.UnMountHiddenPartition(ParamStr_s);
+                        this.SysConfigCls.UnMountHiddenPartition(szHiddenDriverLetter);
                         this.RestoreCls.Launch3rdPartyTool();
                         this.RestoreCls.D2DReboot();
                     }
                     else
                     {
-                        this.SysConfigCls.UnMountHiddenPartition(ParamStr_s); //error return 防止磁碟區被鎖住
+                        this.SysConfigCls.UnMountHiddenPartition(szHiddenDriverLetter); //error return 防止磁碟區被鎖住
                     }
                     break;
                 case (int)eRyMsg.WP_PARTIAL_RESTORE:
                     this.StartLog("ProcessRestoreMessage, WP_PARTIAL_RESTORE");
-                    this.SysConfigCls.MountHiddenPartition(ref ParamStr_s);
+                    this.SysConfigCls.MountHiddenPartition(ref szHiddenDriverLetter);
                     this.SysConfigCls.UpdatePartitionInfo();
                     if (this.SysConfigCls.HiddenPartitionInfoValue == null)
                     {
@@ -907,21 +907,21 @@ namespace eRecoveryKernel
                     this.RestoreCls.HiddenPartitionInfoValue = this.SysConfigCls.HiddenPartitionInfoValue;
                     this.RestoreCls.eRyPluginObjectValue = this.SysConfigCls.eRyPluginObjectValue;
                     this.RestoreCls.D2DRestoreTypeValue = D2D_RESTORE_TYPE_ENUM.PARTIAL_RESTORE;
-                    this.RestoreCls.HiddenPartitionPathValue = ParamStr_s;
+                    this.RestoreCls.HiddenPartitionPathValue = szHiddenDriverLetter;
                     if (this.RestoreCls.D2DRestore() == true)
                     {
-                        this.SysConfigCls.UnMountHiddenPartition(ParamStr_s);
+                        this.SysConfigCls.UnMountHiddenPartition(szHiddenDriverLetter);
                         this.RestoreCls.Launch3rdPartyTool();
                         this.RestoreCls.D2DReboot();
                     }
                     else
                     {
-                        this.SysConfigCls.UnMountHiddenPartition(ParamStr_s); //error return 防止磁碟區被鎖住
+                        this.SysConfigCls.UnMountHiddenPartition(szHiddenDriverLetter); //error return 防止磁碟區被鎖住
                     }
                     break;
                 case (int)eRyMsg.WP_RESTORE_USERBACKUP:
                     this.StartLog("ProcessRestoreMessage, WP_RESTORE_USERBACKUP");
-                    this.SysConfigCls.MountHiddenPartition(ref ParamStr_s);
+                    this.SysConfigCls.MountHiddenPartition(ref szHiddenDriverLetter);
                     this.SysConfigCls.UpdatePartitionInfo();
                     if (this.SysConfigCls.HiddenPartitionInfoValue == null)
                     {
@@ -931,15 +931,15 @@ namespace eRecoveryKernel
                     this.RestoreCls.HiddenPartitionInfoValue = this.SysConfigCls.HiddenPartitionInfoValue;
                     this.RestoreCls.eRyPluginObjectValue = this.SysConfigCls.eRyPluginObjectValue;
                     this.RestoreCls.D2DRestoreTypeValue = D2D_RESTORE_TYPE_ENUM.USER_BACKUP;
-                    this.RestoreCls.HiddenPartitionPathValue = ParamStr_s;
+                    this.RestoreCls.HiddenPartitionPathValue = szHiddenDriverLetter;
                     this.RestoreCls.D2DRestore(); //不管reamp成功失敗, 是要啟動3rdPartyTool的. 由tool自己去Mount User Backup
                     this.RestoreCls.Launch3rdPartyTool();
-                    this.SysConfigCls.UnMountHiddenPartition(ParamStr_s);
+                    this.SysConfigCls.UnMountHiddenPartition(szHiddenDriverLetter);
                     this.RestoreCls.D2DReboot(); //強制Reboot.
                     break;
                 case (int)eRyMsg.WP_RESTORE_DUAL_LOAD:
                     this.StartLog("ProcessRestoreMessage, WP_RESTORE_DUAL_LOAD");
-                    this.SysConfigCls.MountHiddenPartition(ref ParamStr_s);
+                    this.SysConfigCls.MountHiddenPartition(ref szHiddenDriverLetter);
                     this.SysConfigCls.UpdatePartitionInfo();
                     if (this.SysConfigCls.HiddenPartitionInfoValue == null)
                     {
@@ -948,15 +948,15 @@ namespace eRecoveryKernel
                     this.StartLog("SysConfigCls.HiddenPartitionInfoValue != null");
                     this.RestoreCls.HiddenPartitionInfoValue = this.SysConfigCls.HiddenPartitionInfoValue;
                     this.RestoreCls.eRyPluginObjectValue = this.SysConfigCls.eRyPluginObjectValue;
-                    this.RestoreCls.HiddenPartitionPathValue = ParamStr_s;
+                    this.RestoreCls.HiddenPartitionPathValue = szHiddenDriverLetter;
                     if (this.RestoreCls.D2DRestore() == true)
                     {
-                        this.SysConfigCls.UnMountHiddenPartition(ParamStr_s);
+                        this.SysConfigCls.UnMountHiddenPartition(szHiddenDriverLetter);
                         this.RestoreCls.D2DReboot();
                     }
                     else
                     {
-                        this.SysConfigCls.UnMountHiddenPartition(ParamStr_s); //error return 防止磁碟區被鎖住
+                        this.SysConfigCls.UnMountHiddenPartition(szHiddenDriverLetter); //error return 防止磁碟區被鎖住
                     }
                     break;
                 case (int)eRyMsg.WP_RESTORE_DUAL_SELECT_OS:
