@@ -40,8 +40,7 @@ namespace eRecoveryKernel
 			{
 				this.szSourcePath = eRyConstants.PATH_APP_DISC;
 			}
-			BaseFunctionClass baseFunctionClass2 = new BaseFunctionClass();
-			this.szSourcePath = baseFunctionClass2.ReplaceSystemDriveLetter(this.szSourcePath);
+			this.szSourcePath = baseFunctionClass.ReplaceSystemDriveLetter(this.szSourcePath);
 			this.bBurnCDSupport = true;
 		}
 
@@ -60,8 +59,7 @@ namespace eRecoveryKernel
 			{
 				this.szSourcePath = eRyConstants.PATH_APP_DISC;
 			}
-			BaseFunctionClass baseFunctionClass2 = new BaseFunctionClass();
-			this.szSourcePath = baseFunctionClass2.ReplaceSystemDriveLetter(this.szSourcePath);
+			this.szSourcePath = baseFunctionClass.ReplaceSystemDriveLetter(this.szSourcePath);
 			this.bBurnCDSupport = true;
 		}
 
@@ -596,10 +594,9 @@ namespace eRecoveryKernel
 					}
 					DirectoryInfo directoryInfo = new DirectoryInfo(szFolder + "\\AutorunX");
 					FileInfo[] files = directoryInfo.GetFiles();
-					FileInfo[] array = files;
-					for (int i = 0; i < array.Length; i++)
+					for (int i = 0; i < files.Length; i++)
 					{
-						FileInfo fileInfo = array[i];
+						FileInfo fileInfo = files[i];
 						// Any file whose path contains ".log" anywhere is left out.
 						if (fileInfo.FullName.IndexOf(".log") == -1)
 						{
@@ -610,10 +607,9 @@ namespace eRecoveryKernel
 					}
 					BaseFunctionClass baseFunctionClass = new BaseFunctionClass();
 					string[] directories = Directory.GetDirectories(szFolder + "\\AutorunX");
-					string[] array2 = directories;
-					for (int i = 0; i < array2.Length; i++)
+					for (int i = 0; i < directories.Length; i++)
 					{
-						string text = array2[i];
+						string text = directories[i];
 						long folderSize = baseFunctionClass.GetFolderSize(text);
 						string szDestination = this.ParseSourceFolderToDestination(text, szFolder);
 						BurnDataList.Add(new BURN_DATA(false, folderSize, text + "\\", szDestination + this.ParseDirectoryName(text) + "\\", 0, 0L, DISC_KIND_ENUM.APP_DISC, 0));
@@ -651,10 +647,9 @@ namespace eRecoveryKernel
 					if (string.Compare(szSubFolder, szFolder + "\\AutorunX", StringComparison.OrdinalIgnoreCase) != 0)
 					{
 						string[] directories2 = Directory.GetDirectories(szSubFolder);
-						string[] array = directories2;
-						for (int j = 0; j < array.Length; j++)
+						for (int j = 0; j < directories2.Length; j++)
 						{
-							string text = array[j];
+							string text = directories2[j];
 							string szDestination = this.ParseSourceFolderToDestination(text, szFolder);
 							BaseFunctionClass baseFunctionClass = new BaseFunctionClass();
 							long folderSize = baseFunctionClass.GetFolderSize(text);
