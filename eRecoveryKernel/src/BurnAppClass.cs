@@ -191,22 +191,22 @@ namespace eRecoveryKernel
 		public override bool InitialToBeBurnDataList()
 		{
 			base.StartLog("BurnAppClass: InitialToBeBurnDataList()");
-			long num = 0L;
+			long lAppDataSize = 0L;
 			this.nNecessaryDataSize = this.GetNecessaryListNode(this.szSourcePath, ref this.NecessaryDataList);
-			num = this.GetAppDRVListNode(this.szSourcePath, ref this.AppDataList);
-			base.lBurnSourceSize = this.nNecessaryDataSize + num;
+			lAppDataSize = this.GetAppDRVListNode(this.szSourcePath, ref this.AppDataList);
+			base.lBurnSourceSize = this.nNecessaryDataSize + lAppDataSize;
 			return true;
 		}
 
 		public override bool PrepareThisBurnDataList()
 		{
 			base.StartLog("BurnAppClass: PrepareThisBurnDataList()");
-			long num = 0L;
+			long lThisBurnDataSize = 0L;
 			base.ThisBurnDiscInfo.nThisBurnDiscNumber++;
 			// Only 90% of the reported free space is planned for. For example, 700,000,000 free
 			// bytes gives a budget of 630,000,000.
-			long num2 = (long)(base.ThisBurnDiscMediaInfo.nDisc_Free_Size * eRyConstants.BURN_DISC_PERCENT);
-			long num3 = num2;
+			long lDiscCapacity = (long)(base.ThisBurnDiscMediaInfo.nDisc_Free_Size * eRyConstants.BURN_DISC_PERCENT);
+			long lOnDiscDefaultSize = lDiscCapacity;
 			// The previous disc's end node is saved before it is moved, so nPreDiscEndNodeNum
 			// always refers to the disc burned last.
 			base.nPreDiscEndNodeNum = base.ThisBurnDiscInfo.nEndNodeNumber;
@@ -220,25 +220,25 @@ namespace eRecoveryKernel
 			}
 			// If the whole source fits within the budget, every remaining app node goes on this
 			// disc and all of them are tagged as disc 1.
-			if (base.lBurnSourceSize <= num3)
+			if (base.lBurnSourceSize <= lOnDiscDefaultSize)
 			{
 				base.ThisBurnDiscInfo.nEndNodeNumber = this.AppDataList.Count - 1;
 				for (int i = base.ThisBurnDiscInfo.nStartNodeNumber; i < this.AppDataList.Count; i++)
 				{
-					num += this.AppDataList[i].nSize;
+					lThisBurnDataSize += this.AppDataList[i].nSize;
 					this.AppDataList[i].nTotalDiscNumber = 1;
-					this.AppDataList[i].nDiscTotalSize = num;
+					this.AppDataList[i].nDiscTotalSize = lThisBurnDataSize;
 				}
 			}
 			else
 			{
 				// The necessary files are written to every disc, so their size is taken off the
 				// budget before the app nodes are packed.
-				num3 -= this.nNecessaryDataSize;
-				this.CalculateNodeToBurn(ref this.AppDataList, ref base.ThisBurnDiscInfo.nEndNodeNumber, ref num, num3, base.ThisBurnDiscInfo.nThisBurnDiscNumber);
+				lOnDiscDefaultSize -= this.nNecessaryDataSize;
+				this.CalculateNodeToBurn(ref this.AppDataList, ref base.ThisBurnDiscInfo.nEndNodeNumber, ref lThisBurnDataSize, lOnDiscDefaultSize, base.ThisBurnDiscInfo.nThisBurnDiscNumber);
 			}
 			base.ThisBurnDiscInfo.szBurnDiscLabel = "AppDrv" + base.ThisBurnDiscInfo.nThisBurnDiscNumber;
-			base.ThisBurnDiscInfo.lThisBurnDataSize = num;
+			base.ThisBurnDiscInfo.lThisBurnDataSize = lThisBurnDataSize;
 			if (base.bLog)
 			{
 				this.LogListNodeToFile(this.AppDataList, base.ThisBurnDiscInfo.nStartNodeNumber, base.ThisBurnDiscInfo.nEndNodeNumber, "App_Disc" + base.ThisBurnDiscInfo.nThisBurnDiscNumber.ToString(), base.szeRyInstallPath + "\\eRyTestLog.dat");
@@ -294,8 +294,8 @@ namespace eRecoveryKernel
 		public override int CalculateCDNeed()
 		{
 			base.StartLog("BurnAppClass: CalculateCDNeed()");
-			int num = 1;
-			long num2 = 0L;
+			int nCDCount = 1;
+			long lApplicationSize = 0L;
 			System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder(64);
 			// A count already stored in eRyInfo.dat takes precedence and skips the whole
 			// calculation. A stored 9999 is returned unchanged, but in that case this method does
@@ -303,12 +303,12 @@ namespace eRecoveryKernel
 			eRyImport.GetPrivateProfileString("App_Disc", "CD_Need", "", stringBuilder, (uint)stringBuilder.Capacity, base.szeRyInstallPath + "\\eRyInfo.dat");
 			if (stringBuilder.Length != 0)
 			{
-				num = Convert.ToInt32(stringBuilder.ToString());
-				base.nCDNeed = num;
-				return num;
+				nCDCount = Convert.ToInt32(stringBuilder.ToString());
+				base.nCDNeed = nCDCount;
+				return nCDCount;
 			}
-			long num3 = 0L;
-			int num4 = 0;
+			long lBurnNodeSize = 0L;
+			int nNodeEndNum = 0;
 			// The calculation lists are scanned only when they are empty or their size is zero.
 			// Clear does not reset them, so later calls reuse the first scan.
 			if (this.NecessaryDataListForCalculatingDISCNeed.Count == 0 || this.nNecessarySizeForCalculatingDISCNeed == 0L)
@@ -327,13 +327,13 @@ namespace eRecoveryKernel
 			// ReadCDNeed turns that value back into bBurnCDSupport = false.
 			if (base.PlatformBrandEnum == PLATFORM_BRAND.TELMETIX && !this.CheckBurnDiscSupport(eRyConstants.BURN_CD_SIZE - this.nNecessarySizeForCalculatingDISCNeed, this.AppDataListForCalculatingDISCNeed))
 			{
-				num = eRyConstants.BURN_CD_NOT_SUPPORT;
+				nCDCount = eRyConstants.BURN_CD_NOT_SUPPORT;
 				this.bBurnCDSupport = false;
 			}
 			else if (this.nNecessarySizeForCalculatingDISCNeed + this.nAppDataSizeForCalculatingDISCNeed < eRyConstants.BURN_CD_SIZE)
 			{
-				num2 = this.nNecessarySizeForCalculatingDISCNeed + this.nAppDataSizeForCalculatingDISCNeed;
-				num = 1;
+				lApplicationSize = this.nNecessarySizeForCalculatingDISCNeed + this.nAppDataSizeForCalculatingDISCNeed;
+				nCDCount = 1;
 			}
 			else
 			{
@@ -342,36 +342,36 @@ namespace eRecoveryKernel
 				long remainingDiscSize = eRyConstants.BURN_CD_SIZE - this.nNecessarySizeForCalculatingDISCNeed;
 				while (this.AppDataListForCalculatingDISCNeed.Count != 0)
 				{
-					// num4 carries the last node placed on the disc just planned. The increment
-					// below moves it to the first node of the next disc, and num3 is reset so each
+					// nNodeEndNum carries the last node placed on the disc just planned. The increment
+					// below moves it to the first node of the next disc, and lBurnNodeSize is reset so each
 					// disc starts empty. The loop ends once a call reports that the final node has
 					// been placed.
-					if (this.CalculateNodeToBurn(ref this.AppDataListForCalculatingDISCNeed, ref num4, ref num3, remainingDiscSize, num))
+					if (this.CalculateNodeToBurn(ref this.AppDataListForCalculatingDISCNeed, ref nNodeEndNum, ref lBurnNodeSize, remainingDiscSize, nCDCount))
 					{
 						// The application size adds one copy of the necessary set per disc. For
 						// example, 3 discs with 100 MB of necessary data add 300 MB.
-						num2 = num2 + num3 + this.nNecessarySizeForCalculatingDISCNeed;
+						lApplicationSize = lApplicationSize + lBurnNodeSize + this.nNecessarySizeForCalculatingDISCNeed;
 						break;
 					}
-					num2 = num2 + num3 + this.nNecessarySizeForCalculatingDISCNeed;
-					num4++;
-					num3 = 0L;
-					num++;
+					lApplicationSize = lApplicationSize + lBurnNodeSize + this.nNecessarySizeForCalculatingDISCNeed;
+					nNodeEndNum++;
+					lBurnNodeSize = 0L;
+					nCDCount++;
 				}
 			}
 			if (base.bLog)
 			{
 				this.LogListNodeToFile(this.AppDataListForCalculatingDISCNeed, "APP_CD_NODE");
 			}
-			base.nCDNeed = num;
+			base.nCDNeed = nCDCount;
 			this.WriteToeRyInfo("App_Disc", "CD_Need", base.nCDNeed.ToString());
-			// When CDs are not supported on this brand, num2 is still 0, so no ApplicationSize is
+			// When CDs are not supported on this brand, lApplicationSize is still 0, so no ApplicationSize is
 			// written.
 			if (base.PlatformBrandEnum != PLATFORM_BRAND.TELMETIX || this.bBurnCDSupport)
 			{
-				this.WriteToeRyInfo("eRecovery_Info", "ApplicationSize", num2.ToString());
+				this.WriteToeRyInfo("eRecovery_Info", "ApplicationSize", lApplicationSize.ToString());
 			}
-			return num;
+			return nCDCount;
 		}
 
 		/// <summary>
@@ -382,10 +382,10 @@ namespace eRecoveryKernel
 		public int CalculateDVDPlusRNeed()
 		{
 			base.StartLog("BurnAppClass: CalculateDVD-RNeed()");
-			int num = 1;
-			long num2 = 0L;
-			long num3 = 0L;
-			int num4 = 0;
+			int nDVDCount = 1;
+			long lApplicationSize = 0L;
+			long lBurnNodeSize = 0L;
+			int nNodeEndNum = 0;
 			if (this.NecessaryDataListForCalculatingDISCNeed.Count == 0 || this.nNecessarySizeForCalculatingDISCNeed == 0L)
 			{
 				this.nNecessarySizeForCalculatingDISCNeed = this.GetNecessaryListNode(this.szSourcePath, ref this.NecessaryDataListForCalculatingDISCNeed);
@@ -396,43 +396,43 @@ namespace eRecoveryKernel
 			}
 			if (this.nNecessarySizeForCalculatingDISCNeed + this.nAppDataSizeForCalculatingDISCNeed < eRyConstants.BURN_DVD_PLUS_R_SIZE)
 			{
-				num = 1;
-				num2 = this.nNecessarySizeForCalculatingDISCNeed + this.nAppDataSizeForCalculatingDISCNeed;
+				nDVDCount = 1;
+				lApplicationSize = this.nNecessarySizeForCalculatingDISCNeed + this.nAppDataSizeForCalculatingDISCNeed;
 			}
 			else
 			{
 				long remainingDiscSize = eRyConstants.BURN_DVD_PLUS_R_SIZE - this.nNecessarySizeForCalculatingDISCNeed;
 				while (this.AppDataListForCalculatingDISCNeed.Count != 0)
 				{
-					if (this.CalculateNodeToBurn(ref this.AppDataListForCalculatingDISCNeed, ref num4, ref num3, remainingDiscSize, num))
+					if (this.CalculateNodeToBurn(ref this.AppDataListForCalculatingDISCNeed, ref nNodeEndNum, ref lBurnNodeSize, remainingDiscSize, nDVDCount))
 					{
-						num2 = num2 + num3 + this.nNecessarySizeForCalculatingDISCNeed;
+						lApplicationSize = lApplicationSize + lBurnNodeSize + this.nNecessarySizeForCalculatingDISCNeed;
 						break;
 					}
-					num2 = num2 + num3 + this.nNecessarySizeForCalculatingDISCNeed;
-					num4++;
-					num3 = 0L;
-					num++;
+					lApplicationSize = lApplicationSize + lBurnNodeSize + this.nNecessarySizeForCalculatingDISCNeed;
+					nNodeEndNum++;
+					lBurnNodeSize = 0L;
+					nDVDCount++;
 				}
 			}
-			return num;
+			return nDVDCount;
 		}
 
 		public override int CalculateDVDNeed()
 		{
 			base.StartLog("BurnAppClass: CalculateDVDNeed()");
-			int num = 1;
-			long num2 = 0L;
+			int nDVDCount = 1;
+			long lApplicationSize = 0L;
 			System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder(64);
 			eRyImport.GetPrivateProfileString("App_Disc", "DVD_Need", "", stringBuilder, (uint)stringBuilder.Capacity, base.szeRyInstallPath + "\\eRyInfo.dat");
 			if (stringBuilder.Length != 0)
 			{
-				num = Convert.ToInt32(stringBuilder.ToString());
-				base.nDVDNeed = num;
-				return num;
+				nDVDCount = Convert.ToInt32(stringBuilder.ToString());
+				base.nDVDNeed = nDVDCount;
+				return nDVDCount;
 			}
-			long num3 = 0L;
-			int num4 = 0;
+			long lBurnNodeSize = 0L;
+			int nNodeEndNum = 0;
 			if (this.NecessaryDataListForCalculatingDISCNeed.Count == 0 || this.nNecessarySizeForCalculatingDISCNeed == 0L)
 			{
 				this.nNecessarySizeForCalculatingDISCNeed = this.GetNecessaryListNode(this.szSourcePath, ref this.NecessaryDataListForCalculatingDISCNeed);
@@ -443,23 +443,23 @@ namespace eRecoveryKernel
 			}
 			if (this.nNecessarySizeForCalculatingDISCNeed + this.nAppDataSizeForCalculatingDISCNeed < eRyConstants.BURN_DVD_SIZE)
 			{
-				num = 1;
-				num2 = this.nNecessarySizeForCalculatingDISCNeed + this.nAppDataSizeForCalculatingDISCNeed;
+				nDVDCount = 1;
+				lApplicationSize = this.nNecessarySizeForCalculatingDISCNeed + this.nAppDataSizeForCalculatingDISCNeed;
 			}
 			else
 			{
 				long remainingDiscSize = eRyConstants.BURN_DVD_SIZE - this.nNecessarySizeForCalculatingDISCNeed;
 				while (this.AppDataListForCalculatingDISCNeed.Count != 0)
 				{
-					if (this.CalculateNodeToBurn(ref this.AppDataListForCalculatingDISCNeed, ref num4, ref num3, remainingDiscSize, num))
+					if (this.CalculateNodeToBurn(ref this.AppDataListForCalculatingDISCNeed, ref nNodeEndNum, ref lBurnNodeSize, remainingDiscSize, nDVDCount))
 					{
-						num2 = num2 + num3 + this.nNecessarySizeForCalculatingDISCNeed;
+						lApplicationSize = lApplicationSize + lBurnNodeSize + this.nNecessarySizeForCalculatingDISCNeed;
 						break;
 					}
-					num2 = num2 + num3 + this.nNecessarySizeForCalculatingDISCNeed;
-					num4++;
-					num3 = 0L;
-					num++;
+					lApplicationSize = lApplicationSize + lBurnNodeSize + this.nNecessarySizeForCalculatingDISCNeed;
+					nNodeEndNum++;
+					lBurnNodeSize = 0L;
+					nDVDCount++;
 				}
 			}
 			if (base.bLog)
@@ -469,64 +469,64 @@ namespace eRecoveryKernel
 			// When the two DVD counts differ, both are kept in one number. For example, 2 discs
 			// for this capacity and 3 for DVD+R are stored as 23. When they are equal, the single
 			// count is kept as it is.
-			int num5 = this.CalculateDVDPlusRNeed();
-			if (num5 != num)
+			int nDVDPlusRCount = this.CalculateDVDPlusRNeed();
+			if (nDVDPlusRCount != nDVDCount)
 			{
-				num = num * 10 + num5;
+				nDVDCount = nDVDCount * 10 + nDVDPlusRCount;
 			}
-			base.nDVDNeed = num;
+			base.nDVDNeed = nDVDCount;
 			this.WriteToeRyInfo("App_Disc", "DVD_Need", base.nDVDNeed.ToString());
 			// The ApplicationSize written here comes from the first DVD capacity, not the DVD+R
 			// pass.
-			this.WriteToeRyInfo("eRecovery_Info", "ApplicationSize", num2.ToString());
-			return num;
+			this.WriteToeRyInfo("eRecovery_Info", "ApplicationSize", lApplicationSize.ToString());
+			return nDVDCount;
 		}
 
 		public override int ReadCDNeed()
 		{
 			base.StartLog("BurnAppClass: ReadCDNeed()");
-			int num = 0;
+			int nCDCount = 0;
 			System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder(64);
 			eRyImport.GetPrivateProfileString("App_Disc", "CD_Need", "", stringBuilder, (uint)stringBuilder.Capacity, base.szeRyInstallPath + "\\eRyInfo.dat");
 			if (stringBuilder.Length != 0)
 			{
-				num = Convert.ToInt32(stringBuilder.ToString());
+				nCDCount = Convert.ToInt32(stringBuilder.ToString());
 				// 9999 is the marker stored by CalculateCDNeed when CDs are not supported.
-				if (num == eRyConstants.BURN_CD_NOT_SUPPORT)
+				if (nCDCount == eRyConstants.BURN_CD_NOT_SUPPORT)
 				{
 					this.bBurnCDSupport = false;
 				}
-				base.nCDNeed = num;
+				base.nCDNeed = nCDCount;
 			}
-			return num;
+			return nCDCount;
 		}
 
 		public override int ReadDVDNeed()
 		{
 			base.StartLog("BurnAppClass: ReadDVDNeed()");
-			int num = 0;
+			int nDVDCount = 0;
 			System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder(64);
 			eRyImport.GetPrivateProfileString("App_Disc", "DVD_Need", "", stringBuilder, (uint)stringBuilder.Capacity, base.szeRyInstallPath + "\\eRyInfo.dat");
 			if (stringBuilder.Length != 0)
 			{
-				num = Convert.ToInt32(stringBuilder.ToString());
-				base.nDVDNeed = num;
+				nDVDCount = Convert.ToInt32(stringBuilder.ToString());
+				base.nDVDNeed = nDVDCount;
 			}
-			return num;
+			return nDVDCount;
 		}
 
 		public int GetEstimateBurnSize()
 		{
 			base.StartLog("BurnAppClass: GetEstimateBurnSize()");
-			long num = 0L;
+			long lEstimateSize = 0L;
 			System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder(64);
 			eRyImport.GetPrivateProfileString("eRecovery_Info", "ApplicationSize", "", stringBuilder, (uint)stringBuilder.Capacity, base.szeRyInstallPath + "\\eRyInfo.dat");
 			if (stringBuilder.Length != 0)
 			{
-				num = Convert.ToInt64(stringBuilder.ToString());
+				lEstimateSize = Convert.ToInt64(stringBuilder.ToString());
 				// The stored value is in bytes and is returned in MiB. For example, 734003200
 				// returns 700.
-				return Convert.ToInt32(num / 1048576L);
+				return Convert.ToInt32(lEstimateSize / 1048576L);
 			}
 			return 0;
 		}
@@ -580,7 +580,7 @@ namespace eRecoveryKernel
 			base.StartLog("BurnAppClass: GetNecessaryListNode()");
 			base.StartLog("szFolder = " + szFolder);
 			base.StartLog("BurnDataList count = " + BurnDataList.Count.ToString());
-			long num = 0L;
+			long lTotalSize = 0L;
 			if (Directory.Exists(szFolder))
 			{
 				try
@@ -589,7 +589,7 @@ namespace eRecoveryKernel
 					{
 						FileInfo fileInfo = new FileInfo(szFolder + "\\Autorun.inf");
 						string szDestination = this.ParseSourceFileToDestination(fileInfo.FullName, szFolder, fileInfo.Name);
-						num += Convert.ToInt64(fileInfo.Length);
+						lTotalSize += Convert.ToInt64(fileInfo.Length);
 						BurnDataList.Add(new BURN_DATA(true, fileInfo.Length, fileInfo.FullName, szDestination, 0, 0L, DISC_KIND_ENUM.APP_DISC, 0));
 					}
 					DirectoryInfo directoryInfo = new DirectoryInfo(szFolder + "\\AutorunX");
@@ -601,7 +601,7 @@ namespace eRecoveryKernel
 						if (fileInfo.FullName.IndexOf(".log") == -1)
 						{
 							string szDestination = this.ParseSourceFileToDestination(fileInfo.FullName, szFolder, fileInfo.Name);
-							num += Convert.ToInt64(fileInfo.Length);
+							lTotalSize += Convert.ToInt64(fileInfo.Length);
 							BurnDataList.Add(new BURN_DATA(true, fileInfo.Length, fileInfo.FullName, szDestination, 0, 0L, DISC_KIND_ENUM.APP_DISC, 0));
 						}
 					}
@@ -609,21 +609,21 @@ namespace eRecoveryKernel
 					string[] directories = Directory.GetDirectories(szFolder + "\\AutorunX");
 					for (int i = 0; i < directories.Length; i++)
 					{
-						string text = directories[i];
-						long folderSize = baseFunctionClass.GetFolderSize(text);
-						string szDestination = this.ParseSourceFolderToDestination(text, szFolder);
-						BurnDataList.Add(new BURN_DATA(false, folderSize, text + "\\", szDestination + this.ParseDirectoryName(text) + "\\", 0, 0L, DISC_KIND_ENUM.APP_DISC, 0));
-						num += folderSize;
+						string szSubFolder = directories[i];
+						long folderSize = baseFunctionClass.GetFolderSize(szSubFolder);
+						string szDestination = this.ParseSourceFolderToDestination(szSubFolder, szFolder);
+						BurnDataList.Add(new BURN_DATA(false, folderSize, szSubFolder + "\\", szDestination + this.ParseDirectoryName(szSubFolder) + "\\", 0, 0L, DISC_KIND_ENUM.APP_DISC, 0));
+						lTotalSize += folderSize;
 					}
 				}
 				catch (Exception)
 				{
 					// On an I/O error the entries added before it stay in the list, and their
 					// size is returned.
-					return num;
+					return lTotalSize;
 				}
 			}
-			return num;
+			return lTotalSize;
 		}
 
 		/// <summary>
@@ -636,7 +636,7 @@ namespace eRecoveryKernel
 			base.StartLog("BurnAppClass: GetAppDRVListNode()");
 			base.StartLog("szFolder = " + szFolder);
 			base.StartLog("BurnDataList count = " + BurnDataList.Count.ToString());
-			long num = 0L;
+			long lTotalSize = 0L;
 			if (Directory.Exists(szFolder))
 			{
 				string[] directories = Directory.GetDirectories(szFolder);
@@ -646,20 +646,20 @@ namespace eRecoveryKernel
 					// AutorunX is skipped here because GetNecessaryListNode already covers it.
 					if (string.Compare(szSubFolder, szFolder + "\\AutorunX", StringComparison.OrdinalIgnoreCase) != 0)
 					{
-						string[] directories2 = Directory.GetDirectories(szSubFolder);
-						for (int j = 0; j < directories2.Length; j++)
+						string[] subDirectories = Directory.GetDirectories(szSubFolder);
+						for (int j = 0; j < subDirectories.Length; j++)
 						{
-							string text = directories2[j];
-							string szDestination = this.ParseSourceFolderToDestination(text, szFolder);
+							string szNodeFolder = subDirectories[j];
+							string szDestination = this.ParseSourceFolderToDestination(szNodeFolder, szFolder);
 							BaseFunctionClass baseFunctionClass = new BaseFunctionClass();
-							long folderSize = baseFunctionClass.GetFolderSize(text);
-							BurnDataList.Add(new BURN_DATA(false, folderSize, text + "\\", szDestination + this.ParseDirectoryName(text) + "\\", 0, 0L, DISC_KIND_ENUM.APP_DISC, 0));
-							num += folderSize;
+							long folderSize = baseFunctionClass.GetFolderSize(szNodeFolder);
+							BurnDataList.Add(new BURN_DATA(false, folderSize, szNodeFolder + "\\", szDestination + this.ParseDirectoryName(szNodeFolder) + "\\", 0, 0L, DISC_KIND_ENUM.APP_DISC, 0));
+							lTotalSize += folderSize;
 						}
 					}
 				}
 			}
-			return num;
+			return lTotalSize;
 		}
 
 		/// <summary>
@@ -714,8 +714,8 @@ namespace eRecoveryKernel
 			base.StartLog("AppName = " + AppName);
 			base.StartLog("KeyName = " + KeyName);
 			base.StartLog("WriteString = " + WriteString);
-			string text = base.szeRyInstallPath + "\\eRyInfo.dat";
-			return eRyImport.WritePrivateProfileString(AppName, KeyName, WriteString, text);
+			string szeRyInfoPath = base.szeRyInstallPath + "\\eRyInfo.dat";
+			return eRyImport.WritePrivateProfileString(AppName, KeyName, WriteString, szeRyInfoPath);
 		}
 
 		/// <summary>
@@ -771,13 +771,13 @@ namespace eRecoveryKernel
 			base.StartLog("szLogPath = " + szLogPath);
 			for (int i = nLogStartNode; i <= nLogEndNode; i++)
 			{
-				string text = AppName + "_Node" + i.ToString();
-				base.StartLog(text + " IsFile = " + BurnDataList[i].bIsFile.ToString());
-				base.StartLog(text + " Size = " + BurnDataList[i].nSize.ToString());
-				base.StartLog(text + " SourcePath = " + BurnDataList[i].szSourcePath);
-				base.StartLog(text + " DestinationPath = " + BurnDataList[i].szDestinationPath);
-				base.StartLog(text + " TotalDiscNumber = " + BurnDataList[i].nTotalDiscNumber.ToString());
-				base.StartLog(text + " DiscTotalSize = " + BurnDataList[i].nDiscTotalSize.ToString());
+				string szLogKeyName = AppName + "_Node" + i.ToString();
+				base.StartLog(szLogKeyName + " IsFile = " + BurnDataList[i].bIsFile.ToString());
+				base.StartLog(szLogKeyName + " Size = " + BurnDataList[i].nSize.ToString());
+				base.StartLog(szLogKeyName + " SourcePath = " + BurnDataList[i].szSourcePath);
+				base.StartLog(szLogKeyName + " DestinationPath = " + BurnDataList[i].szDestinationPath);
+				base.StartLog(szLogKeyName + " TotalDiscNumber = " + BurnDataList[i].nTotalDiscNumber.ToString());
+				base.StartLog(szLogKeyName + " DiscTotalSize = " + BurnDataList[i].nDiscTotalSize.ToString());
 			}
 			return true;
 		}
@@ -792,18 +792,18 @@ namespace eRecoveryKernel
 			{
 				return szDirectoryPath;
 			}
-			string text = szDirectoryPath;
+			string szName = szDirectoryPath;
 			int startIndex;
 			while (true)
 			{
-				startIndex = text.IndexOf("\\");
+				startIndex = szName.IndexOf("\\");
 				if (startIndex == -1)
 				{
 					break;
 				}
-				text = text.Remove(0, startIndex + 1);
+				szName = szName.Remove(0, startIndex + 1);
 			}
-			return text;
+			return szName;
 		}
 
 		public bool IsThisDiscBurnAvailable()
