@@ -1459,7 +1459,6 @@ namespace eRecoveryKernel
         {
             PLATFORM_BRAND BrandValue = PLATFORM_BRAND.UNKNOWN;
             this.bLogEnable = this.GetLogStatus();
-            PARTITION_INFO len = new PARTITION_INFO();
             string szHiddenLetter = "";
             BaseFunctionClass base_func = new BaseFunctionClass();
             if (base_func.IsNewAppFolderExist())
