@@ -237,7 +237,7 @@ namespace eRecoveryKernel
 				lOnDiscDefaultSize -= this.nNecessaryDataSize;
 				this.CalculateNodeToBurn(ref this.AppDataList, ref base.ThisBurnDiscInfo.nEndNodeNumber, ref lThisBurnDataSize, lOnDiscDefaultSize, base.ThisBurnDiscInfo.nThisBurnDiscNumber);
 			}
-			base.ThisBurnDiscInfo.szBurnDiscLabel = "AppDrv" + base.ThisBurnDiscInfo.nThisBurnDiscNumber;
+			base.ThisBurnDiscInfo.szBurnDiscLabel = eRyConstants.DISC_LABEL_APP + base.ThisBurnDiscInfo.nThisBurnDiscNumber;
 			base.ThisBurnDiscInfo.lThisBurnDataSize = lThisBurnDataSize;
 			if (base.bLog)
 			{
@@ -300,7 +300,7 @@ namespace eRecoveryKernel
 			// A count already stored in eRyInfo.dat takes precedence and skips the whole
 			// calculation. A stored 9999 is returned unchanged, but in that case this method does
 			// not clear bBurnCDSupport; ReadCDNeed does.
-			eRyImport.GetPrivateProfileString("App_Disc", "CD_Need", "", stringBuilder, (uint)stringBuilder.Capacity, base.szeRyInstallPath + "\\eRyInfo.dat");
+			eRyImport.GetPrivateProfileString(eRyConstants.ERY_INFO_APP_APPNAME, eRyConstants.CD_NEED, "", stringBuilder, (uint)stringBuilder.Capacity, base.szeRyInstallPath + "\\eRyInfo.dat");
 			if (stringBuilder.Length != 0)
 			{
 				nCDCount = Convert.ToInt32(stringBuilder.ToString());
@@ -361,15 +361,15 @@ namespace eRecoveryKernel
 			}
 			if (base.bLog)
 			{
-				this.LogListNodeToFile(this.AppDataListForCalculatingDISCNeed, "APP_CD_NODE");
+				this.LogListNodeToFile(this.AppDataListForCalculatingDISCNeed, eRyConstants.APP_DISC_CD);
 			}
 			base.nCDNeed = nCDCount;
-			this.WriteToeRyInfo("App_Disc", "CD_Need", base.nCDNeed.ToString());
+			this.WriteToeRyInfo(eRyConstants.ERY_INFO_APP_APPNAME, eRyConstants.CD_NEED, base.nCDNeed.ToString());
 			// When CDs are not supported on this brand, lApplicationSize is still 0, so no ApplicationSize is
 			// written.
 			if (base.PlatformBrandEnum != PLATFORM_BRAND.TELMETIX || this.bBurnCDSupport)
 			{
-				this.WriteToeRyInfo("eRecovery_Info", "ApplicationSize", lApplicationSize.ToString());
+				this.WriteToeRyInfo(eRyConstants.ERY_INFO, eRyConstants.APPLICATION_SIZE, lApplicationSize.ToString());
 			}
 			return nCDCount;
 		}
@@ -424,7 +424,7 @@ namespace eRecoveryKernel
 			int nDVDCount = 1;
 			long lApplicationSize = 0L;
 			System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder(64);
-			eRyImport.GetPrivateProfileString("App_Disc", "DVD_Need", "", stringBuilder, (uint)stringBuilder.Capacity, base.szeRyInstallPath + "\\eRyInfo.dat");
+			eRyImport.GetPrivateProfileString(eRyConstants.ERY_INFO_APP_APPNAME, eRyConstants.DVD_NEED, "", stringBuilder, (uint)stringBuilder.Capacity, base.szeRyInstallPath + "\\eRyInfo.dat");
 			if (stringBuilder.Length != 0)
 			{
 				nDVDCount = Convert.ToInt32(stringBuilder.ToString());
@@ -464,7 +464,7 @@ namespace eRecoveryKernel
 			}
 			if (base.bLog)
 			{
-				this.LogListNodeToFile(this.AppDataListForCalculatingDISCNeed, "APP_DVD_NODE");
+				this.LogListNodeToFile(this.AppDataListForCalculatingDISCNeed, eRyConstants.APP_DISC_DVD);
 			}
 			// When the two DVD counts differ, both are kept in one number. For example, 2 discs
 			// for this capacity and 3 for DVD+R are stored as 23. When they are equal, the single
@@ -475,10 +475,10 @@ namespace eRecoveryKernel
 				nDVDCount = nDVDCount * 10 + nDVDPlusRCount;
 			}
 			base.nDVDNeed = nDVDCount;
-			this.WriteToeRyInfo("App_Disc", "DVD_Need", base.nDVDNeed.ToString());
+			this.WriteToeRyInfo(eRyConstants.ERY_INFO_APP_APPNAME, eRyConstants.DVD_NEED, base.nDVDNeed.ToString());
 			// The ApplicationSize written here comes from the first DVD capacity, not the DVD+R
 			// pass.
-			this.WriteToeRyInfo("eRecovery_Info", "ApplicationSize", lApplicationSize.ToString());
+			this.WriteToeRyInfo(eRyConstants.ERY_INFO, eRyConstants.APPLICATION_SIZE, lApplicationSize.ToString());
 			return nDVDCount;
 		}
 
@@ -487,7 +487,7 @@ namespace eRecoveryKernel
 			base.StartLog("BurnAppClass: ReadCDNeed()");
 			int nCDCount = 0;
 			System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder(64);
-			eRyImport.GetPrivateProfileString("App_Disc", "CD_Need", "", stringBuilder, (uint)stringBuilder.Capacity, base.szeRyInstallPath + "\\eRyInfo.dat");
+			eRyImport.GetPrivateProfileString(eRyConstants.ERY_INFO_APP_APPNAME, eRyConstants.CD_NEED, "", stringBuilder, (uint)stringBuilder.Capacity, base.szeRyInstallPath + "\\eRyInfo.dat");
 			if (stringBuilder.Length != 0)
 			{
 				nCDCount = Convert.ToInt32(stringBuilder.ToString());
@@ -506,7 +506,7 @@ namespace eRecoveryKernel
 			base.StartLog("BurnAppClass: ReadDVDNeed()");
 			int nDVDCount = 0;
 			System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder(64);
-			eRyImport.GetPrivateProfileString("App_Disc", "DVD_Need", "", stringBuilder, (uint)stringBuilder.Capacity, base.szeRyInstallPath + "\\eRyInfo.dat");
+			eRyImport.GetPrivateProfileString(eRyConstants.ERY_INFO_APP_APPNAME, eRyConstants.DVD_NEED, "", stringBuilder, (uint)stringBuilder.Capacity, base.szeRyInstallPath + "\\eRyInfo.dat");
 			if (stringBuilder.Length != 0)
 			{
 				nDVDCount = Convert.ToInt32(stringBuilder.ToString());
@@ -520,7 +520,7 @@ namespace eRecoveryKernel
 			base.StartLog("BurnAppClass: GetEstimateBurnSize()");
 			long lEstimateSize = 0L;
 			System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder(64);
-			eRyImport.GetPrivateProfileString("eRecovery_Info", "ApplicationSize", "", stringBuilder, (uint)stringBuilder.Capacity, base.szeRyInstallPath + "\\eRyInfo.dat");
+			eRyImport.GetPrivateProfileString(eRyConstants.ERY_INFO, eRyConstants.APPLICATION_SIZE, "", stringBuilder, (uint)stringBuilder.Capacity, base.szeRyInstallPath + "\\eRyInfo.dat");
 			if (stringBuilder.Length != 0)
 			{
 				lEstimateSize = Convert.ToInt64(stringBuilder.ToString());
@@ -674,28 +674,28 @@ namespace eRecoveryKernel
 			string szFilePath = base.szLogPath;
 			for (int i = 0; i < BurnDataList.Count; i++)
 			{
-				if (!eRyImport.WritePrivateProfileString(AppName + i.ToString(), "IsFile", BurnDataList[i].bIsFile.ToString(), szFilePath))
+				if (!eRyImport.WritePrivateProfileString(AppName + i.ToString(), eRyConstants.NODE_INFO_STRING_ISFILE, BurnDataList[i].bIsFile.ToString(), szFilePath))
 				{
 					return false;
 				}
-				if (!eRyImport.WritePrivateProfileString(AppName + i.ToString(), "Size", BurnDataList[i].nSize.ToString(), szFilePath))
+				if (!eRyImport.WritePrivateProfileString(AppName + i.ToString(), eRyConstants.NODE_INFO_STRING_SIZE, BurnDataList[i].nSize.ToString(), szFilePath))
 				{
 					Marshal.GetLastWin32Error();
 					return false;
 				}
-				if (!eRyImport.WritePrivateProfileString(AppName + i.ToString(), "SourcePath", BurnDataList[i].szSourcePath, szFilePath))
+				if (!eRyImport.WritePrivateProfileString(AppName + i.ToString(), eRyConstants.NODE_INFO_STRING_SOURCE_PATH, BurnDataList[i].szSourcePath, szFilePath))
 				{
 					return false;
 				}
-				if (!eRyImport.WritePrivateProfileString(AppName + i.ToString(), "DestinationPath", BurnDataList[i].szDestinationPath, szFilePath))
+				if (!eRyImport.WritePrivateProfileString(AppName + i.ToString(), eRyConstants.NODE_INFO_STRING_DESTINATION_PATH, BurnDataList[i].szDestinationPath, szFilePath))
 				{
 					return false;
 				}
-				if (!eRyImport.WritePrivateProfileString(AppName + i.ToString(), "TotalDiscNumber", BurnDataList[i].nTotalDiscNumber.ToString(), szFilePath))
+				if (!eRyImport.WritePrivateProfileString(AppName + i.ToString(), eRyConstants.NODE_INFO_STRING_TOTAL_DISC_NUMBER, BurnDataList[i].nTotalDiscNumber.ToString(), szFilePath))
 				{
 					return false;
 				}
-				if (!eRyImport.WritePrivateProfileString(AppName + i.ToString(), "DiscTotalSize", BurnDataList[i].nDiscTotalSize.ToString(), szFilePath))
+				if (!eRyImport.WritePrivateProfileString(AppName + i.ToString(), eRyConstants.NODE_INFO_STRING_DISC_TOTAL_SIZE, BurnDataList[i].nDiscTotalSize.ToString(), szFilePath))
 				{
 					return false;
 				}
