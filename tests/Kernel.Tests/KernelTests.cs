@@ -24,7 +24,7 @@ namespace Kernel.Tests
             Directory.Delete(dir, true);
         }
 
-        // Job: the UI finds the window "eRecovery Main" and polls OTHER_MSG / WP_KERNELSTATUS until
+        // The UI finds the window "eRecovery Main" and polls OTHER_MSG / WP_KERNELSTATUS until
         // it answers 1; before the start-up has run the kernel answers 0.
         [Fact]
         public void KernelStatus_AnswersNotReady_BeforeStartUp()

@@ -2,7 +2,7 @@ namespace AlririoLib.ENUM
 {
     /// <summary>
     /// What the selected optical drive can do: its best burner kind, else its best reader kind.
-    /// The names and values are those of 003's MSBurningEngine.ODD_ABILITY, whose names the engine
+    /// The names and values are those of MSBurningEngine.ODD_ABILITY, whose names the engine
     /// sends to the UI.
     /// </summary>
     public enum ODD_ABILITY
