@@ -126,7 +126,7 @@ namespace PasswordCenter
             eRYMessageBox msgBox = new eRYMessageBox(m_brandFn);
             if (msgBox.ShowMessage(MyTextResource.RemovePasswordConfirm, MyTextResource.RemovePassword, MESSAGEBOX_ICON.QUESTION, MESSAGEBOX_BUTTON.MB_YESNO) == MESSAGE_DIALOG_RESULT.RESULT_YES)
             {
-                int hKernel = eRyImport.FindWindow((string)null, ENGINE_WINDOW_TITLE);
+                int hKernel = eRyImport.FindWindow(null, ENGINE_WINDOW_TITLE);
                 eRyImport.SendMessage(hKernel, (uint)eRyImport.WM.WM_OTHER, (int)eRyImport.CommandWParam.DELETE_PASSWORD, IntPtr.Zero);
             }
         }
@@ -142,7 +142,7 @@ namespace PasswordCenter
         /// </summary>
         private void SendPasswordToEngine(string sPassword, string sHint)
         {
-            int hKernel = eRyImport.FindWindow((string)null, ENGINE_WINDOW_TITLE);
+            int hKernel = eRyImport.FindWindow(null, ENGINE_WINDOW_TITLE);
             new CommonFuncs().SendMessageString(hKernel, (int)eRyImport.CommandWParam.SET_PASSWORD_HINT, sPassword + PASSWORD_HINT_SEPARATOR + sHint);
         }
 
