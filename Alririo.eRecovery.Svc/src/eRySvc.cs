@@ -502,29 +502,29 @@ namespace Alririo.eRecovery.Svc
         {
             LogResult("AddPassword(string *** , string " + lpHint);
 
-            string FullKeyPath = "";
+            string MountPath = "";
             string FileName = "aimdrs.dat";
             LogResult("---AddPassword---");
 
             char DriveLetter = GetAvailabeDriveLetter();
-            FullKeyPath = DriveLetter.ToString() + ":";
-            if (FullKeyPath.Length == 0)
+            MountPath = DriveLetter.ToString() + ":";
+            if (MountPath.Length == 0)
             {
                 return false;
             }
 
-            bool bRes = MountHiddenPartition(FullKeyPath);
+            bool bRes = MountHiddenPartition(MountPath);
             if (!bRes)
             {
                 LogResult("Mount Hidden Partition Failed.");
                 return false;
             }
 
-            string FilePath = FullKeyPath + "\\" + FileName;
+            string FilePath = MountPath + "\\" + FileName;
             bRes = AdminWritePrivateProfileString("MyData", "PD", lpPassword, FilePath);
             bRes &= AdminWritePrivateProfileString("MyData", "HT", lpHint, FilePath);
 
-            UnMountHiddenPartition(FullKeyPath);
+            UnMountHiddenPartition(MountPath);
             LogResult("AddPassword returns " + bRes.ToString());
             return bRes;
         }
@@ -537,26 +537,26 @@ namespace Alririo.eRecovery.Svc
         {
             LogResult("DeletePassword()");
 
-            string FullKeyPath = @"c:\OEM\preload\OEM\eRecovery\HiddenPartitionMnt";
+            string MountPath = @"c:\OEM\preload\OEM\eRecovery\HiddenPartitionMnt";
             string FileName = "aimdrs.dat";
             bool bRes = false;
             LogResult("---DeletePassword---");
 
             char DriveLetter = GetAvailabeDriveLetter();
-            FullKeyPath = DriveLetter.ToString() + ":";
-            bool bMounted = MountHiddenPartition(FullKeyPath);
+            MountPath = DriveLetter.ToString() + ":";
+            bool bMounted = MountHiddenPartition(MountPath);
             if (!bMounted)
             {
                 LogResult("Mount Hidden Partition Failed.");
                 return false;
             }
 
-            string FilePath = FullKeyPath + "\\" + FileName;
+            string FilePath = MountPath + "\\" + FileName;
 
             if (!File.Exists(FilePath))
             {
                 LogResult("File does not exist.");
-                UnMountHiddenPartition(FullKeyPath);
+                UnMountHiddenPartition(MountPath);
                 return false;
             }
 
@@ -571,7 +571,7 @@ namespace Alririo.eRecovery.Svc
                 bRes = false;
             }
 
-            UnMountHiddenPartition(FullKeyPath);
+            UnMountHiddenPartition(MountPath);
             LogResult("DeletePassword reutrn " + bRes.ToString());
             return bRes;
         }
@@ -937,16 +937,16 @@ namespace Alririo.eRecovery.Svc
 
         private void SetHidPartIDAs27(string szDiskNumber)
         {
-            string DefaultPublicDocumentPath = @"c:\OEM\";
-            string szDiskPartScriptFilePath = DefaultPublicDocumentPath + "DiskPartScriptFile.txt";
+            string szScriptFolder = @"c:\OEM\";
+            string szDiskPartScriptFilePath = szScriptFolder + "DiskPartScriptFile.txt";
 
             string szScriptFileContent = "select disk " + szDiskNumber +
                 " " + "\r\n" + "select part 1" + "\r\n" + "set id 27" + "\r\n" + "exit" + "\r\n";
             try
             {
-                if (!Directory.Exists(DefaultPublicDocumentPath))
+                if (!Directory.Exists(szScriptFolder))
                 {
-                    Directory.CreateDirectory(DefaultPublicDocumentPath);
+                    Directory.CreateDirectory(szScriptFolder);
                 }
             }
             catch
